@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public abstract class BanditsBehaviour : MonoBehaviour 
+{
+    protected BanditsBehaviour()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BootManager : BanditsSceneSingleton<BootManager>
+{
+    private void Start()
+    {
+    }
+}

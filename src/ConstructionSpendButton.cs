@@ -1,0 +1,7 @@
+public class ConstructionSpendButton : ResourcesSpendButton
+{
+	protected override void ResourcesSpendButtonClick()
+	{
+		base.ResourcesSpendButtonClick();
+	}
+}

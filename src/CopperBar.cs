@@ -1,0 +1,7 @@
+public class CopperBar : ResourceBar
+{
+	private void Start()
+	{
+		Setup(BanditsSingleton<ResourceDataManager>.Instance.CopperID);
+	}
+}

@@ -1,0 +1,6 @@
+public class DefaultStoryDelegate : BaseStoryDelegate<DefaultStoryDelegate> 
+{
+    public DefaultStoryDelegate()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class DuelStoryDelegate : BaseStoryDelegate<DuelStoryDelegate> 
+{
+    public DuelStoryDelegate()
+    {
+    }
+}

@@ -1,0 +1,31 @@
+public class EffectImmuneConfuse : BaseEffect
+{
+    public EffectImmuneConfuse()
+    {
+        Statuses.Add(Status.ImmuneConfuse);
+    }
+
+    protected EffectImmuneConfuse(EffectImmuneConfuse other) : base(other)
+    {
+    }
+
+    public override bool IsImmuneToEffect(BaseCastable castSpell, BaseEffect effectToCheck)
+    {
+        if (!IsActive())
+        {
+            return false;
+        }
+
+        if (effectToCheck.HasStatus(Status.Confuse))
+        {
+            DecrementCharge(castSpell);
+            return true;
+        }
+        return false;
+    }
+
+    public override BaseCastable Clone()
+    {
+        return new EffectImmuneConfuse(this);
+    }
+}

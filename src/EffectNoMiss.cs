@@ -1,0 +1,27 @@
+public class EffectNoMiss : BaseEffect 
+{
+    public EffectNoMiss() 
+    {
+        this.Icon = "statusAimUp";
+        this.Statuses.Add(Status.AccuracyUp);
+    }
+
+    protected EffectNoMiss(EffectNoMiss other) : 
+        base(other)
+    {
+    }
+
+    public override void AddBonusAccuracy(BaseCastable castSpell, ref float bonus)
+    {
+        if (this.IsActive())
+        {
+            base.AddBonusAccuracy(castSpell, ref bonus);
+            bonus = this.spellData.AddParam(bonus, CharacterDataManager.SpellParam.accuracyUp);
+        }
+    }
+
+    public override BaseCastable Clone() 
+    {
+        return new EffectNoMiss(this);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameDataLoader : BanditsSingleton<GameDataLoader> {
+
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

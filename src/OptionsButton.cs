@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OptionsButton : BanditsBehaviour {
+
+    //~ Handlers --------------------------------------------------------------
+    private void HandleOptionsClick() {
+        OptionsPopup.Instance.OpenPopup();
+    }
+}

@@ -1,0 +1,14 @@
+public class PassiveDamageUpInZone : PassiveBase
+{
+    public PassiveDamageUpInZone()
+        : base()
+    {
+    }
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        ResultAddPassive(caster, caster, new EffectDamageUpInZone());
+
+        base.Select(caster, target, data);
+    }
+}

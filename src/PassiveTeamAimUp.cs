@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+public class PassiveTeamAimUp : PassiveBase
+{
+    public PassiveTeamAimUp()
+    {
+    }
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        var heroes = MyHeroes(caster);
+        foreach (var hero in heroes)
+        {
+            var dep = new EffectAimUp();
+            if (dependantEffects == null)
+            {
+                dependantEffects = new List<BaseEffect>();
+            }
+            dependantEffects.Add(dep);
+            ResultAddPassive(caster, hero, dep);
+        }
+
+        base.Select(caster, target, data);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Portrait : MonoBehaviour {
+
+    //~ MonoBehaviour ---------------------------------------------------------
+    void Start() {
+    }
+
+    void Update() {
+    }
+}

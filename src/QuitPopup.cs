@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class QuitPopup : BanditsBehaviour {
+   
+
+    //~ Handlers --------------------------------------------------------------
+    private void HandleClick() {
+        Application.Quit();
+    }
+}

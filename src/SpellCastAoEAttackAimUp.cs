@@ -1,0 +1,23 @@
+public class SpellCastAoEAttackAimUp : SpellCast
+{
+    public SpellCastAoEAttackAimUp()
+    {
+    }
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "buffCast";
+        targetAnimation = "buffReceive";
+        bool delay = true;
+        foreach (Hero aHero in caster.CurrentTeam.Heroes)
+        {
+            if (aHero.CurrentHealth > 0)
+            {
+                ResultAddBuff(caster, aHero, new EffectAttackUp(), null, true, "buff", "buff", delay ? "sfx_duel_buff" : string.Empty);
+                delay = false;
+                ResultAddBuff(caster, aHero, new EffectAimUp());
+            }
+        }
+        base.Select(caster, target, data);
+    }
+}

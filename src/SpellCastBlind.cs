@@ -1,0 +1,14 @@
+public class SpellCastBlind : SpellCast
+{
+    public SpellCastBlind()
+    {
+    }
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "debuffCast";
+        targetAnimation = "hitDebuff";
+        ResultAddDebuff(caster, target, new EffectBlind(), null, true, "debuff", "buff", "sfx_duel_debuf", true);
+        base.Select(caster, target, data);
+    }
+}

@@ -1,0 +1,15 @@
+public class SpellCastBlindIsolate : SpellCast
+{
+    public SpellCastBlindIsolate()
+    {
+    }
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "debuffCast";
+        targetAnimation = "hitDebuff";
+        ResultAddDebuff(caster, target, new EffectBlind(), null, true, "debuff", "buff", "sfx_duel_debuf", true);
+        ResultAddDebuff(caster, target, new EffectIsolate(), null, true, "debuff", "buff", "sfx_duel_debuf", true);
+        base.Select(caster, target, data);
+    }
+}

@@ -1,0 +1,6 @@
+public class SpellCastCleanseAllSelf : SpellCastCleanseAll
+{
+    public SpellCastCleanseAllSelf()
+    {
+    }
+}

@@ -1,0 +1,13 @@
+public class SpellCastDefenseDown : SpellCast
+{
+    #region implemented abstract members of SpellCast
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "debuffCast";
+        targetAnimation = "hitDebuff";
+        ResultAddDebuff(caster, target, new EffectDefenseDown(), null, true, "debuff", "buff", "sfx_duel_debuf", true);
+
+        base.Select(caster, target, data);
+    }
+    #endregion
+}

@@ -1,0 +1,15 @@
+public class SpellCastHyperStealth : SpellCast
+{
+    #region implemented abstract members of SpellCast
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "buffCast";
+        targetAnimation = "buffReceive";
+        ResultAddBuff(caster, target, new EffectHyper(), null, true, "buff", "buff", "sfx_duel_buff");
+        ResultAddBuff(caster, target, new EffectStealth(), null, true, "buff", "buff", "sfx_duel_buff");
+
+        base.Select(caster, target, data);
+    }
+    #endregion
+}

@@ -1,0 +1,14 @@
+public class SpellCastLullaby : SpellCast
+{
+    #region implemented abstract members of SpellCast
+
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "buffCast";
+        targetAnimation = "hitSleep";
+        ResultAddBuff(caster, target, new EffectHoTSleep(), null, true, "buff", "buff", "sfx_duel_buff");
+
+        base.Select(caster, target, data);
+    }
+    #endregion
+}

@@ -1,0 +1,13 @@
+public class SpellCastReflect : SpellCast
+{
+    #region implemented abstract members of SpellCast
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        castAnimation = "buffCast";
+        targetAnimation = "buffReceive";
+        ResultAddBuff(caster, target, new EffectReflect(), null, true, "buff", "buff", "sfx_duel_buff");
+
+        base.Select(caster, target, data);
+    }
+    #endregion
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+public class SpellCastSpeedUp : SpellCast
+{
+    public SpellCastSpeedUp() : base()
+    {
+    }
+    
+    #region Action Functions
+    
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        this.castAnimation = "buffCast";
+        this.targetAnimation = "buffReceive";
+
+        this.ResultAddBuff(caster, target, new EffectSpeedUp(), null, true, "buff", "buff", "sfx_duel_buff");
+        
+        base.Select(caster, target, data);
+    }
+    #endregion
+}

@@ -1,0 +1,8 @@
+public class SpellMeleeDamageBlind : SpellMeleeDamage
+{
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        ResultAddDebuff(caster, target, new EffectBlind(), null, true, "debuff", "buff", "sfx_duel_debuf");
+        base.Select(caster, target, data);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Linq;
+
+public class SpellShootDamageRandomTarget : SpellShootDamage
+{
+    public override void Select(Hero caster, Hero target, CharacterDataManager.SpellData data)
+    {
+        target = SelectRandomOpponent(caster, data);
+        base.Select(caster, target, data);
+    }
+}

@@ -1,0 +1,4 @@
+public class TickInfo
+{
+    public BaseEffect Effect;
+}

@@ -1,0 +1,7 @@
+public class TokenBar : ResourceBar
+{
+    private void Start()
+    {
+        Setup(BanditsSingleton<ResourceDataManager>.Instance.TokenID);
+    }
+}

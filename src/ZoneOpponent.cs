@@ -1,0 +1,6 @@
+using UnityEngine;
+using Pathfinding;
+
+public class ZoneOpponent : ZoneCharacterOld
+{
+}
