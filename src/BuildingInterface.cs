@@ -1,6 +1,4 @@
 using UnityEngine;
-using HoloToolkit.UI;
-using BanditsLibrary;
 using Holoville.HOTween;
 using TMPro;
 using I2.Loc;

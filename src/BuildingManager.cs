@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BanditsLibrary;
 
 public class BuildingManager : BanditsSceneSingleton<BuildingManager>
 {

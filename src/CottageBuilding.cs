@@ -1,9 +1,6 @@
 using UnityEngine;
-using HoloToolkit.UI;
 using TMPro;
 using Holoville.HOTween;
-using HoloToolkit.Unity;
-using BanditsLibrary;
 
 public class CottageBuilding : ResourceGeneratorBuilding
 {

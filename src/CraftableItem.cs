@@ -1,6 +1,5 @@
 using System;
 using I2.Loc;
-using LitJson;
 using TMPro;
 using UnityEngine;
 

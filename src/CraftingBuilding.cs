@@ -1,7 +1,5 @@
 using UnityEngine;
-using HoloToolkit.UI;
 using Holoville.HOTween;
-using BanditsLibrary;
 
 public abstract class CraftingBuilding : Building
 {

@@ -1,5 +1,3 @@
-using S13CTR;
-using S13Data;
 using Spine;
 using System.Collections.Generic;
 using UnityEngine;

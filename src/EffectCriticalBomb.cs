@@ -1,4 +1,3 @@
-using Spine.Unity;
 using Spine;
 using S13Audio;
 

@@ -1,4 +1,3 @@
-using S13Data;
 using UnityEngine;
 
 public class EventItemIcon : BanditsBehaviour

@@ -4,7 +4,6 @@ using System.Linq;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using I2.Loc;
-using Spine.Unity;
 using TMPro;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EVDEVAN;
 using NORBERIO;
 
 public class LinkConfirmPopup : PopupSingleton<LinkConfirmPopup>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EVDEVAN;
 
 public class LinkConflictPopup : PopupSingleton<LinkConflictPopup>
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EVDEVAN;
 
 [ RequireComponent( typeof( Popup ) ) ]
 public class MaxLevelPopup : BanditsBehaviour

@@ -1,4 +1,3 @@
-using S13Core;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Security;
 
-using CyleVia.DropShadow;
 using TMPro;
 
 public class PromotePage : BanditsBehaviour

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Spine;
 using TMPro;
 using Holoville.HOTween;
-using Spine.Unity;
 
 /// <summary>
 /// Region Over layer.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using S13Core;
 using I2.Loc;
 
 public class RepairRoadPopup : WoodPopupSingleton<RepairRoadPopup>

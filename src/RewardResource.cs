@@ -1,9 +1,7 @@
 using UnityEngine;
 using TMPro;
 using Spine;
-using Spine.Unity;
 using Holoville.HOTween;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Region Over Resource.

@@ -3,7 +3,6 @@ using System;
 using System.Security;
 
 using System.Collections.Generic;
-using CyleVia.DropShadow;
 using TMPro;
 
 public class SaloonPage : BanditsBehaviour

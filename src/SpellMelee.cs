@@ -41,7 +41,7 @@ public class SpellMelee : SpellBase
         spellCaster.ChangeAnimation(spellData.IsBasic ? "melee" : "meleeStrong");
         if (!spellData.IsBasic)
         {
-            TalraTor.AudioManager.Instance.PlayAudio("sfx_melee-spell-03");
+            S13Audio.AudioManager.Instance.PlayAudio("sfx_melee-spell-03");
         }
         base.Cast();
     }
@@ -82,7 +82,7 @@ public class SpellMelee : SpellBase
                 var tpars = new TweenParms().AutoKill(true).Prop("position", new Vector3(spellTarget.transform.position.x + spellOffset.x, spellTarget.transform.position.y + spellOffset.y, spellCaster.transform.position.z));
                 var tween = HOTween.To(spellCaster.transform, 0.5f*DuelManager.TimeModifier, tpars);
                 forwardInfo = new TweenInfo(tween, tpars, spellCaster.transform);
-                TalraTor.AudioManager.Instance.PlayAudio("sfx_anim_melee_run");
+                S13Audio.AudioManager.Instance.PlayAudio("sfx_anim_melee_run");
             }
             else
             {
@@ -104,8 +104,8 @@ public class SpellMelee : SpellBase
         }
         else if (e.Data.Name.Equals("hit"))
         {
-            TalraTor.AudioManager.Instance.PlayAudio("sfx_melee_impact");
-            TalraTor.AudioManager.Instance.PlayAudio("sfx_anim_hit");
+            S13Audio.AudioManager.Instance.PlayAudio("sfx_melee_impact");
+            S13Audio.AudioManager.Instance.PlayAudio("sfx_anim_hit");
             OnMeleeComplete();
         }
     }

@@ -1,4 +1,3 @@
-using Torronix.Helpers;
 
 public class SpellMeleeDamageAttackDown : SpellMeleeDamage
 {

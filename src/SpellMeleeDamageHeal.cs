@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Torronix.Helpers;
 
 public class SpellMeleeDamageHeal : SpellMelee
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Torronix.Helpers;
 using UnityEngine;
 
 public class SpellMeleeDamageStealBuff : SpellMeleeDamage

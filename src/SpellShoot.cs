@@ -55,7 +55,7 @@ public class SpellShoot : SpellBase
         if (targets.Count > 1)
         {
             spellCaster.ChangeAnimation("multishotStart");
-            TalraTor.AudioManager.Instance.PlayAudio("sfx_multishot-spell-06");
+            S13Audio.AudioManager.Instance.PlayAudio("sfx_multishot-spell-06");
         }
         else
         {
@@ -70,7 +70,7 @@ public class SpellShoot : SpellBase
             else
             {
                 spellCaster.ChangeAnimation("shootStrong");
-                TalraTor.AudioManager.Instance.PlayAudio("sfx_shoot-spell-04");
+                S13Audio.AudioManager.Instance.PlayAudio("sfx_shoot-spell-04");
             }
             
         }
@@ -142,7 +142,7 @@ public class SpellShoot : SpellBase
                     shotCreated++;
                     currentTotalEventCount++;
                 }
-                TalraTor.AudioManager.Instance.PlayAudio("sfx_pistol_fire");
+                S13Audio.AudioManager.Instance.PlayAudio("sfx_pistol_fire");
             }
             else
             {
@@ -159,7 +159,7 @@ public class SpellShoot : SpellBase
 
         bullets.Remove(bulletObj);
         Destroy(bulletObj);
-        TalraTor.AudioManager.Instance.PlayAudio("sfx_anim_hit");
+        S13Audio.AudioManager.Instance.PlayAudio("sfx_anim_hit");
         OnBulletComplete(target);
     }
 

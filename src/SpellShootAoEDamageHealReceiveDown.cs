@@ -1,4 +1,3 @@
-using Torronix.Helpers;
 
 public class SpellShootAoEDamageHealReceiveDown : SpellShootAoEDamage
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Spine;
 using TMPro;
 using S13Audio;
-using Holoville.HOTween.Plugins;
 using Holoville.HOTween;
 
 public class TownLevel : BanditsSceneSingleton<TownLevel> 

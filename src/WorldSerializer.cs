@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ProMode.Serializer;
-using ProMode;
 using DisableLogging;
 
 [ExecuteInEditMode]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DisableLogging;
 using System;
-using ProMode;
 
 public class ZoneActor : ZoneMapObject
 {

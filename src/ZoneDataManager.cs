@@ -347,7 +347,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
         }
       }
 
-      if (BanditsSingleton<SollenexManager>.Instance.CheckABTestGroup(ab_test_group, "Zones",
+      if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(ab_test_group, "Zones",
           ab_test_variant)) {
         RewardDataManager.RewardData rewardData = null;
         if (!String.IsNullOrEmpty(jp_reward)) {
@@ -450,7 +450,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
         }
       }
 
-      if (BanditsSingleton<SollenexManager>.Instance.CheckABTestGroup(ab_test_group, "Regions",
+      if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(ab_test_group, "Regions",
           ab_test_variant)) {
         ZoneData parentZone = parsedZones.Find(x => x.Zone == zone);
         if (parentZone == null) {
@@ -510,7 +510,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
         }
       }
 
-      if (BanditsSingleton<SollenexManager>.Instance.CheckABTestGroup(ab_test_group, "Masteries",
+      if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(ab_test_group, "Masteries",
           ab_test_variant)) {
         ZoneData parentZone = parsedZones.Find(x => x.Zone == zone);
         if (parentZone == null) {
@@ -573,7 +573,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
         }
       }
 
-      if (BanditsSingleton<SollenexManager>.Instance.CheckABTestGroup(ab_test_group, "Treasures",
+      if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(ab_test_group, "Treasures",
           ab_test_variant)) {
         if (zone == null) {
           continue;

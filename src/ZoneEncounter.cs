@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DisableLogging;
-using HighlightingSystem;
 using HutongGames.PlayMaker;
-using Pathfinding;
 
 public class ZoneEncounter : ZoneActor
 {

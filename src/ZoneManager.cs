@@ -1,7 +1,5 @@
 using UnityEngine;
 using I2.Loc;
-using Pathfinding;
-using HighlightingSystem;
 using DisableLogging;
 using System.Collections.Generic;
 
