@@ -38,7 +38,13 @@ public abstract class BanditsSingleton<T> : BanditsBehaviour where T : BanditsSi
     #endregion
 
     #region Protected Properties
-    protected abstract bool MaintainBanditsSingleton { get; }
+    protected virtual bool MaintainBanditsSingleton
+    {
+        get
+        {
+            return true;
+        }
+    }
     #endregion
 
     #region Lifecycle

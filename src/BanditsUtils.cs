@@ -4,13 +4,14 @@ using I2.Loc;
 using Holoville.HOTween;
 using DisableLogging;
 
-public class BanditsUtils {
+public static class BanditsUtils {
   public const float TapHoldThreshold = 0.35f;
 
   public enum IconType {
     Small,
     Medium,
-    Large
+    Large,
+    Normal
   } // end IconType
 
   public enum RoundType {
@@ -20,7 +21,7 @@ public class BanditsUtils {
     Days
   } // end RoundType
 
-  public static string SuffixForIconType(IconType iconType) {
+  public static string SuffixForIconType(this IconType iconType) {
     switch(iconType) {
     case IconType.Small: return System.String.Empty;
     case IconType.Medium: return "Medium";
@@ -215,7 +216,7 @@ public class BanditsUtils {
     return true;
   } // end ValidEquipmentProfile
 
-  public static string ParseStringParam(string stringToReplace, string paramName, string replacementString) {
+  public static string ParseStringParam(this string stringToReplace, string paramName, string replacementString) {
     return stringToReplace.Replace("@param(" + paramName + ")", replacementString);
   } // end ParseStringParam
 
@@ -271,7 +272,7 @@ public class BanditsUtils {
       1.0f);
   } // end FitIntoBoundingBox
 
-  public static BuildingDataManager.BuildingData FactionToBuilding(CharacterDataManager.Faction faction) {
+  public static BuildingDataManager.BuildingData FactionToBuilding(this CharacterDataManager.Faction faction) {
     foreach(BuildingDataManager.BuildingData buildingData in BanditsSingleton<BuildingDataManager>.Instance.GameBuildings) {
       string buildingFaction = null;
       
@@ -285,7 +286,7 @@ public class BanditsUtils {
     return null;
   } // end FactionToBuilding
 
-  public static BuildingProfile FactionToBuildingProfile(CharacterDataManager.Faction faction) {
+  public static BuildingProfile FactionToBuildingProfile(this CharacterDataManager.Faction faction) {
     switch(faction) {
     case CharacterDataManager.Faction.Warden: return BanditsSingleton<PlayerManager>.Instance.ProfileData.TownProfile.WardenOffice;
     case CharacterDataManager.Faction.Outlaw: return BanditsSingleton<PlayerManager>.Instance.ProfileData.TownProfile.OutlawHideout;

@@ -8,8 +8,6 @@ using NORBERIO.Network;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using S13Audio;
-using NORBERIO.Bandits;
-using NORBERIO.BasicLibs;
 
 public class SceneManager : BanditsSingleton<SceneManager> {
 	public delegate void SceneManagerDelegate();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Spine;
 using Holoville.HOTween;
-using NORBERIO.Bandits;
 
 public class ScreenHighlight : BanditsSceneSingleton<ScreenHighlight> {
 	private const float DefaultDragTime = 1;

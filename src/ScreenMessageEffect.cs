@@ -3,7 +3,6 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using System.Collections.Generic;
 using TMPro;
-using NORBERIO.Bandits;
 
 public class ScreenMessageEffect : BanditsSceneSingleton<ScreenMessageEffect> {
 	private const float PositionDeltaY = 15f;

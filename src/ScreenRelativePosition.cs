@@ -1,5 +1,4 @@
 using UnityEngine;
-using NORBERIO.Bandits;
 
 [ExecuteInEditMode]
 public class ScreenRelativePosition : BanditsBehaviour {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins;
 using S13Audio;
 using TMPro;
 
