@@ -150,7 +150,7 @@ public static class BanditsUtils {
   } // end ConvertToBanditsTime
 
   [System.Obsolete]
-  public static string ConvertToBanditsTime(int numberOfSeconds, bool rounded = false, bool verbose = false) {
+  public static string ConvertToBanditsTime(this int numberOfSeconds, bool rounded = false, bool verbose = false) {
     return ConvertToBanditsTime(numberOfSeconds, RoundType.Days, verbose);
   } // end ConvertToBanditsTime
 
@@ -176,7 +176,7 @@ public static class BanditsUtils {
     return Mathf.RoundToInt((float)parser.Evaluate());
   } // end TimeToGoldConversion
 
-  public static bool ValidHeroProfile(HeroProfile heroProfile) {
+  public static bool ValidHeroProfile(this HeroProfile heroProfile) {
     if(heroProfile == null) {
       return false;
     }

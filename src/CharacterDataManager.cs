@@ -725,11 +725,11 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
         return gameEffects.Find(x => x.Type.ToString() == effectType);
     }
 
-    public BaseCastable CreateSpell(SpellData spellData, Hero caster)
+    public SpellBase CreateSpell(SpellData spellData, Hero caster)
     {
         Assembly assembly = Assembly.GetAssembly(GetType());
         Type spellType = assembly.GetType(spellData.Type.ToString());
-        BaseCastable castable = (BaseCastable)Activator.CreateInstance(spellType);
+        SpellBase castable = (SpellBase)Activator.CreateInstance(spellType);
         castable.SetSpellData(spellData);
         castable.SetCaster(caster);
 
@@ -801,6 +801,10 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
 
         return null;
     }
+
+    public enum CommonSpell { CounterMelee, CounterShoot, HealTrigger, ReviveTrigger }
+
+    public SpellData FindCommonSpell(CommonSpell spell) { return FindCommonSpell(spell.ToString()); }
 
     public SpellData FindCommonSpell(string spellName)
     {

@@ -57,7 +57,7 @@ public class CharacterHead : MonoBehaviour
         }
         tk2dSprite[] array;
         string spriteAlias;
-        if (hero.CurrentTeam.Position == Team.TeamPosition.Player)
+        if (hero.CurrentTeam.Position == TeamPosition.Player)
         {
             array = this.PositionsPlayer;
             spriteAlias = "nextTurnAlly";
@@ -88,7 +88,7 @@ public class CharacterHead : MonoBehaviour
             case 1:
                 return 2;
             case 2:
-                return (hero.CurrentLane != Lane.Front) ? 2 : 1;
+                return (hero.CurrentLane != Hero.Lane.Front) ? 2 : 1;
             case 3:
                 return (int)(hero.CurrentLane + 1);
             case 4:

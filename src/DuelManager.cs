@@ -43,7 +43,7 @@ public class DuelManager : BanditsSceneSingleton<DuelManager> {
     public int DuelStartTime { get; private set; }
     public static int EnergyCapacity { get { return int.MaxValue; } }
 
-    public enum DuelResult { None, MainWin, OpponentWin }
+    public enum DuelResult { None, MainWin, OpponentWin, DuelNotOver = None }
     public DuelResult duelResult { get; private set; }
     
     /*****************************    

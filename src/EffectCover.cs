@@ -52,7 +52,7 @@ public class EffectCover : BaseEffect
         if (CoverTargets.Count > 0)
         {
             // Must set the parent's position instead of the graphics Transform as localPosition is controlled by the parent.
-            spellCaster.transform.parent.position = CoverTargets[0].transform.parent.position + (spellTarget.CurrentTeam.Position == TeamData.TeamPosition.Top ? Offset : -Offset);
+            spellCaster.transform.parent.position = CoverTargets[0].transform.parent.position + (spellTarget.CurrentTeam.Position == TeamPosition.Top ? Offset : -Offset);
         }
     }
 

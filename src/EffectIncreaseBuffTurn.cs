@@ -19,7 +19,7 @@ public class EffectIncreaseBuffTurn : BaseEffect
 		if ( effect.EffectData != null )
 		{
 			// Effect type?
-			if ( effect.EffectData.Change == CharacterDataManager.EffectData.EffectChangeType.Buff )
+			if ( effect.EffectData.Change == CharacterDataManager.Change.Buff )
 			{
 				// Increase duration
 				effect.TotalDuration += (int)spellData.GetParam( CharacterDataManager.SpellParam.count );

@@ -11,10 +11,10 @@ public class EquipmentProfile
 
     public EquipmentProfile() {}
 
-    public EquipmentProfile(int id, ulong uniqueID)
+    public EquipmentProfile(int id, ulong uniqueId)
     {
         ID = id;
-        UniqueID = uniqueID;
+        UniqueID = uniqueId;
     }
 
     public int EquID

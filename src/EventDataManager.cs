@@ -30,7 +30,7 @@ public class EventDataManager : DataManager<EventDataManager> {
 
 	private List<ChapterData> parsedChapters;
 
-	public enum ChapterType {Campaign, PvP};
+	public enum ChapterType {Campaign, PvP, RaidBoss = Campaign, Event = Campaign, Zone = Campaign, Golf = Campaign};
 
 	public class EventData {
 

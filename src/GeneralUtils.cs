@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Text;
 using Holoville.HOTween;
@@ -83,7 +81,7 @@ public static class GeneralUtils
         }
     }
 
-    public static void ToggleCollider(GameObject gameObject, bool enabled, bool recursive = false)
+    public static void ToggleCollider(this GameObject gameObject, bool enabled, bool recursive = false)
     {
         Collider[] colliders = recursive ? gameObject.GetComponentsInChildren<Collider>(true) : gameObject.GetComponents<Collider>();
 
@@ -93,7 +91,7 @@ public static class GeneralUtils
         }
     }
 
-    public static void ToggleRenderer(GameObject gameObject, bool enabled)
+    public static void ToggleRenderer(this GameObject gameObject, bool enabled)
     {
         foreach (Renderer renderer in gameObject.GetComponentsInChildren<Renderer>(true))
         {
@@ -257,16 +255,9 @@ public static class GeneralUtils
         }
     }
 
-    public static T Clone<T>(T source)
+    public static T Clone<T>(T source) where T : new()
     {
-        using (MemoryStream stream = new MemoryStream())
-        {
-            BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(stream, source);
-            stream.Position = 0;
-
-            return (T)formatter.Deserialize(stream);
-        }
+        return ProfileSerializer.Clone(source);
     }
     #endregion
 

@@ -35,7 +35,8 @@ public class Hero : Actor
 		Middle,
 		Right,
 		Extra,
-		None
+		None,
+		Front
 	}
 	
 	public class HealthModifierData

@@ -369,14 +369,16 @@ public class MarketDataManager : BanditsSingleton<MarketDataManager>
     public enum Type
     {
 		Basic,
-        OneTime
+        OneTime,
+        InAppPurchase = Basic
     }
 
     public enum Activation
     {
 		Always,
 		Level,
-        Time
+        Time,
+        Permanent = Always
     }
 
     public class BanditsProduct : PurchaseManager.InAppProduct

@@ -30,7 +30,7 @@ public abstract class RegionPopup<T> : PopupSingleton<T> where T : RegionPopup<T
                 // Check if the current chapter of an event takes priority
                 var currentMapData = BanditsSingleton<EventDataManager>.Instance.CurrentChapter;
                 var playerRegion = BanditsSingleton<ZoneDataManager>.Instance.FindRegion(BanditsSingleton<PlayerManager>.Instance.ProfileData.RegionProgress.RegionID);
-                if (currentMapData != null && currentMapData.Type == ChapterType.Zone && currentMapData.ZoneData == playerRegion.Zone)
+                if (currentMapData != null && currentMapData.Type == EventDataManager.ChapterType.Zone && currentMapData.ZoneData == playerRegion.Zone)
                 {
                     return true;
                 }
@@ -51,7 +51,7 @@ public abstract class RegionPopup<T> : PopupSingleton<T> where T : RegionPopup<T
                 // Check if the current chapter of an event takes priority
                 var currentMapData = BanditsSingleton<EventDataManager>.Instance.CurrentChapter;
                 var playerRegion = BanditsSingleton<ZoneDataManager>.Instance.FindRegion(BanditsSingleton<PlayerManager>.Instance.ProfileData.RegionProgress.RegionID);
-                if (currentMapData != null && currentMapData.Type == ChapterType.Zone && currentMapData.ZoneData == playerRegion.Zone)
+                if (currentMapData != null && currentMapData.Type == EventDataManager.ChapterType.Zone && currentMapData.ZoneData == playerRegion.Zone)
                 {
                     return false;
                 }

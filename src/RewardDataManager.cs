@@ -524,6 +524,7 @@ public class RewardDataManager : DataManager<RewardDataManager> {
         Mount,
         Bonus,
         ResourcePercentage,
-        None
+        None,
+        Coin
     }
 }

@@ -13,7 +13,7 @@ public class SocialProfile
 
     public SocialProfile() {}
 
-    public SocialProfile(string iD)
+    public SocialProfile(string id)
     {
         ID = id;
     }

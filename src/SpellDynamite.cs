@@ -81,7 +81,7 @@ public class SpellDynamite : SpellBase
                 this.dynamite.transform.localPosition = this.spellCaster.transform.position + new Vector3(handBone.WorldX, handBone.WorldY, -520f);
 
                 Vector3 dest = Vector3.zero;
-                if (this.spellCaster.CurrentTeam.Position == Team.TeamPosition.Opponent)
+                if (this.spellCaster.CurrentTeam.Position == TeamPosition.Opponent)
                 {
                     dest = DuelManager.OpponentTeamPosition;
                 }

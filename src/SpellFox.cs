@@ -135,7 +135,7 @@ public class SpellFox : SpellBase
         Tweener tweener = HOTween.To(this.Fox.transform, SpellFox.foxReturnInterval * DuelManager.TimeModifier, param);
         this.backwardInfo = new TweenInfo(tweener, param, this.Fox.transform);
 
-        if (this.spellCaster.CurrentTeam.Position == Team.TeamPosition.Opponent)
+        if (this.spellCaster.CurrentTeam.Position == TeamPosition.Opponent)
         {
             this.Fox.FaceDirection(Actor.Direction.Left);
             this.Fox.transform.SetLocalZ(0.1f);

@@ -92,7 +92,7 @@ public class SpellMelee : SpellBase
                 var pars = new TweenParms().Prop("position", basePosition).AutoKill(true).OnComplete(OnMoveComplete);
                 var mytween = HOTween.To(spellCaster.transform, 0.5f*DuelManager.TimeModifier, pars);
                 backwardInfo = new TweenInfo(mytween, pars, spellCaster.transform);
-                if (spellCaster.CurrentTeam.Position == Team.TeamPosition.Left)
+                if (spellCaster.CurrentTeam.Position == TeamPosition.Left)
                 {
                     spellCaster.FaceDirection(Actor.Direction.Left);
                 }
@@ -114,7 +114,7 @@ public class SpellMelee : SpellBase
     {
         backwardInfo = null;
         HOTween.Kill(spellCaster.transform);
-        if (spellCaster.CurrentTeam.Position == Team.TeamPosition.Left)
+        if (spellCaster.CurrentTeam.Position == TeamPosition.Left)
         {
             spellCaster.FaceDirection(Actor.Direction.Right);
         }

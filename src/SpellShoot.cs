@@ -158,7 +158,7 @@ public class SpellShoot : SpellBase
         var bulletObj = (GameObject)((object[]) callbackData.parms)[1];
 
         bullets.Remove(bulletObj);
-        Destroy(bulletObj);
+        GameObject.Destroy(bulletObj);
         S13Audio.AudioManager.Instance.PlayAudio("sfx_anim_hit");
         OnBulletComplete(target);
     }

@@ -132,7 +132,7 @@ public class SpellStealItem : SpellBase
 
 				backwardInfo = new TweenInfo(tweener, parms, spellCaster.transform);
 
-				if (spellCaster.CurrentTeam.Position == Team.TeamPosition.Left)
+				if (spellCaster.CurrentTeam.Position == TeamPosition.Left)
 				{
 					spellCaster.FaceDirection(Actor.Direction.Left);
 				}
@@ -157,7 +157,7 @@ public class SpellStealItem : SpellBase
 
 		HOTween.Kill(spellCaster.transform);
 
-		if (spellCaster.CurrentTeam.Position == Team.TeamPosition.Left)
+		if (spellCaster.CurrentTeam.Position == TeamPosition.Left)
 		{
 			spellCaster.FaceDirection(Actor.Direction.Right);
 		}

@@ -57,7 +57,7 @@ public class SpellTeleport : SpellBase
 			{
 				firstStart = true;
 				
-				spellCaster.transform.parent.position = spellTarget.transform.parent.position + (spellTarget.CurrentTeam.Position == Team.TeamPosition.Left ? Offset : -Offset);
+				spellCaster.transform.parent.position = spellTarget.transform.parent.position + (spellTarget.CurrentTeam.Position == TeamPosition.Left ? Offset : -Offset);
 			}
 			else
 			{

@@ -8,7 +8,8 @@ public class StatusBar : MonoBehaviour
         Add,
         Remove,
         Modify,
-        Miss
+        Miss,
+        Status
     }
 
     public abstract class Action

@@ -11,7 +11,9 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
     Silver,
     Gold,
     Champion,
-    All
+    All,
+    Standard = Bronze,
+    None = Bronze
   };
 
   public enum Treasure {

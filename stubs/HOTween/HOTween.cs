@@ -24,7 +24,7 @@ namespace Holoville.HOTween.Core
         internal TweenDelegate.TweenCallbackWParms onStartW, onUpdateW, onCompleteW, onStepCompleteW;
         internal object[] startParms, updateParms, completeParms, stepParms;
         internal float delay;
-        internal int loops = 1;
+        internal int loopCount = 1;
         internal LoopType loopType = LoopType.Restart;
         internal bool autoKill = true;
         internal bool paused;
@@ -43,6 +43,7 @@ namespace Holoville.HOTween.Core
         public float fullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
         public float position { get { return elapsedTime; } }
         public int completedLoopsCount { get { return completedLoops; } }
+        public int loops { get { return loopCount; } set { loopCount = value; } }
 
         public void Play() { paused = false; }
         public void Pause() { paused = true; }
@@ -208,7 +209,7 @@ namespace Holoville.HOTween
         public T Delay(float delay) { this.delay = delay; return (T)this; }
         public T Loops(int loops) { this.loops = loops; return (T)this; }
         public T Loops(int loops, LoopType loopType) { this.loops = loops; this.loopType = loopType; return (T)this; }
-        public T AutoKill(bool active) { autoKill = active; return (T)this; }
+        public T AutoKill(bool autoKillOnComplete) { autoKill = autoKillOnComplete; return (T)this; }
         public T UpdateType(UpdateType updateType) { return (T)this; }
         public T TimeScale(float timeScale) { return (T)this; }
         public T Id(string id) { return (T)this; }
@@ -225,7 +226,7 @@ namespace Holoville.HOTween
         internal void ApplyTo(ABSTweenComponent tween)
         {
             tween.delay = delay;
-            tween.loops = loops == 0 ? 1 : loops;
+            tween.loopCount = loops == 0 ? 1 : loops;
             tween.loopType = loopType;
             tween.autoKill = autoKill && loops >= 0;
             tween.onStart = onStart;

@@ -28,9 +28,9 @@ namespace NORBERIO.Advertising
             RewardedVideosReady = true;
         }
 
-        public bool CanShowRewardedVideo()
+        public bool CanShowRewardedVideo
         {
-            return RewardedVideosReady;
+            get { return RewardedVideosReady; }
         }
 
         public void ShowInterstitial()

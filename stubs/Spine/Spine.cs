@@ -314,6 +314,8 @@ namespace Spine
 
 public class SkeletonDataAsset : ScriptableObject
 {
+    public List<tk2dSpriteCollectionData> spriteCollections = new List<tk2dSpriteCollectionData>();
+
     private Spine.SkeletonData data;
 
     public Spine.SkeletonData GetSkeletonData(bool quiet)

@@ -5,6 +5,17 @@ namespace TMPro
 {
     public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight, Midline }
 
+    public enum TextContainerAnchors { TopLeft, Top, TopRight, Left, Middle, Right, BottomLeft, Bottom, BottomRight, Custom }
+
+    public class TextContainer
+    {
+        public TextContainerAnchors anchorPosition { get; set; } = TextContainerAnchors.Middle;
+        public float width { get; set; } = 20f;
+        public float height { get; set; } = 5f;
+        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
+        public Rect rect { get { return new Rect(-width / 2, -height / 2, width, height); } }
+    }
+
     public class TMP_TextInfo
     {
         public int characterCount;
@@ -29,6 +40,8 @@ namespace TMPro
         public TextAlignmentOptions alignment { get; set; }
         public bool enableWordWrapping { get; set; }
         public int maxVisibleCharacters { get; set; } = 99999;
+        public int MaxVisibleCharacters { get { return maxVisibleCharacters; } set { maxVisibleCharacters = value; } }
+        public TextContainer textContainer { get; } = new TextContainer();
 
         public Material fontMaterial
         {

@@ -102,6 +102,7 @@ namespace UnityEngine
         }
 
         public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+        public void Normalize() { this = normalized; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -285,6 +286,10 @@ namespace UnityEngine
     public struct Rect
     {
         public float x, y, width, height;
+
+        public Rect(Rect source) : this(source.x, source.y, source.width, source.height)
+        {
+        }
 
         public Rect(float x, float y, float width, float height)
         {

@@ -192,6 +192,11 @@ namespace UnityEngine
         {
             return new RaycastHit[0];
         }
+
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
+        {
+            return RaycastAll(new Ray(origin, direction));
+        }
     }
 
     public class Camera : Behaviour
@@ -232,6 +237,12 @@ namespace UnityEngine
             float pixelsPerUnit = Screen.height / (orthographicSize * 2f);
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) * pixelsPerUnit + Screen.width / 2f, (p.y - c.y) * pixelsPerUnit + Screen.height / 2f, p.z - c.z);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 s = WorldToScreenPoint(p);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 p)

@@ -364,7 +364,8 @@ namespace UnityEngine
         public static bool ready { get { return true; } }
         public static bool CleanCache() { cached.Clear(); return true; }
         public static bool IsVersionCached(string url, int version) { return cached.Contains(url + "#" + version); }
-        internal static void MarkCached(string url, int version) { cached.Add(url + "#" + version); }
+        public static bool IsVersionCached(string url, Hash128 hash) { return cached.Contains(url + "#" + hash); }
+        internal static void MarkCached(string url, object version) { cached.Add(url + "#" + version); }
     }
 
     public class AssetBundleManifest : Object
@@ -442,9 +443,23 @@ namespace UnityEngine
             return www;
         }
 
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
+        {
+            return LoadFromCacheOrDownload(url, hash, 0);
+        }
+
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc)
         {
-            return LoadFromCacheOrDownload(url, 0);
+            WWW www = new WWW(url);
+            if (www.error == null)
+            {
+                Caching.MarkCached(url, hash);
+                if (www.assetBundle == null)
+                {
+                    www.assetBundle = new AssetBundle { name = Path.GetFileName(url) };
+                }
+            }
+            return www;
         }
 
         public string url { get; private set; }

@@ -62,6 +62,10 @@ public static class tk2dSystem
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
+    public enum Anchor { LowerLeft, LowerCenter, LowerRight, MiddleLeft, MiddleCenter, MiddleRight, UpperLeft, UpperCenter, UpperRight }
+
+    public event Action<tk2dBaseSprite> SpriteChanged;
+
     [SerializeField]
     private tk2dSpriteCollectionData collection;
     [SerializeField]
@@ -80,7 +84,7 @@ public class tk2dBaseSprite : MonoBehaviour
     public int spriteId
     {
         get { return _spriteId; }
-        set { _spriteId = value; }
+        set { SetSprite(value); }
     }
 
     public string SpriteName
@@ -117,6 +121,7 @@ public class tk2dBaseSprite : MonoBehaviour
     public void SetSprite(int newSpriteId)
     {
         _spriteId = newSpriteId;
+        SpriteChanged?.Invoke(this);
     }
 
     public bool SetSprite(string spriteName)
@@ -126,14 +131,14 @@ public class tk2dBaseSprite : MonoBehaviour
             collection = new GameObject("Collection").AddComponent<tk2dSpriteCollectionData>();
             collection.gameObject.SetActive(false);
         }
-        _spriteId = collection.GetSpriteIdByName(spriteName);
+        SetSprite(collection.GetSpriteIdByName(spriteName));
         return true;
     }
 
     public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
     {
         collection = newCollection;
-        _spriteId = newSpriteId;
+        SetSprite(newSpriteId);
     }
 
     public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)

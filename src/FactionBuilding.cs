@@ -1,0 +1,11 @@
+/// <summary>
+/// A building that trains the heroes of one faction.
+/// </summary>
+public abstract class FactionBuilding : Building
+{
+    #region Properties
+
+    public abstract CharacterDataManager.Faction Faction { get; }
+
+    #endregion
+}

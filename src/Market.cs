@@ -1,0 +1,117 @@
+using UnityEngine;
+
+/// <summary>
+/// The market (shop) menu: gold (in-app products), resources for gold, and heroes to hire.
+/// </summary>
+public class Market : BanditsBehaviour
+{
+    #region Public Enums
+    public enum Page
+    {
+        Gold,
+        Resources,
+        Heroes,
+    }
+    #endregion
+
+    #region Public Members
+    public GameObject GoldPage;
+    public GameObject ResourcesPage;
+    public HeroesPage HeroesPage;
+    #endregion
+
+    #region Public Properties
+    public Page CurrentPage { get; private set; }
+
+    public int FocusedResourceID { get; private set; }
+
+    public bool IsOpen { get; private set; }
+    #endregion
+
+    #region Public Methods
+    public void OpenMenu()
+    {
+        IsOpen = true;
+        gameObject.SetActive(true);
+        ShowPage(CurrentPage);
+    }
+
+    public void CloseMenu()
+    {
+        IsOpen = false;
+        gameObject.SetActive(false);
+    }
+
+    public void OpenGoldPage()
+    {
+        ShowPage(Page.Gold);
+    }
+
+    public void OpenResourcesPage()
+    {
+        ShowPage(Page.Resources);
+    }
+
+    public void OpenHeroesPage()
+    {
+        ShowPage(Page.Heroes);
+    }
+
+    /// <summary>
+    /// Shows the resources page with the given resource's products in view.
+    /// </summary>
+    public void MoveToResource(int resourceID)
+    {
+        FocusedResourceID = resourceID;
+        ShowPage(Page.Resources);
+    }
+
+    /// <summary>
+    /// Buys a resource product: its price in gold is paid, and the product's share of the storage is added.
+    /// </summary>
+    public bool PurchaseResource(MarketDataManager.ResourceProduct product)
+    {
+        ResourceDataManager.ResourceData resource = product.ResourceData;
+        int amount = resource.HasCapacity ? Mathf.CeilToInt(resource.Capacity * product.Amount / 100f) : product.Amount;
+        int price = BanditsSingleton<ResourceDataManager>.Instance.ResourceToGoldConversion(resource, amount);
+        int goldID = BanditsSingleton<ResourceDataManager>.Instance.GoldID;
+
+        if (BanditsSingleton<PlayerManager>.Instance.FindResourceQuantity(goldID) < price)
+        {
+            BanditsSingleton<MoreGoldPopup>.Instance.OpenWoodPopup();
+            return false;
+        }
+
+        PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Purchase Resource", "Market", PlayerManager.TransactionRecord.AcquireType.Bought, true);
+        BanditsSingleton<PlayerManager>.Instance.AddResource(goldID, -price, record, "Market");
+        BanditsSingleton<PlayerManager>.Instance.AddResource(resource.ID, amount, record, "Market", OverflowType.Inbox);
+        BanditsSingleton<PlayerManager>.Instance.Save();
+
+        return true;
+    }
+    #endregion
+
+    #region Private Methods
+    private void ShowPage(Page page)
+    {
+        CurrentPage = page;
+
+        if (GoldPage != null)
+        {
+            GoldPage.SetActive(page == Page.Gold);
+        }
+        if (ResourcesPage != null)
+        {
+            ResourcesPage.SetActive(page == Page.Resources);
+        }
+        if (HeroesPage != null)
+        {
+            HeroesPage.gameObject.SetActive(page == Page.Heroes);
+            if (page == Page.Heroes)
+            {
+                HeroesPage.SetData();
+            }
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Which side of its target a tooltip opens on.
+/// </summary>
+public enum TooltipDirection
+{
+    Up,
+    Down,
+    Left,
+    Right,
+}
