@@ -125,6 +125,25 @@ public class Actor : BanditsBehaviour
         }
     }
 
+    /// <summary>
+    /// Puts an attachment (a held item) in a slot of the character's skeleton.
+    /// </summary>
+    public void ChangeCharacterAttachment(string slotName, string attachmentName)
+    {
+        if (CharacterAnimation == null)
+        {
+            return;
+        }
+
+        foreach (SkeletonAnimation skeleton in new[] { CharacterAnimation.FrontAnimation, CharacterAnimation.BackAnimation })
+        {
+            if (skeleton != null && skeleton.skeleton != null)
+            {
+                skeleton.skeleton.SetAttachment(slotName, attachmentName);
+            }
+        }
+    }
+
     public void ChangeCharacterSkin(string skin)
     {
         if (CharacterAnimation != null)

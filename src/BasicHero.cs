@@ -28,7 +28,7 @@ public class BasicHero : BanditsBehaviour
         CharacterDataManager.HeroData heroData = BanditsSingleton<CharacterDataManager>.Instance.FindHero(profile.HeroClass, profile.HeroTier);
         if (Name != null && heroData != null)
         {
-            Name.text = heroData.ClassData.LocalizedName;
+            Name.text = heroData.ClassData.Character.LocalizedName;
         }
     }
 }

@@ -73,7 +73,7 @@ public class SpellDynamite : SpellBase
 
             if (heroes.Count > 0)
             {
-                EffectInfo dynInfo = new EffectInfo(this.spellCaster, "dynamiteExplode", "buff");
+                EffectInfo dynInfo = new EffectInfo(this.spellCaster, "dynamiteExplode", "buff", string.Empty);
                 this.dynamite = this.CreateEffect(dynInfo, true);
                 
                 Bone handBone = this.spellCaster.CharacterAnimation.CurrentAnimation.skeleton.FindSlot("handheld").Bone;

@@ -276,7 +276,7 @@ public class SpellStealItem : SpellBase
 		{
 			BanditsSingleton<ZoneManager>.Instance.AddTreasureReward(treasureReward.TreasureType);
 		}
-		else if (treasureReward.RewardData.RewardType == RewardManager.Type.Resource)
+		else if (treasureReward.RewardData.RewardType == RewardDataManager.RewardType.Resource)
 		{
 			PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Receive Reward", "Duel", PlayerManager.TransactionRecord.AcquireType.Earned);
 			treasureReward.RewardData.DeliverReward(record, "Duel Treasure");

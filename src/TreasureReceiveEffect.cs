@@ -238,7 +238,7 @@ public class TreasureReceiveEffect : BanditsSceneSingleton<TreasureReceiveEffect
 			GeneralUtils.TweenAlpha(RewardTwo.gameObject, 0f, FadeOutDuration);
 			GeneralUtils.TweenAlpha(BannerAnimation.gameObject, 0f, FadeOutDuration);
 			GeneralUtils.TweenAlpha(Button.gameObject, 0.01f, FadeOutDuration);
-			GeneralUtils.TweenAlpha(Backdrop.gameObject, 0f, FadeOutDuration, true, new TweenParms().OnComplete(delegate
+			GeneralUtils.TweenAlpha(Backdrop.gameObject, 0f, FadeOutDuration, true, new TweenParms().OnComplete(delegate()
 			{
 				CameraDrag.Instance.EnableInput--;
 				gameObject.SetActive(false);

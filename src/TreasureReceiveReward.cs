@@ -77,7 +77,7 @@ public class TreasureReceiveReward : BanditsBehaviour
 		HOTween.Kill(transform);
 
 		HOTween.To(transform, TweenTime, new TweenParms().AutoKill(true).Ease(EaseType.EaseOutExpo).Prop("localPosition",
-																										  new Vector3(0, transform.localPosition.y, transform.localPosition.z)).OnComplete(delegate
+																										  new Vector3(0, transform.localPosition.y, transform.localPosition.z)).OnComplete(delegate()
 		{
 			onTweenComplete();
 		}));

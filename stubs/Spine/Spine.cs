@@ -88,6 +88,7 @@ namespace Spine
 
         public Bone Bone { get; private set; }
         public float A { get; set; } = 1f;
+        public string Attachment { get; set; }
     }
 
     /// <summary>The blank placeholder skeleton's data: animations with lengths and events, skins by name.</summary>
@@ -170,6 +171,7 @@ namespace Spine
         public bool FlipX { get; set; }
 
         public void SetSkin(string skinName) { Skin = Data.FindSkin(skinName); }
+        public void SetAttachment(string slotName, string attachmentName) { FindSlot(slotName).Attachment = attachmentName; }
         public void SetSkin(Skin skin) { Skin = skin; }
         public void SetToSetupPose() { }
         public void SetBonesToSetupPose() { }

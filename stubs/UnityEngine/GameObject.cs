@@ -435,8 +435,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
             MethodInfo m = Host.FindMethod(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+            co.MethodName = methodName;
+            return co;
         }
 
         public void StopCoroutine(IEnumerator routine)

@@ -428,6 +428,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) { return Press(text); }
         public static bool Button(Rect position, string text, GUIStyle style) { return Press(text); }
         public static void Box(Rect position, string text) { Drawn.Add(text); }
+        public static void Box(Rect position, string text, GUIStyle style) { Drawn.Add(text); }
         public static void Label(Rect position, string text) { Drawn.Add(text); }
         public static void Label(Rect position, string text, GUIStyle style) { Drawn.Add(text); }
         public static string TextField(Rect position, string text) { return text; }
