@@ -24,3 +24,27 @@ public class DataTests
         Assert.Equal(new[] { "Common" }, manager.FindValidation("Rarities"));
     }
 }
+
+public class CharacterDataTests
+{
+    [Fact]
+    public void HeroesAreReadWithTheirTiersSpellsAndStats()
+    {
+        GameData.ParseCharacters();
+        CharacterDataManager characters = CharacterDataManager.Instance;
+
+        CharacterDataManager.HeroData thief = characters.FindHero("Thief", CharacterDataManager.Tier.Novice);
+        Assert.Equal("ThiefNovice", thief.Name);
+        Assert.Equal(CharacterDataManager.Faction.Outlaw, thief.ClassData.Faction);
+        Assert.Equal(CharacterDataManager.SpellType.SpellMeleeDamage, thief.Spells[0].Type);
+        Assert.Contains(thief.Spells, x => x.CardEntry != null && x.CardEntry.Name == "Ambush");
+
+        HeroProfile profile = new HeroProfile() { HeroClass = "Thief", HeroTier = CharacterDataManager.Tier.Novice, HeroLevel = 1 };
+        Assert.Equal(200, thief.Health(profile));
+        profile.HeroLevel = 11;
+        Assert.Equal(400, thief.Health(profile));
+
+        Assert.Equal(CharacterDataManager.SpellType.SpellCastHeal, characters.FindCommonSpell(CharacterDataManager.CommonSpell.HealTrigger).Type);
+        Assert.DoesNotContain(characters.PlayableClasses(), x => x.Character.Name == "Bandit");
+    }
+}

@@ -813,7 +813,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour mb in ActiveBehaviours())
                 {
-                    Call(mb, "OnLevelWasLoaded", SceneIndex(name));
+                    Invoke(mb, "OnLevelWasLoaded", SceneIndex(name), true);
                 }
             }
         }
