@@ -698,6 +698,14 @@ public class GameInitialization : BanditsSingleton<GameInitialization>
         }
         else { return false; }
 
+        // Obstacle Data
+        string obstacleData;
+        if (ParseServerData(out obstacleData, serverGameData, "Obstacles.csv"))
+        {
+            ObstacleDataManager.Instance.ParseServer(obstacleData);
+        }
+        else { return false; }
+
         // If we made it to here, it is okay to complete initialization
         return true;
     }
@@ -850,6 +858,11 @@ public class GameInitialization : BanditsSingleton<GameInitialization>
         // Event Data
         {
             EventDataManager.Instance.ParseServer(new List<string>() { EventDataManager.Instance.Events.text, EventDataManager.Instance.Chapters.text, EventDataManager.Instance.Rewards.text, EventDataManager.Instance.Gachas.text });
+        }
+
+        // Obstacle Data
+        {
+            ObstacleDataManager.Instance.ParseServer(ObstacleDataManager.Instance.ObstacleCSV.text);
         }
     }
 
