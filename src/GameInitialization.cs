@@ -729,6 +729,7 @@ public class GameInitialization : BanditsSingleton<GameInitialization>
     private void LoadLocalData()
     {
         Logger.Log("GameInitialization: Local game data initialization.");
+        LoadLocalLocalization();
 
         // Validation Data
         {

@@ -878,7 +878,7 @@ namespace UnityEngine
             }
             foreach (Component c in components)
             {
-                FillPlaceholders(c, 2);
+                FillPlaceholders(c, 3);
             }
             CreatingAssets = false;
             foreach (GameObject go in created.Where(g => g.transform.parent == null))
@@ -886,7 +886,8 @@ namespace UnityEngine
                 SetAsset(go, false);
                 AddRoot(go);
             }
-            foreach (GameObject go in created)
+            // children wake before their parents, as a loaded scene's objects do
+            foreach (GameObject go in Enumerable.Reverse(created))
             {
                 if (go.activeInHierarchy)
                 {
