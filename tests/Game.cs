@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+using NORBERIO;
+using NORBERIO.Network;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as the start program does: a fresh process state, SplashScene, frames until the town is loaded.
+/// </summary>
+public static class Game
+{
+    public static void NewPlayer()
+    {
+        Host.DataFolder = Path.Combine(Path.GetTempPath(), "bandits-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    public static void Boot(bool editor = false)
+    {
+        Start(editor);
+        if (!Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && tk2dUIManager.Instance != null && tk2dUIManager.Instance.InputEnabled, 60))
+        {
+            throw new TimeoutException("The town did not load: " + string.Join("\n", Host.Errors));
+        }
+    }
+
+    public static void Start(bool editor = false)
+    {
+        Host.Reset();
+        LGSingleton<LGServerCommunication>.Release();
+        typeof(LoadingScreen).GetField("LoadingScreenHack", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Host.IsEditor = editor;
+        Host.IsDebugBuild = editor;
+        typeof(BanditsBehaviour).Assembly.GetTypes();
+        Host.LoadFirstScene("SplashScene");
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections;
+using I2.Loc;
+using NORBERIO.Network;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void ANewPlayerLogsInAndReachesTheTownWithTheDefaultProfile()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+
+        Assert.Equal(GameInitialization.State.Complete, GameInitialization.Instance.CurrentState);
+        Assert.True(LGServerCommunication.Instance.LoggedIn);
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(1, PlayerManager.Instance.ProfileData.TownProfile.TownHall.BuildingRank);
+        Assert.NotNull(BuildingManager.Instance.FindBuilding("TownHall"));
+        Assert.Equal("Copper", ResourceDataManager.Instance.FindResource(1).LocalizedName);
+        Assert.Equal(1, PlayerManager.Instance.ProfileData.SessionCount);
+    }
+
+    [Fact]
+    public void TheEditorStartsFromLocalDataAndTheLocalProfile()
+    {
+        Game.NewPlayer();
+        Game.Boot(editor: true);
+
+        Assert.False(LGServerCommunication.Instance.LoggedIn);
+        Assert.NotNull(ScriptLocalization.Get("Town/HeroesPageNumber"));
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
+    }
+
+    [Fact]
+    public void TheProfileIsSavedToTheServerAndComesBackOnTheNextStart()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddResource(1, 120, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.ForceSave();
+        Host.RunFor(1);
+
+        Game.Boot();
+
+        Assert.Equal(620, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(2, PlayerManager.Instance.ProfileData.SessionCount);
+    }
+
+    [Fact]
+    public void CachedGameDataIsUsedAndATamperedCopyFailsTheChecksumAndLogsOut()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Hashtable cached = (Hashtable)JSON.JsonDecode(PlayerPrefs.GetString("game_data"));
+        cached["General.csv"] = cached["Equations.csv"];
+        PlayerPrefs.SetString("game_data", JSON.JsonEncode(cached));
+
+        Game.Start();
+        Host.RunFor(5);
+
+        Assert.NotEqual(GameInitialization.State.Complete, GameInitialization.Instance.CurrentState);
+        Assert.StartsWith("There was an error accessing your account", ErrorPopup.Instance.CurrentMessage);
+        Assert.NotEqual("TownScene", Host.LoadedLevelName);
+    }
+}
