@@ -33,16 +33,18 @@ public class StartTests
     }
 
     [Fact]
-    public void TheProfileIsSavedToTheServerAndComesBackOnTheNextStart()
+    public void AnUpgradedBuildingSavedToTheServerIsStillUpgradedOnTheNextStart()
     {
         Game.NewPlayer();
         Game.Boot();
         PlayerManager.Instance.AddResource(1, 120, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.ProfileData.TownProfile.Cottage.BuildingRank = 2;
         PlayerManager.Instance.ForceSave();
         Host.RunFor(1);
 
         Game.Boot();
 
+        Assert.Equal(2, (int)BuildingManager.Instance.FindBuilding("Cottage").UpgradeData.Rank);
         Assert.Equal(620, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Equal(2, PlayerManager.Instance.ProfileData.SessionCount);
     }
