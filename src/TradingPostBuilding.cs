@@ -4,12 +4,14 @@ public class TradingPostBuilding : Building
 {
     #region Properties
 
+    private BuildingProfile profile;
+
     public override BuildingProfile Profile
     {
         get
         {
             // No profile
-            return null;
+            return profile ?? (profile = new BuildingProfile() { BuildingRank = 1 });
         }
     }
 

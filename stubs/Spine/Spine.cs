@@ -332,6 +332,7 @@ public class SkeletonDataAsset : ScriptableObject
 }
 
 /// <summary>Plays the placeholder skeleton: AnimationName starts an animation on track 0.</summary>
+[RequireComponent(typeof(MeshFilter), typeof(MeshRenderer))]
 public class SkeletonAnimation : MonoBehaviour
 {
     public SkeletonDataAsset skeletonDataAsset;
