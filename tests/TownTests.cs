@@ -37,5 +37,76 @@ public class TownTests
         Assert.True(cottage.Profile.BuildingShowBow);
         Tap("Cottage");
         Assert.False(cottage.Profile.BuildingShowBow);
+        Assert.Empty(Host.Errors);
+    }
+
+    private static Building Repair(string buildingType)
+    {
+        Building building = Tap(buildingType);
+        BuildingHUD.Instance.HandleUpgradeClick();
+        Spend<RepairPopup>();
+        return building;
+    }
+
+    [Fact]
+    public void ASecondUpgradeWhileOneRunsOffersToFinishTheFirstForGold()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Building cottage = Repair("Cottage");
+        Tap("House");
+        BuildingHUD.Instance.HandleUpgradeClick();
+
+        Assert.True(FinishPopup.Instance.GetComponent<WoodPopup>().IsOpen);
+        Assert.Same(cottage, FinishPopup.Instance.Building);
+        int cost = FinishPopup.Instance.GoldCost;
+        Assert.True(cost > 0);
+        FinishPopup.Instance.HandleFinishClick();
+
+        Assert.Equal(50 - cost, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Equal(1, cottage.Profile.BuildingRank);
+        Assert.False(cottage.IsWorking);
+    }
+
+    [Fact]
+    public void TheTownHallsRankGatesTheOtherBuildingsUpgrades()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Building cottage = Repair("Cottage");
+        cottage.FinishWork();
+        Tap("Cottage");
+        Tap("House");
+        Tap("Cottage");
+        BuildingHUD.Instance.HandleUpgradeClick();
+
+        Assert.False(UpgradeGeneratorPopup.Instance.GetComponent<UpgradePopup>().IsOpen);
+        Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.False(cottage.IsWorking);
+    }
+
+    [Fact]
+    public void ACottageFillsWithGameTimeAndACollectAddsWhatItHoldsUpToTheStorage()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        ResourceGeneratorBuilding cottage = (ResourceGeneratorBuilding)Repair("Cottage");
+        cottage.FinishWork();
+        Tap("Cottage");
+        Host.RunFor(600);
+
+        Assert.Equal(10, cottage.CurrentResource);
+        Tap("House");
+        Tap("Cottage");
+        Assert.Equal(410, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(0, cottage.CurrentResource);
+
+        PlayerManager.Instance.AddResource(1, 1000, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Host.RunFor(600);
+        Assert.True(cottage.IsFull());
+        cottage.CollectResource();
+        Assert.Equal(1000, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(10, cottage.CurrentResource);
+        Assert.Equal(I2.Loc.ScriptLocalization.Town.StorageFull, cottage.NoticeText.text);
     }
 }
