@@ -109,4 +109,30 @@ public class TownTests
         Assert.Equal(10, cottage.CurrentResource);
         Assert.Equal(I2.Loc.ScriptLocalization.Town.StorageFull, cottage.NoticeText.text);
     }
+
+    [Fact]
+    public void TheWindmillCraftsAPickedRecipeForItsPriceAndTheItemIsCollected()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        CraftingBuilding windmill = (CraftingBuilding)Repair("Windmill");
+        windmill.FinishWork();
+        Tap("Windmill");
+        Tap("Cottage");
+        Tap("Windmill");
+        BuildingHUD.Instance.HandleEnterClick();
+        CraftingHUD.Instance.Craftables[0].SendMessage("HandleClick");
+
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+        Assert.Equal(250, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(1, windmill.CraftingProfile.BuildingCraftingID[0]);
+        windmill.Controller.Close();
+        Host.RunFor(61);
+
+        Assert.Equal(new[] { 1 }, windmill.CraftingProfile.BuildingFinishID);
+        Tap("Cottage");
+        Tap("Windmill");
+        Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(7));
+        Assert.Empty(windmill.CraftingProfile.BuildingFinishID);
+    }
 }
