@@ -135,4 +135,36 @@ public class TownTests
         Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(7));
         Assert.Empty(windmill.CraftingProfile.BuildingFinishID);
     }
+
+    [Fact]
+    public void TheMerchantsDailyStockIsKeptSoldAndRenewed()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Repair("TravelingMerchant").FinishWork();
+        Tap("TravelingMerchant");
+        Tap("Cottage");
+        Tap("TravelingMerchant");
+        BuildingHUD.Instance.HandleEnterClick();
+        TravelingMerchantProfile store = PlayerManager.Instance.ProfileData.TownProfile.TravelingMerchant;
+        long nextSale = store.StoreNextSaleTime;
+
+        Assert.Equal(3, store.StoreInventoryEx.Count);
+        Assert.True(nextSale > new System.DateTime(1970, 1, 1).AddSeconds(GameManager.Instance.CurrentTime).Ticks);
+        int copper = PlayerManager.Instance.FindResourceQuantity(1), gold = PlayerManager.Instance.FindResourceQuantity(4);
+        TravelingMerchant.Instance.ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.Single(store.StorePurchasedItems);
+        Assert.True(PlayerManager.Instance.FindResourceQuantity(1) < copper || PlayerManager.Instance.FindResourceQuantity(4) < gold);
+        TravelingMerchant.Instance.CloseMenu();
+        TravelingMerchant.Instance.OpenMenu();
+        Assert.Equal(nextSale, store.StoreNextSaleTime);
+        Assert.Single(store.StorePurchasedItems);
+
+        Host.Skip(86400);
+        Host.RunFrame();
+        Assert.True(store.StoreNextSaleTime > nextSale);
+        Assert.Empty(store.StorePurchasedItems);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
