@@ -167,4 +167,30 @@ public class TownTests
         Assert.Empty(store.StorePurchasedItems);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TheTradingPostBuysEquipmentForCopperAndGivesBackWhatIsNotSold()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddEquipment(new EquipmentProfile(3, 1));
+        PlayerManager.Instance.AddEquipment(new EquipmentProfile(1, 2));
+        Tap("TradingPost");
+        BuildingHUD.Instance.HandleEnterClick();
+        TradingPost tradingPost = TownUIManager.Instance.TradingPostMenu;
+        tradingPost.EquipmentInventory.ShowCharms();
+        tradingPost.EquipmentInventory.itemList[0].DragTo(tradingPost.EquipmentItem);
+
+        Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
+        tradingPost.ActivateForge();
+        Assert.Equal(500 + 20 * 5 * (1 + (int)CharacterDataManager.Rarity.Uncommon), PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
+
+        tradingPost.EquipmentInventory.ShowRings();
+        tradingPost.EquipmentInventory.itemList[0].DragTo(tradingPost.EquipmentItem);
+        Assert.Empty(PlayerManager.Instance.ProfileData.Equipments);
+        tradingPost.CloseMenu();
+        Assert.Equal(1, PlayerManager.Instance.ProfileData.Equipments[0].EquID);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
