@@ -193,4 +193,41 @@ public class TownTests
         Assert.Equal(1, PlayerManager.Instance.ProfileData.Equipments[0].EquID);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TheBankRaisesTheCopperStorageAndTheInnTheHeroCapacity()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        int copperCapacity = ResourceDataManager.Instance.FindResource(1).Capacity;
+        int heroCapacity = BanditsUtils.HeroCapacity;
+
+        Repair("Bank").FinishWork();
+        Assert.Equal(copperCapacity + 500, ResourceDataManager.Instance.FindResource(1).Capacity);
+
+        Tap("Bank");
+        Repair("Inn").FinishWork();
+        Assert.Equal(heroCapacity + 4, BanditsUtils.HeroCapacity);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void ShortOfCopperTheRestIsBoughtWithGoldAndTheRepairThenGoesAhead()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddResource(1, -450, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Building cottage = Repair("Cottage");
+
+        Assert.False(cottage.IsWorking);
+        Assert.True(MoreResourcesPopup.Instance.WoodPopup.IsOpen);
+        MoreResourcesPopup.Instance.SpendButton.SendMessage("ResourcesSpendButtonClick");
+        Assert.Equal(100, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(45, PlayerManager.Instance.FindResourceQuantity(4));
+
+        Spend<RepairPopup>();
+        Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+        Assert.True(cottage.IsWorking);
+    }
 }
