@@ -230,4 +230,26 @@ public class TownTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         Assert.True(cottage.IsWorking);
     }
+
+    [Fact]
+    public void ARoadIsRepairedForCopperAndStaysOpen()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Obstacle rock = GameObject.Find("Obstacles/Rock").GetComponent<Obstacle>();
+        rock.HandleClick();
+        RepairRoadPopup.Instance.Button.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(2);
+
+        Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.True(PlayerManager.Instance.IsObstacleUnlock(rock.ObstacleData));
+        Assert.False(rock.gameObject.activeSelf);
+        PlayerManager.Instance.ForceSave();
+        Host.RunFor(1);
+
+        Game.Boot();
+        Assert.Null(GameObject.Find("Obstacles/Rock"));
+        Assert.NotNull(GameObject.Find("Obstacles/Rubble"));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
