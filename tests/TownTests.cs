@@ -252,4 +252,19 @@ public class TownTests
         Assert.NotNull(GameObject.Find("Obstacles/Rubble"));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void ARewardedVideoAtTheTheaterPaysItsRewardAndFillsTheBar()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        TheaterPopup.Instance.OpenPopup();
+        GameObject.Find("Popups/TheaterPopup/Item1").SendMessage("HandleClick");
+        Host.RunFor(5);
+
+        Assert.Equal(4, PlayerManager.Instance.TheaterBonusesRemaining);
+        Assert.Equal(1, PlayerManager.Instance.TheaterBonusesToGoal);
+        Assert.Equal(600, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }

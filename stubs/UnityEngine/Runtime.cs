@@ -387,7 +387,8 @@ namespace UnityEngine
     {
         internal string folder;
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+        /// <summary>Untyped, a bundle's asset is its prefab: a blank one when the art is missing.</summary>
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(GameObject)); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 
         public Object LoadAsset(string name, Type type)
