@@ -755,6 +755,7 @@ public class TownProfile {
             while(Level < BanditsUtils.TownMaxLevel && XP >= required) {
                 XP -= required;
                 ++Level;
+                required = BanditsUtils.TownXPForLevel(Level);
 				
                 TownDataManager.TownLevelData data = BanditsSingleton<TownDataManager>.Instance.FindTownLevel(Level);
 				if(data == null) {

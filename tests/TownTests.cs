@@ -267,4 +267,21 @@ public class TownTests
         Assert.Equal(600, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TownExperienceRaisesTheLevelAndPaysEachLevelsRewards()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddTownExperience(99);
+        Assert.Equal(1, PlayerManager.Instance.TownLevel);
+
+        PlayerManager.Instance.AddTownExperience(1 + 200 + 30);
+
+        Assert.Equal(3, PlayerManager.Instance.TownLevel);
+        Assert.Equal(30, PlayerManager.Instance.TownXP);
+        Assert.Equal(1000, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Single(PlayerManager.Instance.ProfileData.Inboxes);
+        Assert.Equal(50 + 10 + 10, PlayerManager.Instance.FindResourceQuantity(4));
+    }
 }
