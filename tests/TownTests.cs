@@ -266,6 +266,17 @@ public class TownTests
         Assert.Equal(1, PlayerManager.Instance.TheaterBonusesToGoal);
         Assert.Equal(600, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+
+        PlayerManager.Instance.UseTheaterBonus();
+        PlayerManager.Instance.UseTheaterBonus();
+        PlayerManager.Instance.UseTheaterBonus();
+        TheaterPopup.Instance.OpenPopup();
+        GameObject.Find("Popups/TheaterPopup/Item1").SendMessage("HandleClick");
+        Host.RunFor(5);
+
+        Assert.Equal(0, PlayerManager.Instance.TheaterBonusesToGoal);
+        Assert.Contains(PlayerManager.Instance.ProfileData.Roster, x => x.HeroClass == "Orderly");
+        Assert.True(PlayerManager.Instance.FindFlag("FirstTimeTheaterBar"));
     }
 
     [Fact]
