@@ -126,6 +126,7 @@ public class TownTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         Assert.Equal(250, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Equal(1, windmill.CraftingProfile.BuildingCraftingID[0]);
+        Assert.False(CraftingHUD.Instance.Craftables[0].GetComponent<BaseButton>().Enabled);
         windmill.Controller.Close();
         Host.RunFor(61);
 
@@ -294,5 +295,20 @@ public class TownTests
         Assert.Equal(1000, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Single(PlayerManager.Instance.ProfileData.Inboxes);
         Assert.Equal(50 + 10 + 10, PlayerManager.Instance.FindResourceQuantity(4));
+    }
+
+    [Fact]
+    public void CopperMadeWhileAwayFromTheTownIsCountedFromTheProfileOnReturn()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Repair("Cottage").FinishWork();
+        Tap("Cottage");
+        Host.Skip(600);
+        SceneManager.Instance.TransitionToScene("TownScene");
+        Host.RunUntil(() => tk2dUIManager.Instance != null && tk2dUIManager.Instance.InputEnabled && BuildingManager.Instance.FindBuilding("Cottage") != null, 30);
+
+        Assert.Equal(10, ((ResourceGeneratorBuilding)BuildingManager.Instance.FindBuilding("Cottage")).CurrentResource);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
