@@ -305,6 +305,8 @@ namespace UnityEngine
             }
         }
 
+        private static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
         internal static GameObject CloneHierarchy(GameObject original)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -372,14 +374,28 @@ namespace UnityEngine
             return copy;
         }
 
-        private static void Remap(Component c, Dictionary<Object, Object> map)
+        /// <summary>A serializable class of the game's that Unity keeps inside the component that holds it.</summary>
+        private static bool IsInline(Type type)
         {
-            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            return type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) &&
+                   !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly &&
+                   !typeof(IEnumerable).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null;
+        }
+
+        private static void Remap(object c, Dictionary<Object, Object> map, int depth = 3)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(InstanceFlags | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(c);
-                    if (value is Object o && map.TryGetValue(o, out Object mapped))
+                    if (depth > 0 && value != null && IsInline(value.GetType()) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    {
+                        object copy = MemberwiseCloneMethod.Invoke(value, null);
+                        Remap(copy, map, depth - 1);
+                        f.SetValue(c, copy);
+                    }
+                    else if (value is Object o && map.TryGetValue(o, out Object mapped))
                     {
                         f.SetValue(c, mapped);
                     }
@@ -1097,6 +1113,13 @@ namespace UnityEngine
                         {
                             f.SetValue(target, placeholder);
                         }
+                    }
+                    else if (depth > 0 && IsInline(ft))
+                    {
+                        // a serializable class held inline, as Unity holds it: never null
+                        object inline = Activator.CreateInstance(ft);
+                        FillPlaceholders(inline, depth - 1);
+                        f.SetValue(target, inline);
                     }
                 }
             }
