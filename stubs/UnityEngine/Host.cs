@@ -961,13 +961,23 @@ namespace UnityEngine
                     continue;
                 }
                 string fieldName = pair.Substring(0, eq).Trim(), value = pair.Substring(eq + 1).Trim();
-                FieldInfo f = FindField(c.GetType(), fieldName);
+                // inline.field sets a field of a serializable class held inline
+                object owner = c;
+                string[] names = fieldName.Split('.');
+                for (int i = 0; i < names.Length - 1 && owner != null; i++)
+                {
+                    FieldInfo inlineField = FindField(owner.GetType(), names[i]);
+                    object inline = inlineField == null ? null : inlineField.GetValue(owner) ?? Activator.CreateInstance(inlineField.FieldType);
+                    inlineField?.SetValue(owner, inline);
+                    owner = inline;
+                }
+                FieldInfo f = owner == null ? null : FindField(owner.GetType(), names[names.Length - 1]);
                 if (f == null)
                 {
                     Debug.LogError("Scene: " + c.GetType().Name + " has no field " + fieldName);
                     continue;
                 }
-                f.SetValue(c, ParseValue(f.FieldType, value, byPath));
+                f.SetValue(owner, ParseValue(f.FieldType, value, byPath));
             }
         }
 
@@ -1095,6 +1105,10 @@ namespace UnityEngine
                     }
                     if (f.GetValue(target) is object existing && !(existing is Object eo && eo == null))
                     {
+                        if (depth > 0 && IsInline(existing.GetType()))
+                        {
+                            FillPlaceholders(existing, depth - 1);
+                        }
                         continue;
                     }
                     Type ft = f.FieldType;
