@@ -196,7 +196,7 @@ public class TownTests
     }
 
     [Fact]
-    public void TheBankRaisesTheCopperStorageAndTheInnTheHeroCapacity()
+    public void StorageBuildingsRaiseTheirResourcesCapacityAndTheInnTheHeroCapacity()
     {
         Game.NewPlayer();
         Game.Boot();
@@ -206,9 +206,17 @@ public class TownTests
         Repair("Bank").FinishWork();
         Assert.Equal(copperCapacity + 500, ResourceDataManager.Instance.FindResource(1).Capacity);
 
+        int waterCapacity = ResourceDataManager.Instance.FindResource(2).Capacity;
+        int essenceCapacity = ResourceDataManager.Instance.FindResource(6).Capacity;
         Tap("Bank");
         Repair("Inn").FinishWork();
         Assert.Equal(heroCapacity + 4, BanditsUtils.HeroCapacity);
+        Tap("Inn");
+        Repair("Fountain").FinishWork();
+        Assert.Equal(waterCapacity + 5, ResourceDataManager.Instance.FindResource(2).Capacity);
+        Tap("Fountain");
+        Repair("Laboratory").FinishWork();
+        Assert.Equal(essenceCapacity + 500, ResourceDataManager.Instance.FindResource(6).Capacity);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
