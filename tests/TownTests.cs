@@ -319,4 +319,26 @@ public class TownTests
         Assert.Equal(10, ((ResourceGeneratorBuilding)BuildingManager.Instance.FindBuilding("Cottage")).CurrentResource);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void AnUpgradedCottageMakesCopperAtItsNewRate()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.TownHall.BuildingRank = 2;
+        ResourceGeneratorBuilding cottage = (ResourceGeneratorBuilding)Repair("Cottage");
+        cottage.FinishWork();
+        Tap("Cottage");
+        Tap("House");
+        Tap("Cottage");
+        BuildingHUD.Instance.HandleUpgradeClick();
+        Spend<UpgradeGeneratorPopup>();
+        cottage.FinishWork();
+
+        Assert.Equal(2, cottage.Profile.BuildingRank);
+        Assert.Equal(100, PlayerManager.Instance.FindResourceQuantity(1));
+        Host.RunFor(300);
+        Assert.Equal(10, cottage.CurrentResource);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
