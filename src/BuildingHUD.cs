@@ -111,33 +111,27 @@ public class BuildingHUD : BanditsSceneSingleton<BuildingHUD>
 
         if (building.Profile.BuildingRank == 0)
         {
-            BanditsSingleton<RepairPopup>.Instance.SetData(next);
-            BanditsSingleton<RepairPopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<RepairPopup>(next);
         }
         else if (building is ResourceGeneratorBuilding)
         {
-            BanditsSingleton<UpgradeGeneratorPopup>.Instance.SetData(next);
-            BanditsSingleton<UpgradeGeneratorPopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<UpgradeGeneratorPopup>(next);
         }
         else if (building is CraftingBuilding)
         {
-            BanditsSingleton<UpgradeCraftingPopup>.Instance.SetData(next);
-            BanditsSingleton<UpgradeCraftingPopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<UpgradeCraftingPopup>(next);
         }
         else if (building is FactionBuilding)
         {
-            BanditsSingleton<UpgradeFactionPopup>.Instance.SetData(next);
-            BanditsSingleton<UpgradeFactionPopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<UpgradeFactionPopup>(next);
         }
         else if (building is LaboratoryBuilding)
         {
-            BanditsSingleton<UpgradeLabPopup>.Instance.SetData(next);
-            BanditsSingleton<UpgradeLabPopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<UpgradeLabPopup>(next);
         }
         else if (building is StorageBuilding)
         {
-            BanditsSingleton<UpgradeStoragePopup>.Instance.SetData(next);
-            BanditsSingleton<UpgradeStoragePopup>.Instance.OpenUpgradePopup();
+            OpenUpgradePopup<UpgradeStoragePopup>(next);
         }
         else
         {
@@ -153,6 +147,14 @@ public class BuildingHUD : BanditsSceneSingleton<BuildingHUD>
             BanditsSingleton<FinishPopup>.Instance.SetData(CurrentBuilding, false);
             BanditsSingleton<FinishPopup>.Instance.OpenWoodPopup();
         }
+    }
+    #endregion
+
+    #region Private Methods
+    private static void OpenUpgradePopup<T>(BuildingDataManager.UpgradeData upgradeData) where T : UpgradePopupSingleton<T>
+    {
+        BanditsSingleton<T>.Instance.SetData(upgradeData);
+        BanditsSingleton<T>.Instance.OpenUpgradePopup();
     }
     #endregion
 }

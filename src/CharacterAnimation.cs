@@ -164,9 +164,17 @@ public class CharacterAnimation : BanditsBehaviour
     #region Private Methods
     private SkeletonAnimation CreateAnimation(string objectName, SkeletonDataAsset data)
     {
+        return CreateAnimation(this, objectName, data, skin, looping, animationName);
+    }
+
+    /// <summary>
+    /// Adds a child that plays the skeleton data with the given skin and animation.
+    /// </summary>
+    internal static SkeletonAnimation CreateAnimation(Component owner, string objectName, SkeletonDataAsset data, string skin, bool looping, string animationName)
+    {
         GameObject animationObject = new GameObject(objectName);
-        animationObject.transform.SetParent(transform, false);
-        animationObject.layer = gameObject.layer;
+        animationObject.transform.SetParent(owner.transform, false);
+        animationObject.layer = owner.gameObject.layer;
 
         SkeletonAnimation skeleton = animationObject.AddComponent<SkeletonAnimation>();
         skeleton.skeletonDataAsset = data;

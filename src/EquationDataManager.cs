@@ -20,24 +20,7 @@ public class EquationDataManager : BanditsSingleton<EquationDataManager>
 
     public void ParseServer(string data)
     {
-        equations = new Dictionary<string, string>();
-
-        List<List<string>> rows = CSVParser.Parse(data);
-        for (int i = 1; i < rows.Count; i++)
-        {
-            List<string> row = rows[i];
-            if (row.Count < 3)
-            {
-                continue;
-            }
-
-            string abTestName = row.Count > 3 ? row[3] : string.Empty;
-            string abTestGroup = row.Count > 4 ? row[4] : string.Empty;
-            if (KongregateManager.Instance.CheckABTestGroup(abTestName, "Equations", abTestGroup))
-            {
-                equations[row[1]] = row[2];
-            }
-        }
+        equations = GeneralDataManager.ParseNamedValues(data, "Equations");
     }
 
     /// <summary>

@@ -20,7 +20,16 @@ public class GeneralDataManager : BanditsSingleton<GeneralDataManager>
 
     public void ParseServer(string data)
     {
-        values = new Dictionary<string, string>();
+        values = ParseNamedValues(data, "General");
+    }
+
+    /// <summary>
+    /// Reads a table of ID, name, value, AB test name and AB test group into name → value, keeping the rows of the
+    /// player's AB test groups.
+    /// </summary>
+    public static Dictionary<string, string> ParseNamedValues(string data, string table)
+    {
+        Dictionary<string, string> namedValues = new Dictionary<string, string>();
 
         List<List<string>> rows = CSVParser.Parse(data);
         for (int i = 1; i < rows.Count; i++)
@@ -33,11 +42,13 @@ public class GeneralDataManager : BanditsSingleton<GeneralDataManager>
 
             string abTestName = row.Count > 3 ? row[3] : string.Empty;
             string abTestGroup = row.Count > 4 ? row[4] : string.Empty;
-            if (KongregateManager.Instance.CheckABTestGroup(abTestName, "General", abTestGroup))
+            if (KongregateManager.Instance.CheckABTestGroup(abTestName, table, abTestGroup))
             {
-                values[row[1]] = row[2];
+                namedValues[row[1]] = row[2];
             }
         }
+
+        return namedValues;
     }
 
     /// <summary>

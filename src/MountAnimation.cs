@@ -152,18 +152,7 @@ public class MountAnimation : BanditsBehaviour
 
     private SkeletonAnimation CreateAnimation(string objectName, SkeletonDataAsset data)
     {
-        GameObject animationObject = new GameObject(objectName);
-        animationObject.transform.SetParent(transform, false);
-        animationObject.layer = gameObject.layer;
-
-        SkeletonAnimation skeleton = animationObject.AddComponent<SkeletonAnimation>();
-        skeleton.skeletonDataAsset = data;
-        skeleton.initialSkinName = skin;
-        skeleton.loop = looping;
-        skeleton.Reset();
-        skeleton.AnimationName = animationName;
-
-        return skeleton;
+        return CharacterAnimation.CreateAnimation(this, objectName, data, skin, looping, animationName);
     }
     #endregion
 }
