@@ -55,16 +55,12 @@ public class ActorSpawner : BanditsSceneSingleton<ActorSpawner>
     /// </summary>
     public Actor SpawnActorWithMapObject(string character, string characterSkin, string mount, string mountSkin, string characterAnimation, string mountAnimation, GameObject parent = null)
     {
-        GameObject holder = new GameObject((character ?? mount ?? "Actor") + "Object");
-        if (parent != null)
-        {
-            holder.transform.SetParent(parent.transform, false);
-        }
-
-        MapObject mapObject = holder.AddComponent<MapObject>();
+        Actor actor = SpawnActor(character, characterSkin, mount, mountSkin, characterAnimation, mountAnimation, parent, null);
+        MapObject mapObject = actor.gameObject.AddComponent<MapObject>();
         mapObject.ObjectType = MapObject.Type.Actor;
+        mapObject.Width = mapObject.Height = 1;
 
-        return SpawnActor(character, characterSkin, mount, mountSkin, characterAnimation, mountAnimation, holder, mapObject);
+        return actor;
     }
     #endregion
 

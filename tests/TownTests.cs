@@ -341,4 +341,25 @@ public class TownTests
         Assert.Equal(10, cottage.CurrentResource);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void VillagersWanderTheRoadsAndTheWeatherStarts()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        MapObject mayor = Object.FindObjectOfType<Actor>().GetComponent<MapObject>();
+        Vector2 spawn = new Vector2(mayor.GridX, mayor.GridY);
+        bool moved = false;
+
+        for (int second = 0; second < 60; ++second)
+        {
+            Assert.True(TileMap.Instance.IsRoadTile(mayor.GridX, mayor.GridY));
+            moved |= new Vector2(mayor.GridX, mayor.GridY) != spawn;
+            Host.RunFor(1);
+        }
+
+        Assert.True(moved);
+        Assert.True(WeatherEffects.Instance.FindEffect("Rain").IsEffectActive);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }

@@ -1112,6 +1112,10 @@ namespace UnityEngine
                         continue;
                     }
                     Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() > 1)
+                    {
+                        continue;
+                    }
                     if (ft.IsArray)
                     {
                         f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));

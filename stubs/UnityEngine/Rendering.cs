@@ -138,8 +138,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
+        public Vector3 size = Vector3.one;
+        public Vector3 center;
     }
 
     public class SphereCollider : Collider
@@ -178,9 +178,33 @@ namespace UnityEngine
 
     public static class Physics
     {
+        /// <summary>Every enabled box collider the ray passes through (boxes are taken unrotated).</summary>
         public static RaycastHit[] RaycastAll(Ray ray)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                Vector3 center = box.transform.TransformPoint(box.center);
+                Vector3 half = Vector3.Scale(box.transform.lossyScale, box.size) * 0.5f;
+                float near = float.MinValue, far = float.MaxValue;
+                for (int i = 0; i < 3 && box.enabled; ++i)
+                {
+                    float low = center[i] - Math.Abs(half[i]), high = center[i] + Math.Abs(half[i]);
+                    if (ray.direction[i] == 0f)
+                    {
+                        far = (ray.origin[i] < low || ray.origin[i] > high) ? float.MinValue : far;
+                        continue;
+                    }
+                    float t1 = (low - ray.origin[i]) / ray.direction[i], t2 = (high - ray.origin[i]) / ray.direction[i];
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (box.enabled && far >= Math.Max(near, 0f))
+                {
+                    hits.Add(new RaycastHit { collider = box, point = ray.origin + ray.direction * Math.Max(near, 0f) });
+                }
+            }
+            return hits.ToArray();
         }
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)

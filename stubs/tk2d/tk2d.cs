@@ -395,14 +395,44 @@ namespace tk2dRuntime.TileMap
     }
 }
 
-/// <summary>A tile map of ints per layer; tile ids map to TileInfo through its data.</summary>
+/// <summary>
+/// A tile map of ints per layer; tile ids map to TileInfo through its data. The scene's tiles come from a text
+/// layout: line y holds the row's cells, separated by spaces, each cell the tile's stringVal ("." for no tile).
+/// </summary>
 public class tk2dTileMap : MonoBehaviour
 {
     public int width = 64;
     public int height = 64;
     public float tileSize = 1f;
+    public TextAsset layout;
     public tk2dRuntime.TileMap.TileInfo[] tileInfo = new tk2dRuntime.TileMap.TileInfo[0];
     private readonly List<tk2dRuntime.TileMap.Layer> layers = new List<tk2dRuntime.TileMap.Layer> { new tk2dRuntime.TileMap.Layer() };
+
+    private void Awake()
+    {
+        if (layout == null)
+        {
+            return;
+        }
+        List<string> kinds = new List<string>();
+        string[] rows = layout.text.Split('\n');
+        for (int y = 0; y < rows.Length; ++y)
+        {
+            string[] cells = rows[y].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int x = 0; x < cells.Length; ++x)
+            {
+                if (cells[x] != ".")
+                {
+                    if (!kinds.Contains(cells[x]))
+                    {
+                        kinds.Add(cells[x]);
+                    }
+                    SetTile(x, y, 0, kinds.IndexOf(cells[x]));
+                }
+            }
+        }
+        tileInfo = kinds.ConvertAll(k => new tk2dRuntime.TileMap.TileInfo { stringVal = k }).ToArray();
+    }
 
     public tk2dRuntime.TileMap.Layer[] Layers
     {
@@ -438,6 +468,6 @@ public class tk2dTileMap : MonoBehaviour
 
     public Vector3 GetTilePosition(int x, int y)
     {
-        return transform.TransformPoint(new Vector3(x * tileSize, y * tileSize, 0));
+        return transform.TransformPoint(new Vector3((x + 0.5f) * tileSize, (y + 0.5f) * tileSize, 0));
     }
 }
