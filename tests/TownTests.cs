@@ -86,6 +86,24 @@ public class TownTests
     }
 
     [Fact]
+    public void TheTownHallUpgradesAtItsTownLevelShowingTheBuildingsItUnlocks()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = 2;
+        Building townHall = Tap("TownHall");
+        BuildingHUD.Instance.HandleUpgradeClick();
+
+        Assert.True(GameObject.Find("Popups/NewBuildingPopup/Box8").activeSelf);
+        GameObject.Find("Popups/NewBuildingPopup/upgradeButton").SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(601);
+
+        Assert.Equal(2, townHall.Profile.BuildingRank);
+        Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void ACottageFillsWithGameTimeAndACollectAddsWhatItHoldsUpToTheStorage()
     {
         Game.NewPlayer();

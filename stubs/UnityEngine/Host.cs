@@ -961,11 +961,20 @@ namespace UnityEngine
                     continue;
                 }
                 string fieldName = pair.Substring(0, eq).Trim(), value = pair.Substring(eq + 1).Trim();
-                // inline.field sets a field of a serializable class held inline
+                // inline.field sets a field of a serializable class held inline; list.2.field, of a list's third
                 object owner = c;
                 string[] names = fieldName.Split('.');
                 for (int i = 0; i < names.Length - 1 && owner != null; i++)
                 {
+                    if (owner is IList held && int.TryParse(names[i], out int index))
+                    {
+                        while (held.Count <= index)
+                        {
+                            held.Add(Activator.CreateInstance(held.GetType().GetGenericArguments()[0]));
+                        }
+                        owner = held[index];
+                        continue;
+                    }
                     FieldInfo inlineField = FindField(owner.GetType(), names[i]);
                     object inline = inlineField == null ? null : inlineField.GetValue(owner) ?? Activator.CreateInstance(inlineField.FieldType);
                     inlineField?.SetValue(owner, inline);
