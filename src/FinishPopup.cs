@@ -49,7 +49,7 @@ public class FinishPopup : WoodPopupSingleton<FinishPopup>
         if (!BanditsSingleton<GameManager>.Instance.FreeGoldCosts && BanditsSingleton<PlayerManager>.Instance.FindResourceQuantity(goldID) < cost)
         {
             CloseWoodPopup();
-            BanditsSingleton<MoreGoldPopup>.Instance.OpenWoodPopup();
+            BanditsSingleton<MoreGoldPopup>.Instance.OpenPopup(cost);
             return;
         }
 

@@ -69,6 +69,40 @@ public class TownTests
     }
 
     [Fact]
+    public void ShortOfGoldToFinishTheMoreGoldPopupLeadsToTheMarket()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Repair("Cottage");
+        PlayerManager.Instance.SetResource(4, 0, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Tap("House");
+        BuildingHUD.Instance.HandleUpgradeClick();
+        FinishPopup.Instance.HandleFinishClick();
+
+        Assert.True(MoreGoldPopup.Instance.WoodPopup.IsOpen);
+        MoreGoldPopup.Instance.MarketButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFrame();
+
+        Assert.True(TownUIManager.Instance.MarketMenu.IsOpen);
+        Assert.False(MoreGoldPopup.Instance.WoodPopup.IsOpen);
+    }
+
+    [Fact]
+    public void ACostAboveTheStorageSaysTheStorageIsTooSmall()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.TownHall.BuildingRank = 2;
+        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = 3;
+        Tap("TownHall");
+        BuildingHUD.Instance.HandleUpgradeClick();
+        GameObject.Find("Popups/NewBuildingPopup/upgradeButton").SendMessage("ResourcesSpendButtonClick");
+
+        Assert.True(NotEnoughStoragePopup.Instance.WoodPopup.IsOpen);
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
+    }
+
+    [Fact]
     public void TheTownHallsRankGatesTheOtherBuildingsUpgrades()
     {
         Game.NewPlayer();
