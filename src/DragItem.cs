@@ -52,6 +52,7 @@ public class DragItem : DragRegion
 
     #region Private Members
     private bool allowDrag = true;
+    private bool isEnabled = true;
     private Vector3 restPosition;
     #endregion
 
@@ -90,7 +91,7 @@ public class DragItem : DragRegion
     #region Public Methods
     public virtual void RefreshState()
     {
-        bool enable = Data.IsEnable && Data.AllowEnable;
+        bool enable = isEnabled && Data.AllowEnable;
         ToggleEnabled(enable);
 
         tk2dUIDragItem dragItem = GetComponent<tk2dUIDragItem>();
@@ -102,7 +103,7 @@ public class DragItem : DragRegion
 
     public void SetEnabled(bool enable)
     {
-        Data.IsEnable = enable;
+        isEnabled = enable;
         RefreshState();
     }
 
@@ -117,7 +118,7 @@ public class DragItem : DragRegion
     /// </summary>
     public void DragTo(DragRegion target)
     {
-        if (!allowDrag || !Data.IsEnable)
+        if (!allowDrag || !isEnabled)
         {
             return;
         }

@@ -273,6 +273,7 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
     public void HandleProfileLoaded()
     {
         ProfileLoaded = true;
+        enableSave = true;
         ProfileData.SessionCount++;
         UpdateCapacity();
     }

@@ -363,8 +363,9 @@ namespace UnityEngine
 
         public static bool ready { get { return true; } }
         public static bool CleanCache() { cached.Clear(); return true; }
-        public static bool IsVersionCached(string url, int version) { return cached.Contains(url + "#" + version); }
-        public static bool IsVersionCached(string url, Hash128 hash) { return cached.Contains(url + "#" + hash); }
+        // a bundle on the local disk is at hand as soon as it is asked for
+        public static bool IsVersionCached(string url, int version) { return url.StartsWith("file://") || cached.Contains(url + "#" + version); }
+        public static bool IsVersionCached(string url, Hash128 hash) { return url.StartsWith("file://") || cached.Contains(url + "#" + hash); }
         internal static void MarkCached(string url, object version) { cached.Add(url + "#" + version); }
     }
 
