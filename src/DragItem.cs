@@ -91,14 +91,8 @@ public class DragItem : DragRegion
     #region Public Methods
     public virtual void RefreshState()
     {
-        bool enable = isEnabled && Data.AllowEnable;
-        ToggleEnabled(enable);
-
-        tk2dUIDragItem dragItem = GetComponent<tk2dUIDragItem>();
-        if (dragItem != null)
-        {
-            dragItem.enabled = enable && allowDrag;
-        }
+        ToggleEnabled(isEnabled && Data.AllowEnable);
+        ToggleDragComponent();
     }
 
     public void SetEnabled(bool enable)
@@ -110,7 +104,7 @@ public class DragItem : DragRegion
     public void ToggleAllowDrag(bool allow)
     {
         allowDrag = allow;
-        RefreshState();
+        ToggleDragComponent();
     }
 
     /// <summary>
@@ -164,6 +158,17 @@ public class DragItem : DragRegion
         Data.IsDragging = false;
         Collision = null;
         transform.localPosition = restPosition;
+    }
+    #endregion
+
+    #region Private Methods
+    private void ToggleDragComponent()
+    {
+        tk2dUIDragItem dragItem = GetComponent<tk2dUIDragItem>();
+        if (dragItem != null)
+        {
+            dragItem.enabled = isEnabled && Data.AllowEnable && allowDrag;
+        }
     }
     #endregion
 }

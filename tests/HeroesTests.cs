@@ -69,4 +69,32 @@ public class HeroesTests
         Assert.False(PlayerManager.Instance.IsRegionInProgress());
         Assert.Same(heroes[1], PlayerManager.Instance.ProfileData.Attackers[1]);
     }
+
+    private static EquipmentDragItem Equipment(EquipmentTab tab, EquipmentProfile equipment)
+    {
+        return tab.Inventory.itemList.Find(x => x.gameObject.activeSelf && x.EquipmentData.Profile == equipment);
+    }
+
+    [Fact]
+    public void AnItemDraggedOnItsSlotIsWornOnlyByAHeroOfItsFactionAndLevel()
+    {
+        HeroProfile[] heroes = BootWithHeroes("Thief");
+        PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
+        EquipmentProfile ring = PlayerManager.Instance.AddEquipment(1, record, "Test");
+        EquipmentProfile charm = PlayerManager.Instance.AddEquipment(3, record, "Test");
+        Heroes.Instance.DataPanel.heroPage.LoadEquipTab();
+        EquipmentTab tab = Heroes.Instance.DataPanel.heroPage.EquipTab;
+
+        Equipment(tab, ring).DragTo(tab.RingSlot);
+        Assert.True(tab.AddPopup.IsOpen);
+        tab.AddPopup.SendMessage("HandleConfirmClick");
+
+        Assert.Same(ring, heroes[0].Ring);
+        Assert.DoesNotContain(ring, PlayerManager.Instance.ProfileData.Equipments);
+        tab.Inventory.ShowCharms();
+        Equipment(tab, charm).DragTo(tab.CharmSlot);
+        Assert.False(tab.AddPopup.IsOpen);
+        Assert.False(BanditsUtils.ValidEquipmentProfile(heroes[0].Charm));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
