@@ -97,6 +97,7 @@ public class HeroPage : BanditsBehaviour
                 if (InfoTab != null)
                 {
                     InfoTab.SetData(Profile);
+                    InfoTab.RefreshData();
                 }
                 break;
             case Tab.Ability:

@@ -97,4 +97,25 @@ public class HeroesTests
         Assert.False(BanditsUtils.ValidEquipmentProfile(heroes[0].Charm));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void BoostingPaysEssenceForTheRestOfTheLevelAndACappedHeroOpensMaxLevel()
+    {
+        HeroProfile[] heroes = BootWithHeroes("Thief");
+        int essence = ResourceDataManager.Instance.EssenceID;
+        PlayerManager.Instance.SetResource(essence, 100, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Heroes.Instance.DataPanel.heroPage.LoadInfoTab();
+        InfoTab info = Heroes.Instance.DataPanel.heroPage.InfoTab;
+        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(3);
+
+        Assert.Equal(2, heroes[0].HeroLevel);
+        Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
+        heroes[0].HeroLevel = heroes[0].MaxLevel;
+        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.True(info.MaxLevelPopup.GetComponent<Popup>().Opened);
+        Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
