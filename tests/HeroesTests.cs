@@ -118,4 +118,31 @@ public class HeroesTests
         Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlots()
+    {
+        HeroProfile[] heroes = BootWithHeroes("Thief");
+        int essence = ResourceDataManager.Instance.EssenceID;
+        PlayerManager.Instance.SetResource(essence, 100, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
+        AbilityTab tab = Heroes.Instance.DataPanel.heroPage.AbilityTab;
+        tab.HealthTraining.SendMessage("HandleTrainingClick");
+
+        Assert.True(tab.TrainingErrorPopup.IsOpen);
+        tab.TrainingErrorPopup.ClosePopup();
+        PlayerManager.Instance.ProfileData.TownProfile.OutlawHideout.BuildingRank = 1;
+        PlayerManager.Instance.UpdateCapacity();
+        Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
+        tab.HealthTraining.SendMessage("HandleTrainingClick");
+        Host.RunFrame();
+        tab.TrainingPopup.SpendButton.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.Equal(1, heroes[0].HeroTrainingHealth);
+        Assert.Equal(80, PlayerManager.Instance.FindResourceQuantity(essence));
+        tab.HealthTraining.SendMessage("HandleTrainingClick");
+        Assert.True(tab.TrainingErrorPopup.IsOpen);
+        Assert.False(tab.TrainingPopup.IsOpen);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
