@@ -98,12 +98,18 @@ public class HeroesTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
+    private static int GiveEssence(int amount)
+    {
+        int essence = ResourceDataManager.Instance.EssenceID;
+        PlayerManager.Instance.SetResource(essence, amount, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        return essence;
+    }
+
     [Fact]
     public void BoostingPaysEssenceForTheRestOfTheLevelAndACappedHeroOpensMaxLevel()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
-        int essence = ResourceDataManager.Instance.EssenceID;
-        PlayerManager.Instance.SetResource(essence, 100, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        int essence = GiveEssence(100);
         Heroes.Instance.DataPanel.heroPage.LoadInfoTab();
         InfoTab info = Heroes.Instance.DataPanel.heroPage.InfoTab;
         info.BoostButton.SendMessage("ResourcesSpendButtonClick");
@@ -123,8 +129,7 @@ public class HeroesTests
     public void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlots()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
-        int essence = ResourceDataManager.Instance.EssenceID;
-        PlayerManager.Instance.SetResource(essence, 100, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        int essence = GiveEssence(100);
         Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
         AbilityTab tab = Heroes.Instance.DataPanel.heroPage.AbilityTab;
         tab.HealthTraining.SendMessage("HandleTrainingClick");
