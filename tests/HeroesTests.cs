@@ -150,4 +150,29 @@ public class HeroesTests
         Assert.False(tab.TrainingPopup.IsOpen);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void PromotingFromThePromoteLevelConsumesADuplicateAndEssence()
+    {
+        HeroProfile[] heroes = BootWithHeroes("Deputy", "Deputy");
+        int essence = GiveEssence(500);
+        PromotePage page = Heroes.Instance.DataPanel.promotePage;
+        Item(heroes[0]).DragTo(null);
+        Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Item(heroes[1]).DragTo(page.RecipeOne.SelectItem);
+
+        Assert.False(page.PromoteButton.Enabled);
+        heroes[0].HeroLevel = heroes[0].PromoteLevel;
+        Heroes.Instance.DataPanel.ClosePromotePage();
+        Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Item(heroes[1]).DragTo(page.RecipeOne.SelectItem);
+        Assert.True(page.PromoteButton.Enabled);
+        page.PromoteButton.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(3);
+
+        Assert.Equal(CharacterDataManager.Tier.Adept, heroes[0].HeroTier);
+        Assert.DoesNotContain(heroes[1], PlayerManager.Instance.ProfileData.Roster);
+        Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(essence));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
