@@ -175,4 +175,20 @@ public class HeroesTests
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void HeroesDraggedIntoTheSaloonAreKeptThereUntilDraggedOut()
+    {
+        HeroProfile[] heroes = BootWithHeroes("Thief", "Orderly");
+        TownUIManager.Instance.OpenSaloonMenu();
+        Host.RunFrame();
+        SaloonPage saloon = Heroes.Instance.DataPanel.SaloonPage;
+        Item(heroes[1]).DragTo(saloon.SlotItems[0].SelectItem);
+
+        Assert.True(PlayerManager.Instance.IsInSaloon(heroes[1]));
+        Assert.False(PlayerManager.Instance.IsInSaloon(heroes[0]));
+        saloon.SlotItems[0].SelectItem.DragTo(null);
+        Assert.False(PlayerManager.Instance.IsInSaloon(heroes[1]));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
