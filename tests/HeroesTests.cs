@@ -191,4 +191,21 @@ public class HeroesTests
         Assert.False(PlayerManager.Instance.IsInSaloon(heroes[1]));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void AMountDroppedOnTheTeamsMountIsEquippedAndDraggedOffIsRemoved()
+    {
+        BootWithHeroes("Thief");
+        PlayerManager.Instance.AddMount(1, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        Heroes.Instance.SwitchToMountMenu();
+        Host.RunFrame();
+        MountSelectionPanel panel = Heroes.Instance.MountPanel;
+        MountDragItem mount = Array.Find(panel.GetComponentsInChildren<MountDragItem>(), x => x != panel.teamMount && x.MountData.MountData != null);
+        mount.DragTo(panel.teamMount);
+
+        Assert.Equal(1, PlayerManager.Instance.EquipMount);
+        panel.teamMount.DragTo(null);
+        Assert.Equal(0, PlayerManager.Instance.EquipMount);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
