@@ -208,4 +208,18 @@ public class HeroesTests
         Assert.Equal(0, PlayerManager.Instance.EquipMount);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TheInfoTabShowsTheAbilitiesOfEachTierLockingThoseAboveTheHeros()
+    {
+        BootWithHeroes("Deputy");
+        InfoTab info = Heroes.Instance.DataPanel.heroPage.InfoTab;
+        AbilityBox[] boxes = Array.FindAll(info.GetComponentsInChildren<AbilityBox>(), x => x.Spell != null);
+        AbilityBox stun = Array.Find(boxes, x => x.Spell.Name == "Stun");
+
+        Assert.False(Array.Find(boxes, x => x.Spell.Name == "Volley").Locked);
+        Assert.True(stun.Locked);
+        stun.GetComponent<tk2dUIItem>().SimulateDown();
+        Assert.Equal("Stun", info.transform.Find("selectedAbilityName").GetComponent<TMPro.TextMeshPro>().text);
+    }
 }
