@@ -78,7 +78,7 @@ public class Market : BanditsBehaviour
 
         if (BanditsSingleton<PlayerManager>.Instance.FindResourceQuantity(goldID) < price)
         {
-            BanditsSingleton<MoreGoldPopup>.Instance.OpenWoodPopup();
+            BanditsSingleton<MoreGoldPopup>.Instance.OpenPopup(price);
             return false;
         }
 

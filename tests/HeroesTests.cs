@@ -222,4 +222,29 @@ public class HeroesTests
         stun.GetComponent<tk2dUIItem>().SimulateDown();
         Assert.Equal("Stun", info.transform.Find("selectedAbilityName").GetComponent<TMPro.TextMeshPro>().text);
     }
+
+    [Fact]
+    public void HiringAtTheMarketPaysTheProductsPriceForAHeroOfADrawnRarityRevealedInTheSaloon()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.SetResource(4, 150, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        TownUIManager.Instance.OpenHireMenu();
+        Host.RunFrame();
+        HeroItem hire = TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire");
+        hire.Button.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.Equal(50, PlayerManager.Instance.FindResourceQuantity(4));
+        HeroProfile hero = Assert.Single(PlayerManager.Instance.ProfileData.Roster);
+        Assert.NotEqual(CharacterDataManager.Rarity.Epic, CharacterDataManager.Instance.FindClass(hero.HeroClass).Rarity);
+        Assert.True(HeroSummon.Instance.gameObject.activeSelf);
+        Host.RunFor(3);
+        HeroSummon.Instance.SendMessage("HandleSaloonDoorsClick");
+        Host.RunFor(5);
+        HeroSummon.Instance.DoneButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+
+        Assert.False(HeroSummon.Instance.gameObject.activeSelf);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }

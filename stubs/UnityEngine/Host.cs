@@ -363,6 +363,7 @@ namespace UnityEngine
                     continue;
                 }
                 Component cc = (Component)c.ShallowCopy();
+                ResetDelegates(cc);
                 cc.gameObjectRef = copy;
                 copy.components.Add(cc);
                 map[c] = cc;
@@ -372,6 +373,23 @@ namespace UnityEngine
                 CloneNode(child.gameObject, ct, map);
             }
             return copy;
+        }
+
+        /// <summary>C# events and delegates are not serialized: a copy starts with those of a new component.</summary>
+        private static void ResetDelegates(Component c)
+        {
+            Component fresh = null;
+            for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(InstanceFlags | BindingFlags.DeclaredOnly))
+                {
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    {
+                        fresh = fresh ?? (Component)Activator.CreateInstance(c.GetType(), true);
+                        f.SetValue(c, f.GetValue(fresh));
+                    }
+                }
+            }
         }
 
         /// <summary>A serializable class of the game's that Unity keeps inside the component that holds it.</summary>
