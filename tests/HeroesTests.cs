@@ -247,4 +247,26 @@ public class HeroesTests
         Assert.False(HeroSummon.Instance.gameObject.activeSelf);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void TheLaboratoryTurnsHeroesDroppedOnItsSlotsIntoEssenceForCopper()
+    {
+        BootWithHeroes("Thief", "Orderly");
+        PlayerManager.Instance.ProfileData.TownProfile.Laboratory.BuildingRank = 1;
+        PlayerManager.Instance.UpdateCapacity();
+        TownUIManager.Instance.OpenBoostMenu();
+        Host.RunFrame();
+        BoostPage page = Heroes.Instance.DataPanel.boostPage;
+        HeroProfile selected = Heroes.Instance.DataPanel.currentSelection.Profile;
+        HeroProfile booster = PlayerManager.Instance.ProfileData.Roster[0] == selected ? PlayerManager.Instance.ProfileData.Roster[1] : PlayerManager.Instance.ProfileData.Roster[0];
+        Item(selected).DragTo(page.BoosterItems[0].selectItem);
+        Item(booster).DragTo(page.BoosterItems[0].selectItem);
+        page.BoostButton.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.Equal(10, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.EssenceID));
+        Assert.Equal(480, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.DoesNotContain(booster, PlayerManager.Instance.ProfileData.Roster);
+        Assert.Contains(selected, PlayerManager.Instance.ProfileData.Roster);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
