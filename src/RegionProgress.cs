@@ -223,7 +223,7 @@ public class RegionProgress
     [SerializeField]
     protected List<HealthState> HealthStates = new List<HealthState>();
     [SerializeField]
-    protected HeroProfile Guest;
+    protected HeroProfile Guest = new HeroProfile();
     #endregion
 
     public RegionProgress() {}
@@ -388,7 +388,7 @@ public class RegionProgress
                 EncounterStates.Clear();
                 CollectedTreasures.Clear();
                 HealthStates.Clear();
-                Guest = null;
+                Guest = new HeroProfile();
             },
         true);
     }

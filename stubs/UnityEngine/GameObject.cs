@@ -104,18 +104,23 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        // the types being added here, so that two components that require each other are each added once
+        private readonly List<Type> adding = new List<Type>();
+
         public Component AddComponent(Type type)
         {
+            adding.Add(type);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                 {
-                    if (t != null && GetComponent(t) == null && !t.IsAbstract)
+                    if (t != null && GetComponent(t) == null && !t.IsAbstract && !adding.Exists(a => t.IsAssignableFrom(a)))
                     {
                         AddComponent(t);
                     }
                 }
             }
+            adding.Remove(type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
@@ -135,6 +140,9 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
+        /// <summary>A blank prefab standing in for missing art: it holds whatever component it is asked for.</summary>
+        internal bool isBlankArt;
+
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
@@ -144,7 +152,7 @@ namespace UnityEngine
                     return c;
                 }
             }
-            return null;
+            return isBlankArt && !type.IsAbstract && typeof(Component).IsAssignableFrom(type) ? AddComponent(type) : null;
         }
 
         public Component GetComponent(string type)

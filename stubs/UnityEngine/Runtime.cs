@@ -347,7 +347,7 @@ namespace UnityEngine
             }
             if (type == typeof(GameObject))
             {
-                return new GameObject(Path.GetFileName(path), false);
+                return new GameObject(Path.GetFileName(path), false) { isBlankArt = true };
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
