@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class DuelTests
+{
+    private static HeroProfile[] StartTownDuel(string duelName, params string[] heroClasses)
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        HeroProfile[] heroes = new HeroProfile[heroClasses.Length];
+        for (int i = 0; i < heroClasses.Length; ++i)
+        {
+            heroes[i] = PlayerManager.Instance.AddHeroRaw(heroClasses[i], CharacterDataManager.Tier.Novice);
+            PlayerManager.Instance.AssignAttacker(heroes[i], i);
+        }
+        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel(duelName, ZoneDataManager.Mastery.All), 0);
+        if (!Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60))
+        {
+            throw new TimeoutException("The duel did not start: " + string.Join("\n", Host.Errors));
+        }
+        UnityEngine.Random.seed = 1000;
+        return heroes;
+    }
+
+    [Fact]
+    public void ATownDuelSetsTheTeamAndTheDuelsOpponentsInTheirLanes()
+    {
+        StartTownDuel("TrainingDuel", "Thief", "Orderly");
+
+        Assert.Equal(new[] { "Thief", "Orderly" }, DuelManager.Instance.mainTeam.Heroes.Select(x => x.HeroClass));
+        Assert.Equal(new[] { "Bandit", "Bandit" }, DuelManager.Instance.opponentTeam.Heroes.Select(x => x.HeroClass));
+        Assert.All(DuelManager.Instance.opponentTeam.Heroes, x => Assert.Equal(1, x.DuelProfile.HeroProfile.HeroLevel));
+        Assert.All(DuelManager.Instance.mainTeam.Heroes, x => Assert.True(x.CurrentHealth == x.MaxHealth && x.MaxHealth > 0));
+        Assert.Equal(int.Parse(GeneralDataManager.Instance.FindValue("EnergyStart")), DuelManager.Instance.mainTeam.Energy);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AutoBattleFightsToTheEndAndAWinPaysExperienceThenReturnsToTown()
+    {
+        HeroProfile[] heroes = StartTownDuel("TrainingDuel", "Thief", "Orderly");
+        int townXP = PlayerManager.Instance.ProfileData.TownProfile.TownXP;
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+
+        Assert.True(DuelManager.Instance.IsAutoBattle);
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        Assert.Equal(DuelManager.DuelResult.MainWin, DuelManager.Instance.duelResult);
+        Assert.All(heroes, x => Assert.Equal(20, x.HeroXP));
+        Assert.Equal(townXP + 10, PlayerManager.Instance.ProfileData.TownProfile.TownXP);
+        DuelOverLayer.Instance.OnReturn();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 30));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    private static Hero WaitForTurn(Team team)
+    {
+        Hero ready = null;
+        DuelManager.Instance.OnHeroReady += hero => ready = hero;
+        Assert.True(Host.RunUntil(() => ready != null && ready.CurrentTeam == team && !DuelManager.Instance.IsBusy(), 120));
+        return ready;
+    }
+
+    [Fact]
+    public void ThePlayersAbilityShowsItsTargetsAndATapCastsItForItsEnergy()
+    {
+        StartTownDuel("TrainingDuel", "Thief");
+        Hero thief = WaitForTurn(DuelManager.Instance.mainTeam);
+        int energy = DuelManager.Instance.mainTeam.Energy;
+        Hero target = DuelManager.Instance.opponentTeam.Heroes.First(x => x.CurrentHealth > 0);
+        int health = target.CurrentHealth;
+        DuelUIManager.Instance.SendMessage("Ability1Clicked");
+
+        Assert.True(target.HeroButton.IsSelectionActive());
+        Assert.False(thief.HeroButton.IsSelectionActive());
+        target.GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.Equal(energy - 2, DuelManager.Instance.mainTeam.Energy);
+        Assert.True(target.CurrentHealth < health);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+}
