@@ -7,6 +7,11 @@ public class DuelTests
 {
     private static HeroProfile[] StartTownDuel(string duelName, params string[] heroClasses)
     {
+        return StartTownDuel(duelName, ZoneDataManager.Mastery.All, heroClasses);
+    }
+
+    private static HeroProfile[] StartTownDuel(string duelName, ZoneDataManager.Mastery mastery, params string[] heroClasses)
+    {
         Game.NewPlayer();
         Game.Boot();
         HeroProfile[] heroes = new HeroProfile[heroClasses.Length];
@@ -15,7 +20,7 @@ public class DuelTests
             heroes[i] = PlayerManager.Instance.AddHeroRaw(heroClasses[i], CharacterDataManager.Tier.Novice);
             PlayerManager.Instance.AssignAttacker(heroes[i], i);
         }
-        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel(duelName, ZoneDataManager.Mastery.All), 0);
+        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel(duelName, mastery), 0);
         if (!Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60))
         {
             throw new TimeoutException("The duel did not start: " + string.Join("\n", Host.Errors));
@@ -79,5 +84,38 @@ public class DuelTests
         Assert.Equal(energy - 2, DuelManager.Instance.mainTeam.Energy);
         Assert.True(target.CurrentHealth < health);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AFirstLossOffersASecondWindWhoseItemRevivesTheTeamAndTheNextLossEndsTheDuel()
+    {
+        StartTownDuel("BanditAmbush", ZoneDataManager.Mastery.Silver, "Thief");
+        int secondWind = ItemDataManager.Instance.SecondWindID;
+        PlayerManager.Instance.AddItem(secondWind, 1, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test", OverflowType.Inbox, true);
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+
+        Assert.True(Host.RunUntil(() => SecondWindPopup.Instance.Popup.Opened, 600));
+        GameObject.Find("Popups/SecondWindPopup/Background/Content/Anchor/YesButton").SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(5);
+
+        Assert.Equal(0, PlayerManager.Instance.FindItemQuantity(secondWind));
+        Assert.All(DuelManager.Instance.mainTeam.Heroes, x => Assert.Equal(x.MaxHealth, x.CurrentHealth));
+        Assert.Equal(DuelManager.DuelResult.None, DuelManager.Instance.duelResult);
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        Assert.False(DuelOverLayer.Instance.PlayerWin);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void SurrenderEndsTheDuelAsALoss()
+    {
+        StartTownDuel("TrainingDuel", "Thief");
+        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
+        GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.True(DuelOverLayer.Instance.IsShown);
+        Assert.False(DuelOverLayer.Instance.PlayerWin);
+        Assert.False(DuelManager.Instance.IsAutoBattle);
     }
 }
