@@ -118,4 +118,78 @@ public class DuelTests
         Assert.False(DuelOverLayer.Instance.PlayerWin);
         Assert.False(DuelManager.Instance.IsAutoBattle);
     }
+
+    [Fact]
+    public void ADuelBetweenTheShippedHeroesRunsEachSpellFamilyToTheEnd()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        string[] team = { "Thief", "Orderly", "Deputy" };
+        for (int i = 0; i < team.Length; ++i)
+        {
+            PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw(team[i], CharacterDataManager.Tier.Adept), i);
+        }
+        PlayerManager.Instance.EquipMount = 1;
+        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("MegafootLair", ZoneDataManager.Mastery.All), 0);
+        Assert.True(Host.RunUntil(() => DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        UnityEngine.Random.seed = 1000;
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+
+        Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult != DuelManager.DuelResult.None, 900));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AStunnedHeroSkipsItsTurnAndTheStunWearsOff()
+    {
+        StartTownDuel("TrainingDuel", "Thief");
+        Hero bandit = DuelManager.Instance.opponentTeam.Heroes[0];
+        Hero thief = DuelManager.Instance.mainTeam.Heroes[0];
+        CharacterDataManager.SpellData stun = CharacterDataManager.Instance.FindHero("DeputyAdept").Spells.Find(x => x.Name == "Stun");
+        DuelManager.Instance.AddSpellCast(bandit, thief, stun);
+
+        Assert.True(thief.IsStun());
+        int energy = DuelManager.Instance.mainTeam.Energy;
+        bool selected = false;
+        Hero ready = null;
+        DuelManager.Instance.OnHeroReady += hero => ready = hero;
+        Assert.True(Host.RunUntil(() => ready == thief, 120));
+        selected = DuelUIManager.Instance.abilities[0].Hero == thief && DuelUIManager.Instance.abilities[0].gameObject.activeInHierarchy;
+        Host.RunFor(3);
+
+        Assert.False(thief.IsStun());
+        Assert.False(selected);
+        Assert.Equal(energy, DuelManager.Instance.mainTeam.Energy);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void OnItsTurnTheAICastsOnTheOtherTeam()
+    {
+        StartTownDuel("TrainingDuel", "Thief", "Orderly");
+        Hero acting = null;
+        DuelManager.Instance.OnHeroReady += hero => acting = acting ?? (hero.CurrentTeam == DuelManager.Instance.opponentTeam ? hero : null);
+        int health = DuelManager.Instance.mainTeam.Heroes.Sum(x => x.CurrentHealth);
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+
+        Assert.True(Host.RunUntil(() => acting != null && !DuelManager.Instance.IsBusy(), 120));
+        Assert.True(DuelManager.Instance.mainTeam.Heroes.Sum(x => x.CurrentHealth) < health);
+        Assert.True(acting.CurrentReady < 100);
+    }
+
+    [Fact]
+    public void TiesForTheNextTurnGoToTheMainTeamThenFromTheRightLane()
+    {
+        StartTownDuel("TrainingDuel", "Thief", "Orderly");
+        System.Collections.Generic.List<Hero> heroes = DuelManager.Instance.opponentTeam.Heroes.Concat(DuelManager.Instance.mainTeam.Heroes).ToList();
+        heroes.ForEach(x => x.CurrentReady = 100);
+        DuelManager.Instance.SortHeroByReady(heroes);
+        Hero.Lane[] order = { Hero.Lane.Right, Hero.Lane.Middle, Hero.Lane.Left, Hero.Lane.Extra };
+
+        Assert.All(heroes.Take(2), x => Assert.Same(DuelManager.Instance.mainTeam, x.CurrentTeam));
+        for (int i = 1; i < heroes.Count; ++i)
+        {
+            Assert.True(heroes[i].CurrentTeam != heroes[i - 1].CurrentTeam || Array.IndexOf(order, heroes[i - 1].CurrentLane) < Array.IndexOf(order, heroes[i].CurrentLane));
+        }
+    }
 }
