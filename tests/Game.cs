@@ -13,6 +13,7 @@ public static class Game
     public static void NewPlayer()
     {
         Host.DataFolder = Path.Combine(Path.GetTempPath(), "bandits-tests", Guid.NewGuid().ToString("N"));
+        SystemInfo.deviceUniqueIdentifier = "host-device";
     }
 
     public static void Boot(bool editor = false)

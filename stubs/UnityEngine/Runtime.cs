@@ -161,7 +161,8 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int systemMemorySize { get { return 2048; } }
-        public static string deviceUniqueIdentifier { get { return "host-device"; } }
+        // one device a test run; a test may play a second one
+        public static string deviceUniqueIdentifier { get; set; } = "host-device";
         public static string deviceModel { get { return "Host"; } }
         public static string operatingSystem { get { return "Android OS 6.0 / API-23"; } }
     }

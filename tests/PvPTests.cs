@@ -1,0 +1,84 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PvPTests
+{
+    private static void AssignTeam(string heroClass, CharacterDataManager.Tier tier, int level, int count = 3)
+    {
+        for (int i = 0; i < count; ++i)
+        {
+            HeroProfile hero = PlayerManager.Instance.AddHeroRaw(heroClass, tier);
+            hero.HeroLevel = level;
+            PlayerManager.Instance.AssignAttacker(hero, i);
+        }
+    }
+
+    private static PvPMenu FindRival()
+    {
+        TownUIManager.Instance.OpenPvPMenu();
+        Host.RunFrame();
+        TownUIManager.Instance.PvPMenu.FindRivalButton.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(2);
+        return TownUIManager.Instance.PvPMenu;
+    }
+
+    /// <summary>A second account pushes its team first, as another player's device does.</summary>
+    private static void RivalPushesATeam()
+    {
+        Game.NewPlayer();
+        SystemInfo.deviceUniqueIdentifier = "rival-device";
+        Game.Boot();
+        AssignTeam("Bandit", CharacterDataManager.Tier.Novice, 1);
+        FindRival();
+        SystemInfo.deviceUniqueIdentifier = "host-device";
+        Game.Boot();
+    }
+
+    [Fact]
+    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysBadgesAndIsRanked()
+    {
+        RivalPushesATeam();
+        AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
+        BonusesPopup bonuses = FindRival().BonusesPopup;
+
+        Assert.True(bonuses.IsOpen);
+        Assert.Equal("Bandit1", PvPManager.Instance.SelectedOpponent.Name);
+        bonuses.HealthBonus.GetComponent<tk2dUIItem>().SimulateClick();
+        bonuses.DuelButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        UnityEngine.Random.seed = 1000;
+
+        Assert.Equal(3, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.TokenID));
+        Assert.All(DuelManager.Instance.opponentTeam.Heroes, x => Assert.Equal("Bandit", x.HeroClass));
+        Hero healer = DuelManager.Instance.mainTeam.Heroes[0];
+        Assert.True(healer.MaxHealth > healer.HeroData.Health(healer.DuelProfile.HeroProfile));
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        DuelOverLayer.Instance.OnReturn();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
+        Host.RunFor(10);
+
+        Assert.Equal(1, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
+        Assert.Equal(1, PlayerManager.Instance.CurrentStreak);
+        TownUIManager.Instance.OpenPvPMenu();
+        TownUIManager.Instance.PvPMenu.OpenLeaderboard();
+        Host.RunFor(2);
+        Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
+        Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void ATeamOfFewerThanThreeHeroesGetsItsTokenBackAndTheTeamError()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        AssignTeam("Thief", CharacterDataManager.Tier.Novice, 1, 2);
+        PvPMenu menu = FindRival();
+
+        Assert.True(menu.ErrorTeamPopup.IsOpen);
+        Assert.False(menu.BonusesPopup.IsOpen);
+        Assert.Equal(5, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.TokenID));
+    }
+}
