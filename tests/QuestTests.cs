@@ -1,0 +1,40 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests
+{
+    private static QuestBox Box(int questID)
+    {
+        return TownUIManager.Instance.QuestsMenu.QuestBoxes.Find(x => x.gameObject.activeSelf && x.Quest.ID == questID);
+    }
+
+    [Fact]
+    public void QuestsOpenByTownLevelAndPrerequisitesFillWithProgressAndAClaimPaysTheReward()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        TownUIManager.Instance.OpenQuestsMenu();
+
+        Assert.NotNull(Box(1));
+        Assert.Null(Box(3));
+        Assert.Null(Box(4));
+        Assert.False(Box(1).ClaimButton.Enabled);
+        TownUIManager.Instance.CloseCurrentMenu();
+        BuildingMover.Instance.TapBuilding(BuildingManager.Instance.FindBuilding("Bank"));
+        Host.RunFrame();
+        BuildingHUD.Instance.HandleUpgradeClick();
+        UpgradePopupSingleton<RepairPopup>.Instance.GetComponent<UpgradePopup>().ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+        BuildingManager.Instance.FindBuilding("Bank").FinishWork();
+        int copper = PlayerManager.Instance.FindResourceQuantity(1);
+        TownUIManager.Instance.OpenQuestsMenu();
+
+        Assert.True(Box(1).ClaimButton.Enabled);
+        Box(1).ClaimButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(PlayerManager.Instance.IsQuestClaimed(1));
+        Assert.True(PlayerManager.Instance.FindResourceQuantity(1) > copper);
+        Assert.NotNull(Box(3));
+        Assert.Null(Box(1));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+}
