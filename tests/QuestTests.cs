@@ -37,4 +37,24 @@ public class QuestTests
         Assert.Null(Box(1));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void ARewardPastTheStorageGoesToTheInboxAndIsCollectedFromIt()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
+        int capacity = ResourceDataManager.Instance.FindResource(1).Capacity;
+        PlayerManager.Instance.AddResource(1, capacity, record, "Test", OverflowType.Inbox);
+
+        Assert.Equal(capacity, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Single(PlayerManager.Instance.ProfileData.Inboxes);
+        PlayerManager.Instance.SetResource(1, 0, record, "Test");
+        TownUIManager.Instance.OpenInboxMenu();
+        Inbox.Instance.inboxItems.Find(x => x.gameObject.activeSelf).ClaimButton.GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Empty(PlayerManager.Instance.ProfileData.Inboxes);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
