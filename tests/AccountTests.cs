@@ -1,0 +1,65 @@
+using NORBERIO.Network;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests
+{
+    [Fact]
+    public void OptionsTurnMusicAndSoundOffAndTheNameChangesOnceOnTheServer()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        OptionsPopup.Instance.OpenPopup();
+        OptionsPopup.Instance.SendMessage("HandleMusicClick");
+        OptionsPopup.Instance.SendMessage("HandleSoundClick");
+
+        Assert.False(PlayerManager.Instance.ProfileData.Music);
+        Assert.False(PlayerManager.Instance.ProfileData.Sound);
+        OptionsPopup.Instance.SendMessage("HandleNameClick");
+        Assert.True(ChangeNamePopup.Instance.Popup.Opened);
+        ChangeNamePopup.Instance.NameInput.Text = "Sheriff";
+        ChangeNamePopup.Instance.SendMessage("HandleDoneClick");
+        ChangeNamePopup.Instance.NameInput.Text = "Outlaw";
+        ChangeNamePopup.Instance.SendMessage("HandleDoneClick");
+
+        Game.Boot();
+        Assert.Equal("Sheriff", LGServerCommunication.Instance.Username);
+        Assert.False(PlayerManager.Instance.ProfileData.AllowNameChange);
+        Assert.False(PlayerManager.Instance.ProfileData.Music);
+    }
+
+    private static void BootWithRatePopup()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.SetFlag("RatePopupShow", true);
+        PlayerManager.Instance.Save();
+        Game.Boot();
+        Host.RunFor(2);
+    }
+
+    private static void Rate(string star)
+    {
+        GameObject.Find("Popups/RatePopup/Background/Content/Anchor/Rate/Star" + star).SendMessage("HandleClick");
+    }
+
+    [Fact]
+    public void AHighRatingIsSavedAndLeadsToTheStorePageALowOneToTheComplaint()
+    {
+        BootWithRatePopup();
+        int opened = Prime31.EtceteraAndroid.ReviewPagesOpened;
+
+        Assert.True(RatePopup.Instance.Popup.Opened);
+        Rate("Five");
+        RatePopup.Instance.SendMessage("HandleShareClick");
+        Assert.True(PlayerManager.Instance.FindFlag("RatePopupComplete"));
+        Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
+
+        BootWithRatePopup();
+        Rate("Two");
+        Assert.True(GameObject.Find("Popups/RatePopup/Background/Content/Anchor/Complain").activeSelf);
+        RatePopup.Instance.SendMessage("HandleComplainClick");
+        Assert.True(ComplaintPopup.Instance.Popup.Opened);
+        Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
+    }
+}
