@@ -1,3 +1,4 @@
+using NORBERIO;
 using NORBERIO.Network;
 using UnityEngine;
 using Xunit;
@@ -61,5 +62,24 @@ public class AccountTests
         RatePopup.Instance.SendMessage("HandleComplainClick");
         Assert.True(ComplaintPopup.Instance.Popup.Opened);
         Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
+    }
+
+    [Fact]
+    public void NotificationsOptedInAtTheFirstUpgradeAreScheduledForItsEnd()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        LGNotificationManager notifications = LGSingleton<LGNotificationManager>.Instance;
+        notifications.Scheduled.Clear();
+        BuildingMover.Instance.TapBuilding(BuildingManager.Instance.FindBuilding("Bank"));
+        Host.RunFrame();
+        BuildingHUD.Instance.HandleUpgradeClick();
+        UpgradePopupSingleton<RepairPopup>.Instance.GetComponent<UpgradePopup>().ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+
+        Assert.True(NotificationPopup.Instance.Popup.Opened);
+        NotificationPopup.Instance.SendMessage("HandleYesClick");
+        Assert.True(notifications.Registered);
+        Assert.True(PlayerManager.Instance.FindFlag("AllowNotifications"));
+        Assert.Contains(notifications.Scheduled, x => x.Seconds == 60);
     }
 }
