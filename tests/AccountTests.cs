@@ -82,4 +82,26 @@ public class AccountTests
         Assert.True(PlayerManager.Instance.FindFlag("AllowNotifications"));
         Assert.Contains(notifications.Scheduled, x => x.Seconds == 60);
     }
+
+    [Fact]
+    public void NewsShowOnceADayAtTheStartAndTheirButtonDoesWhatItSays()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TutorialCompletedEx = true;
+        PlayerManager.Instance.Save();
+        Game.Boot();
+        Host.RunFor(2);
+
+        Assert.True(NewsPopup.Instance.Popup.Opened);
+        Assert.Equal(1, NewsPopup.Instance.CurrentNews.ID);
+        NewsPopup.Instance.HandleNextClick();
+        Assert.Equal(NewsDataManager.ButtonLogic.MarketMenu, NewsPopup.Instance.CurrentNews.ButtonLogic);
+        NewsPopup.Instance.HandleButtonClick();
+        Assert.True(TownUIManager.Instance.MarketMenu.IsOpen);
+
+        Game.Boot();
+        Host.RunFor(2);
+        Assert.False(NewsPopup.Instance.Popup.Opened);
+    }
 }
