@@ -25,8 +25,18 @@ public class DuelTests
         {
             throw new TimeoutException("The duel did not start: " + string.Join("\n", Host.Errors));
         }
-        UnityEngine.Random.seed = 1000;
+        Settle();
         return heroes;
+    }
+
+    /// <summary>The duel draws its seed and the heroes' first ready values from the clock: a test starts them over.</summary>
+    public static void Settle()
+    {
+        UnityEngine.Random.seed = 1000;
+        foreach (Hero hero in DuelManager.Instance.mainTeam.Heroes.Concat(DuelManager.Instance.opponentTeam.Heroes))
+        {
+            hero.CurrentReady = 0;
+        }
     }
 
     [Fact]
@@ -132,7 +142,7 @@ public class DuelTests
         PlayerManager.Instance.EquipMount = 1;
         GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("MegafootLair", ZoneDataManager.Mastery.All), 0);
         Assert.True(Host.RunUntil(() => DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
-        UnityEngine.Random.seed = 1000;
+        Settle();
         DuelUIManager.Instance.autoBattle.StartAutoBattle();
 
         Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult != DuelManager.DuelResult.None, 900));
@@ -147,9 +157,10 @@ public class DuelTests
         Hero thief = DuelManager.Instance.mainTeam.Heroes[0];
         CharacterDataManager.SpellData stun = CharacterDataManager.Instance.FindHero("DeputyAdept").Spells.Find(x => x.Name == "Stun");
         DuelManager.Instance.AddSpellCast(bandit, thief, stun);
+        thief.CurrentReady = 99f;
 
         Assert.True(thief.IsStun());
-        int energy = DuelManager.Instance.mainTeam.Energy;
+        int banditsHealth = DuelManager.Instance.opponentTeam.Heroes.Sum(x => x.CurrentHealth);
         bool selected = false;
         Hero ready = null;
         DuelManager.Instance.OnHeroReady += hero => ready = hero;
@@ -159,7 +170,7 @@ public class DuelTests
 
         Assert.False(thief.IsStun());
         Assert.False(selected);
-        Assert.Equal(energy, DuelManager.Instance.mainTeam.Energy);
+        Assert.Equal(banditsHealth, DuelManager.Instance.opponentTeam.Heroes.Sum(x => x.CurrentHealth));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -47,7 +47,7 @@ public class PvPTests
         bonuses.HealthBonus.GetComponent<tk2dUIItem>().SimulateClick();
         bonuses.DuelButton.GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
-        UnityEngine.Random.seed = 1000;
+        DuelTests.Settle();
 
         Assert.Equal(3, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.TokenID));
         Assert.All(DuelManager.Instance.opponentTeam.Heroes, x => Assert.Equal("Bandit", x.HeroClass));
