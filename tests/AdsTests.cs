@@ -1,0 +1,40 @@
+using NORBERIO;
+using NORBERIO.Advertising;
+using UnityEngine;
+using Xunit;
+
+public class AdsTests
+{
+    [Fact]
+    public void ARewardedVideosBonusIsActiveForItsDuration()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        int bonus = BonusDataManager.Instance.FindBonus("CopperGeneration").ID;
+        TheaterPopup.Instance.OpenPopup();
+        GameObject.Find("Popups/TheaterPopup/Item3").SendMessage("HandleClick");
+        Host.RunFor(5);
+
+        Assert.True(PlayerManager.Instance.IsBonusActive(bonus));
+        Host.Skip(3600);
+        Assert.False(PlayerManager.Instance.IsBonusActive(bonus));
+    }
+
+    [Fact]
+    public void TheStartupInterstitialShowsEveryFewSessionsFromTheAdLevelOn()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = 3;
+        PlayerManager.Instance.Save();
+        int shown = LGSingleton<LGSupersonicManager>.Instance.InterstitialsShown;
+        for (int session = 0; session < 3; ++session)
+        {
+            Game.Boot();
+            Host.RunFor(2);
+        }
+
+        Assert.Equal(3, PlayerManager.Instance.ProfileData.StartupInterstitial);
+        Assert.Equal(shown + 1, LGSingleton<LGSupersonicManager>.Instance.InterstitialsShown);
+    }
+}
