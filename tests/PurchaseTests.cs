@@ -1,0 +1,33 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PurchaseTests
+{
+    private static void BuyGold()
+    {
+        MoreGoldPopup.Instance.OpenPopup(100);
+        MoreGoldPopup.Instance.PurchaseButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+    }
+
+    [Fact]
+    public void GoldBoughtAwayFromTownIsDeliveredOnlyWhenPaidAndOnlyOnce()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
+        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), 0);
+        Assert.True(Host.RunUntil(() => DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        BuyGold();
+
+        Assert.Equal(50, PlayerManager.Instance.FindResourceQuantity(4));
+        Prime31.GoogleIAB.PayNextPurchase();
+        BuyGold();
+        Assert.Equal(350, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Single(Directory.GetFiles(Path.Combine(Host.DataFolder, "server"), "*-receipt-*"));
+        BuyGold();
+        Assert.Equal(350, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+}
