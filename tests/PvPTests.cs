@@ -66,6 +66,16 @@ public class PvPTests
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
+
+        int season = PlayerManager.Instance.CurrentSeason;
+        Assert.Equal(PvPDataManager.Instance.CurrentSeason.ID, season);
+        Host.Skip(PvPDataManager.Instance.CurrentSeason.Length);
+        SceneManager.Instance.TransitionToScene("TownScene");
+        Host.RunFor(10);
+        Assert.Equal(season + 1, PlayerManager.Instance.CurrentSeason);
+        Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
+        Assert.Equal(0, PlayerManager.Instance.CurrentStreak);
+        Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Ruby").ID));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
