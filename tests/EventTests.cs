@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EventTests
+{
+    [Fact]
+    public void TheEventBoxDrawsWithoutReplacementUntilEmptyThenPaysItsCompletionReward()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        GameManager.Instance.SetFlag("EventOpenGachaMenu", true);
+        SceneManager.Instance.TransitionToScene("TownScene");
+        Assert.True(Host.RunUntil(() => EventGachaMenu.Instance.gameObject.activeSelf, 30));
+        ResourcesSpendButton buy = GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/BuyButton").GetComponent<ResourcesSpendButton>();
+        int ruby = ItemDataManager.Instance.FindItem("Ruby").ID;
+
+        for (int draw = 1; draw < 5; ++draw)
+        {
+            buy.SendMessage("ResourcesSpendButtonClick");
+            Host.RunFor(10);
+            Assert.Equal(draw, PlayerManager.Instance.ProfileData.EventProfile.EventGachas.Sum(x => x.AmountCollected));
+        }
+        Assert.All(PlayerManager.Instance.ProfileData.EventProfile.EventGachas, x => Assert.True(x.AmountCollected <= EventDataManager.Instance.CurrentChapter.Gachas.Find(g => g.ID == x.GachaID).Amount));
+        buy.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(10);
+
+        Assert.Empty(PlayerManager.Instance.ProfileData.EventProfile.EventGachas);
+        Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(ruby));
+        Assert.Equal(45, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void EventMilestonesArePaidOnceWhenTheEventItemCountReachesThem()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Host.RunFor(2);
+        EventDataManager.ChapterData chapter = EventDataManager.Instance.CurrentChapter;
+        PlayerManager.Instance.AddItem(chapter.ItemData.ID, 10, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        int emerald = ItemDataManager.Instance.FindItem("Emerald").ID;
+
+        Assert.Equal(2, TownManager.Instance.HandleEventRewards());
+        Host.RunFor(10);
+        Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(emerald));
+        Assert.Equal(0, TownManager.Instance.HandleEventRewards());
+        Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(emerald));
+    }
+}
