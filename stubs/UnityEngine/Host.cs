@@ -856,7 +856,17 @@ namespace UnityEngine
         /// One line per object: <c>[!]Path/To/Object: Component, Component(field=Resource/Path; other=value)</c>.
         /// A leading '!' leaves the object inactive; '#' starts a comment.
         /// </summary>
-        private static List<GameObject> BuildScene(string[] lines)
+        /// <summary>
+        /// A prefab kept as <c>Resources/&lt;path&gt;.prefab</c>, in the scene list's form: its first object is the root.
+        /// It stays an asset, as a loaded prefab does, until Instantiate copies it into the scene.
+        /// </summary>
+        internal static GameObject LoadPrefab(string path)
+        {
+            string file = Path.Combine(ResourcesFolder, path + ".prefab");
+            return File.Exists(file) ? BuildScene(File.ReadAllLines(file), true).FirstOrDefault() : null;
+        }
+
+        private static List<GameObject> BuildScene(string[] lines, bool prefab = false)
         {
             List<GameObject> created = new List<GameObject>();
             List<Component> components = new List<Component>();
@@ -915,6 +925,10 @@ namespace UnityEngine
                 FillPlaceholders(c, 3);
             }
             CreatingAssets = false;
+            if (prefab)
+            {
+                return created;
+            }
             foreach (GameObject go in created.Where(g => g.transform.parent == null))
             {
                 SetAsset(go, false);

@@ -283,7 +283,7 @@ namespace UnityEngine
             {
                 return cached;
             }
-            Object result = LoadFile(path, type) ?? Blank(path, type);
+            Object result = LoadFile(path, type) ?? (type == typeof(GameObject) || type == typeof(Object) ? Host.LoadPrefab(path) : null) ?? Blank(path, type);
             if (result != null)
             {
                 loaded[key] = result;
