@@ -55,4 +55,31 @@ public class CampaignTests
         Game.Boot();
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.FindZoneCachedMastery(zone.ID));
     }
+
+    private static void Enter(string zone, int region)
+    {
+        Zone(zone).transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        Zone(zone).Regions[region].GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/CampaignRegionPopup/Background/Content/EnterButton").GetComponent<tk2dUIItem>().SimulateClick();
+    }
+
+    [Fact]
+    public void EnteringARegionWithNoHeroesIsRefusedAndAShortTeamIsWarnedOnce()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        OpenMap();
+        Enter("Zone1", 0);
+
+        Assert.True(TeamErrorPopup.Instance.WoodPopup.IsOpen);
+        TeamErrorPopup.Instance.CloseWoodPopup();
+        PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
+        PlayerManager.Instance.AddHeroRaw("Orderly", CharacterDataManager.Tier.Novice);
+        CampaignRegionPopup.Instance.ClosePopup();
+        Enter("Zone1", 0);
+
+        Assert.True(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
+        Assert.True(PlayerManager.Instance.FindRegionProfile(1, Zone("Zone1").ZoneData.ZoneRegions[0].ID, GameManager.Instance.CurrentMastery).RegionIncompleteTeamWarning);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
