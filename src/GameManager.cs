@@ -356,6 +356,7 @@ public class GameManager : BanditsSingleton<GameManager>
             }
             else
             {
+                BanditsSingleton<LinkConflictPopup>.Instance.SetData(response.Object["refresh_token"] as string);
                 BanditsSingleton<LinkConflictPopup>.Instance.OpenPopup();
             }
         });

@@ -104,4 +104,27 @@ public class AccountTests
         Host.RunFor(2);
         Assert.False(NewsPopup.Instance.Popup.Opened);
     }
+
+    [Fact]
+    public void AKongregateUserLinkedElsewhereCanTakeThatAccountOver()
+    {
+        Game.NewPlayer();
+        KongregateAPI.GetAPI().Services.SignIn(42, "Sheriff");
+        Game.Boot();
+        Host.RunFor(2);
+        long linkedAccount = LGServerCommunication.Instance.AccountID;
+        Assert.True(PlayerManager.Instance.FindFlag("KongregateAccountLink"));
+
+        SystemInfo.deviceUniqueIdentifier = "second-device";
+        Game.Boot();
+        Host.RunFor(2);
+        Assert.NotEqual(linkedAccount, LGServerCommunication.Instance.AccountID);
+        Assert.True(LinkConflictPopup.Instance.Popup.Opened);
+        LinkConflictPopup.Instance.SendMessage("HandleTheirsClick");
+        LinkConfirmPopup.Instance.SendMessage("HandleYesClick");
+        Assert.True(LinkCompletePopup.Instance.Popup.Opened);
+        LinkCompletePopup.Instance.SendMessage("HandleDoneClick");
+
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && LGServerCommunication.Instance.AccountID == linkedAccount, 60));
+    }
 }

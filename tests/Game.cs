@@ -14,6 +14,7 @@ public static class Game
     {
         Host.DataFolder = Path.Combine(Path.GetTempPath(), "bandits-tests", Guid.NewGuid().ToString("N"));
         SystemInfo.deviceUniqueIdentifier = "host-device";
+        KongregateAPI.GetAPI().Services.SignIn(0, null);
     }
 
     public static void Boot(bool editor = false)
