@@ -27,6 +27,8 @@ public class AccountTests
         Assert.Equal("Sheriff", LGServerCommunication.Instance.Username);
         Assert.False(PlayerManager.Instance.ProfileData.AllowNameChange);
         Assert.False(PlayerManager.Instance.ProfileData.Music);
+        OptionsPopup.Instance.SendMessage("HandleQuitClick");
+        Assert.True(Host.QuitRequested);
     }
 
     private static void BootWithRatePopup()
