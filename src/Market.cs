@@ -17,7 +17,12 @@ public class Market : BanditsBehaviour
     #region Public Members
     public GameObject GoldPage;
     public GameObject ResourcesPage;
+    public ResourceItem ResourceTemplate;
     public HeroesPage HeroesPage;
+    #endregion
+
+    #region Private Members
+    private readonly System.Collections.Generic.List<ResourceItem> resourceItems = new System.Collections.Generic.List<ResourceItem>();
     #endregion
 
     #region Public Properties
@@ -26,6 +31,11 @@ public class Market : BanditsBehaviour
     public int FocusedResourceID { get; private set; }
 
     public bool IsOpen { get; private set; }
+
+    public System.Collections.Generic.List<ResourceItem> ResourceItems
+    {
+        get { return resourceItems; }
+    }
     #endregion
 
     #region Public Methods
@@ -103,6 +113,17 @@ public class Market : BanditsBehaviour
         if (ResourcesPage != null)
         {
             ResourcesPage.SetActive(page == Page.Resources);
+        }
+        if (page == Page.Resources && ResourceTemplate != null && resourceItems.Count == 0)
+        {
+            foreach (MarketDataManager.ResourceProduct product in BanditsSingleton<MarketDataManager>.Instance.ResourceProducts)
+            {
+                ResourceItem item = Instantiate(ResourceTemplate);
+                item.transform.SetParent(ResourceTemplate.transform.parent, false);
+                item.SetData(product);
+                resourceItems.Add(item);
+            }
+            ResourceTemplate.gameObject.SetActive(false);
         }
         if (HeroesPage != null)
         {

@@ -30,4 +30,22 @@ public class PurchaseTests
         Assert.Equal(350, PlayerManager.Instance.FindResourceQuantity(4));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void AResourceProductIsBoughtForGoldAsAShareOfTheStorage()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.SetResource(1, 0, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        TownUIManager.Instance.OpenResourcesMenu();
+        Host.RunFrame();
+        ResourceItem half = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.Product.Name == "CopperHalf");
+        int amount = ResourceDataManager.Instance.FindResource(1).Capacity / 2;
+        int price = ResourceDataManager.Instance.ResourceToGoldConversion(ResourceDataManager.Instance.FindResource(1), amount);
+        half.GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.Equal(amount, PlayerManager.Instance.FindResourceQuantity(1));
+        Assert.Equal(50 - price, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
