@@ -47,4 +47,23 @@ public class EventTests
         Assert.Equal(0, TownManager.Instance.HandleEventRewards());
         Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(emerald));
     }
+
+    [Fact]
+    public void TheEventsMapButtonOpensItsMenuWhereTheMasteryIsChosenAndTheBoxLeadsToTown()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        TownUIManager.Instance.SendMessage("HandleCampaignClick");
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "MapScene" && ZoneMapManager.Initialized, 30));
+        Host.RunFor(1);
+        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().SendMessage("HandleClick");
+
+        Assert.True(EventZoneMenu.Instance.gameObject.activeSelf);
+        GameObject.Find("EventZoneMenu/MasterySelection/Background/Content/LowerCenter/MasteryButtonVeteran").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
+        GameObject.Find("EventZoneMenu/BottomCenter/SlicedBox/Background/Content/EventGachaBoxOffer/Button").GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && EventGachaMenu.Instance.gameObject.activeSelf, 30));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
