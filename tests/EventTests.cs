@@ -49,7 +49,7 @@ public class EventTests
     }
 
     [Fact]
-    public void TheEventsMapButtonOpensItsMenuWhereTheMasteryIsChosenAndTheBoxLeadsToTown()
+    public void TheEventsMapButtonOpensItsMenuWhereTheMasteryIsChosenOrResetAndTheBoxLeadsToTown()
     {
         Game.NewPlayer();
         Game.Boot();
@@ -61,6 +61,13 @@ public class EventTests
         Assert.True(EventZoneMenu.Instance.gameObject.activeSelf);
         GameObject.Find("EventZoneMenu/MasterySelection/Background/Content/LowerCenter/MasteryButtonVeteran").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
+        PlayerManager.Instance.ProfileData.RegionProgress.RegionID = EventDataManager.Instance.CurrentChapter.ZoneData.FindRegion(1).ID;
+        GameObject.Find("EventZoneMenu/MasterySelection/Background/Content/LowerCenter/MasteryButtonNormal").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(ResetEventPopup.Instance.Popup.Opened);
+        Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
+        ResetEventPopup.Instance.SendMessage("HandleResetClick");
+        Assert.Equal(ZoneDataManager.Mastery.Bronze, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
+        Assert.False(PlayerManager.Instance.IsRegionInProgress());
         GameObject.Find("EventZoneMenu/BottomCenter/SlicedBox/Background/Content/EventGachaBoxOffer/Button").GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && EventGachaMenu.Instance.gameObject.activeSelf, 30));
