@@ -35,22 +35,8 @@ public class AssetDataManager : DataManager<AssetDataManager>
         {
             gameAssets = new List<AssetData>();
 
-            List<List<string>> rows = CSVParser.Parse(serverData[0]);
-            for (int i = 1; i < rows.Count; i++)
+            foreach (List<string> row in GeneralDataManager.TableRows(serverData[0], "Assets", 3, 4))
             {
-                List<string> row = rows[i];
-                if (row.Count < 3)
-                {
-                    continue;
-                }
-
-                string abTestName = row.Count > 4 ? row[4] : string.Empty;
-                string abTestGroup = row.Count > 5 ? row[5] : string.Empty;
-                if (!KongregateManager.Instance.CheckABTestGroup(abTestName, "Assets", abTestGroup))
-                {
-                    continue;
-                }
-
                 AssetData data = new AssetData();
                 data.ID = int.Parse(row[0]);
                 data.Bundle = row[1];

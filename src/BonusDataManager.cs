@@ -53,22 +53,8 @@ public class BonusDataManager : DataManager<BonusDataManager>
         {
             gameBonuses = new List<BonusData>();
 
-            List<List<string>> rows = CSVParser.Parse(serverData[0]);
-            for (int i = 1; i < rows.Count; i++)
+            foreach (List<string> row in GeneralDataManager.TableRows(serverData[0], "Bonuses", 4, 6))
             {
-                List<string> row = rows[i];
-                if (row.Count < 4)
-                {
-                    continue;
-                }
-
-                string abTestName = row.Count > 6 ? row[6] : string.Empty;
-                string abTestGroup = row.Count > 7 ? row[7] : string.Empty;
-                if (!KongregateManager.Instance.CheckABTestGroup(abTestName, "Bonuses", abTestGroup))
-                {
-                    continue;
-                }
-
                 BonusData data = new BonusData();
                 data.ID = int.Parse(row[0]);
                 data.Name = row[1];

@@ -33,22 +33,8 @@ public class GameModifierDataManager : BanditsSingleton<GameModifierDataManager>
     {
         modifiers = new Dictionary<string, ModifierData>();
 
-        List<List<string>> rows = CSVParser.Parse(data);
-        for (int i = 1; i < rows.Count; i++)
+        foreach (List<string> row in GeneralDataManager.TableRows(data, "GameModifiers", 5, 5))
         {
-            List<string> row = rows[i];
-            if (row.Count < 5)
-            {
-                continue;
-            }
-
-            string abTestName = row.Count > 5 ? row[5] : string.Empty;
-            string abTestGroup = row.Count > 6 ? row[6] : string.Empty;
-            if (!KongregateManager.Instance.CheckABTestGroup(abTestName, "GameModifiers", abTestGroup))
-            {
-                continue;
-            }
-
             ModifierData modifier = new ModifierData();
             modifier.ID = int.Parse(row[0]);
             modifier.Name = row[1];

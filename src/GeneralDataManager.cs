@@ -31,24 +31,36 @@ public class GeneralDataManager : BanditsSingleton<GeneralDataManager>
     {
         Dictionary<string, string> namedValues = new Dictionary<string, string>();
 
-        List<List<string>> rows = CSVParser.Parse(data);
+        foreach (List<string> row in TableRows(data, table, 3, 3))
+        {
+            namedValues[row[1]] = row[2];
+        }
+
+        return namedValues;
+    }
+
+    /// <summary>
+    /// The rows of a table after its header that have at least minColumns cells and are in the player's AB test
+    /// groups; the AB test name and group stand in the two columns from abColumn.
+    /// </summary>
+    public static IEnumerable<List<string>> TableRows(string csvText, string table, int minColumns, int abColumn)
+    {
+        List<List<string>> rows = CSVParser.Parse(csvText);
         for (int i = 1; i < rows.Count; i++)
         {
             List<string> row = rows[i];
-            if (row.Count < 3)
+            if (row.Count < minColumns)
             {
                 continue;
             }
 
-            string abTestName = row.Count > 3 ? row[3] : string.Empty;
-            string abTestGroup = row.Count > 4 ? row[4] : string.Empty;
+            string abTestName = row.Count > abColumn ? row[abColumn] : string.Empty;
+            string abTestGroup = row.Count > abColumn + 1 ? row[abColumn + 1] : string.Empty;
             if (KongregateManager.Instance.CheckABTestGroup(abTestName, table, abTestGroup))
             {
-                namedValues[row[1]] = row[2];
+                yield return row;
             }
         }
-
-        return namedValues;
     }
 
     /// <summary>
