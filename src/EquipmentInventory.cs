@@ -84,27 +84,15 @@ public class EquipmentInventory : BanditsBehaviour
         pageIndex = Mathf.Clamp(pageIndex, 0, pages - 1);
         List<EquipmentProfile> page = equipment.Skip(pageIndex * ItemsPerPage).Take(ItemsPerPage).ToList();
 
-        while (itemList.Count < page.Count && ItemTemplate != null)
+        foreach (EquipmentDragItem item in transform.ShowCopies(itemList, ItemTemplate, page.Count, new Vector3(ItemSpacing, 0f, 0f)))
         {
-            EquipmentDragItem item = Instantiate(ItemTemplate);
-            item.transform.SetParent(transform, false);
-            item.transform.localPosition = ItemTemplate.transform.localPosition + new Vector3(itemList.Count * ItemSpacing, 0f, 0f);
             item.OnDragTransfer += HandleDragTransfer;
             item.OnDragStart += HandleDragStart;
             item.OnDragStop += HandleDragStop;
-            itemList.Add(item);
         }
-
-        for (int i = 0; i < itemList.Count; i++)
+        for (int i = 0; i < page.Count && i < itemList.Count; i++)
         {
-            if (i < page.Count)
-            {
-                itemList[i].SetData(page[i], ShowAll ? null : heroProfile);
-            }
-            else
-            {
-                itemList[i].gameObject.SetActive(false);
-            }
+            itemList[i].SetData(page[i], ShowAll ? null : heroProfile);
         }
 
         if (ItemTemplate != null)

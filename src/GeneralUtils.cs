@@ -73,6 +73,30 @@ public static class GeneralUtils
         return (child != null) ? child.GetComponent<T>() : default(T);
     }
 
+    /// <summary>
+    /// Makes the list hold at least count copies of the template under the parent, each a spacing further from the
+    /// template than the last, and shows the first count of them, hiding the rest. Returns the copies made now.
+    /// </summary>
+    public static List<T> ShowCopies<T>(this Transform parent, List<T> items, T template, int count, Vector3 spacing) where T : Component
+    {
+        List<T> made = new List<T>();
+        while (items.Count < count && template != null)
+        {
+            T item = UnityEngine.Object.Instantiate(template);
+            item.transform.SetParent(parent, false);
+            item.transform.localPosition = template.transform.localPosition + spacing * items.Count;
+            items.Add(item);
+            made.Add(item);
+        }
+
+        for (int i = 0; i < items.Count; i++)
+        {
+            items[i].gameObject.SetActive(i < count);
+        }
+
+        return made;
+    }
+
     public static void ToggleGameObject(this GameObject gameObject, bool active)
     {
         if (gameObject != null && gameObject.activeSelf != active)

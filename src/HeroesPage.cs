@@ -30,22 +30,10 @@ public class HeroesPage : BanditsBehaviour
     {
         List<MarketDataManager.HeroProduct> products = BanditsSingleton<MarketDataManager>.Instance.HeroProducts;
 
-        while (heroItems.Count < products.Count && ItemTemplate != null)
+        transform.ShowCopies(heroItems, ItemTemplate, products.Count, new Vector3(ItemSpacing, 0f, 0f));
+        for (int i = 0; i < products.Count && i < heroItems.Count; i++)
         {
-            HeroItem item = Instantiate(ItemTemplate);
-            item.transform.SetParent(transform, false);
-            item.transform.localPosition = ItemTemplate.transform.localPosition + new Vector3(heroItems.Count * ItemSpacing, 0f, 0f);
-            heroItems.Add(item);
-        }
-
-        for (int i = 0; i < heroItems.Count; i++)
-        {
-            bool used = i < products.Count;
-            heroItems[i].gameObject.SetActive(used);
-            if (used)
-            {
-                heroItems[i].SetData(products[i]);
-            }
+            heroItems[i].SetData(products[i]);
         }
 
         if (ItemTemplate != null)

@@ -82,22 +82,10 @@ public class Inbox : BanditsSceneSingleton<Inbox>
     {
         List<InboxProfile> profiles = BanditsSingleton<PlayerManager>.Instance.ProfileData.Inboxes.ToList();
 
-        while (inboxItems.Count < profiles.Count && ItemTemplate != null)
+        transform.ShowCopies(inboxItems, ItemTemplate, profiles.Count, new Vector3(0f, -ItemSpacing, 0f));
+        for (int i = 0; i < profiles.Count && i < inboxItems.Count; i++)
         {
-            InboxItem item = Instantiate(ItemTemplate);
-            item.transform.SetParent(transform, false);
-            item.transform.localPosition = ItemTemplate.transform.localPosition - new Vector3(0f, inboxItems.Count * ItemSpacing, 0f);
-            inboxItems.Add(item);
-        }
-
-        for (int i = 0; i < inboxItems.Count; i++)
-        {
-            bool used = i < profiles.Count;
-            inboxItems[i].gameObject.SetActive(used);
-            if (used)
-            {
-                inboxItems[i].SetData(profiles[i]);
-            }
+            inboxItems[i].SetData(profiles[i]);
         }
 
         if (ItemTemplate != null)

@@ -20,22 +20,10 @@ public class Inventory : BanditsBehaviour
         gameObject.SetActive(true);
 
         List<ItemProfile> held = BanditsSingleton<PlayerManager>.Instance.ProfileData.Items.Where(x => x.Quantity > 0).ToList();
-        while (items.Count < held.Count && ItemTemplate != null)
+        transform.ShowCopies(items, ItemTemplate, held.Count, new Vector3(ItemSpacing, 0f, 0f));
+        for (int i = 0; i < held.Count && i < items.Count; i++)
         {
-            IconBox item = Instantiate(ItemTemplate);
-            item.transform.SetParent(transform, false);
-            item.transform.localPosition = ItemTemplate.transform.localPosition + new Vector3(items.Count * ItemSpacing, 0f, 0f);
-            items.Add(item);
-        }
-
-        for (int i = 0; i < items.Count; i++)
-        {
-            bool used = i < held.Count;
-            items[i].gameObject.SetActive(used);
-            if (used)
-            {
-                items[i].SetData(BanditsSingleton<ItemDataManager>.Instance.FindItem(held[i].ItemID), held[i].Quantity);
-            }
+            items[i].SetData(BanditsSingleton<ItemDataManager>.Instance.FindItem(held[i].ItemID), held[i].Quantity);
         }
     }
 

@@ -114,14 +114,12 @@ public class Market : BanditsBehaviour
         {
             ResourcesPage.SetActive(page == Page.Resources);
         }
-        if (page == Page.Resources && ResourceTemplate != null && resourceItems.Count == 0)
+        if (page == Page.Resources && ResourceTemplate != null)
         {
-            foreach (MarketDataManager.ResourceProduct product in BanditsSingleton<MarketDataManager>.Instance.ResourceProducts)
+            System.Collections.Generic.List<MarketDataManager.ResourceProduct> products = BanditsSingleton<MarketDataManager>.Instance.ResourceProducts;
+            foreach (ResourceItem item in ResourceTemplate.transform.parent.ShowCopies(resourceItems, ResourceTemplate, products.Count, Vector3.zero))
             {
-                ResourceItem item = Instantiate(ResourceTemplate);
-                item.transform.SetParent(ResourceTemplate.transform.parent, false);
-                item.SetData(product);
-                resourceItems.Add(item);
+                item.SetData(products[resourceItems.IndexOf(item)]);
             }
             ResourceTemplate.gameObject.SetActive(false);
         }

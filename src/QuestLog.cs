@@ -57,23 +57,13 @@ public class QuestLog : BanditsBehaviour
             .Where(x => BanditsSingleton<PlayerManager>.Instance.IsQuestActive(x.ID) && !BanditsSingleton<PlayerManager>.Instance.IsQuestClaimed(x.ID))
             .ToList();
 
-        while (questBoxes.Count < quests.Count && BoxTemplate != null)
+        foreach (QuestBox box in transform.ShowCopies(questBoxes, BoxTemplate, quests.Count, new Vector3(0f, -BoxSpacing, 0f)))
         {
-            QuestBox box = Instantiate(BoxTemplate);
-            box.transform.SetParent(transform, false);
-            box.transform.localPosition = BoxTemplate.transform.localPosition - new Vector3(0f, questBoxes.Count * BoxSpacing, 0f);
             box.OnQuestClaimed += HandleQuestClaimed;
-            questBoxes.Add(box);
         }
-
-        for (int i = 0; i < questBoxes.Count; i++)
+        for (int i = 0; i < quests.Count && i < questBoxes.Count; i++)
         {
-            bool used = i < quests.Count;
-            questBoxes[i].gameObject.SetActive(used);
-            if (used)
-            {
-                questBoxes[i].SetData(quests[i]);
-            }
+            questBoxes[i].SetData(quests[i]);
         }
 
         if (BoxTemplate != null)

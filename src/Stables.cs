@@ -20,22 +20,10 @@ public class Stables : BanditsBehaviour
         gameObject.SetActive(true);
 
         List<MountDataManager.MountData> mounts = BanditsSingleton<MountDataManager>.Instance.GameMounts;
-        while (mountBoxes.Count < mounts.Count && MountTemplate != null)
+        transform.ShowCopies(mountBoxes, MountTemplate, mounts.Count, new Vector3(MountSpacing, 0f, 0f));
+        for (int i = 0; i < mounts.Count && i < mountBoxes.Count; i++)
         {
-            IconBox box = Instantiate(MountTemplate);
-            box.transform.SetParent(transform, false);
-            box.transform.localPosition = MountTemplate.transform.localPosition + new Vector3(mountBoxes.Count * MountSpacing, 0f, 0f);
-            mountBoxes.Add(box);
-        }
-
-        for (int i = 0; i < mountBoxes.Count; i++)
-        {
-            bool used = i < mounts.Count;
-            mountBoxes[i].gameObject.SetActive(used);
-            if (used)
-            {
-                mountBoxes[i].SetData(mounts[i], 0);
-            }
+            mountBoxes[i].SetData(mounts[i], 0);
         }
     }
 
