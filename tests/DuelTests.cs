@@ -101,7 +101,7 @@ public class DuelTests
     {
         StartTownDuel("BanditAmbush", ZoneDataManager.Mastery.Silver, "Thief");
         int secondWind = ItemDataManager.Instance.SecondWindID;
-        PlayerManager.Instance.AddItem(secondWind, 1, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test", OverflowType.Inbox, true);
+        PlayerManager.Instance.AddItem(secondWind, 1, Game.Record(), "Test", OverflowType.Inbox, true);
         DuelUIManager.Instance.autoBattle.StartAutoBattle();
 
         Assert.True(Host.RunUntil(() => SecondWindPopup.Instance.Popup.Opened, 600));

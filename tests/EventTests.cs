@@ -38,7 +38,7 @@ public class EventTests
         Game.Boot();
         Host.RunFor(2);
         EventDataManager.ChapterData chapter = EventDataManager.Instance.CurrentChapter;
-        PlayerManager.Instance.AddItem(chapter.ItemData.ID, 10, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.AddItem(chapter.ItemData.ID, 10, Game.Record(), "Test");
         int emerald = ItemDataManager.Instance.FindItem("Emerald").ID;
 
         Assert.Equal(2, TownManager.Instance.HandleEventRewards());

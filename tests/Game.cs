@@ -17,6 +17,12 @@ public static class Game
         KongregateAPI.GetAPI().Services.SignIn(0, null);
     }
 
+    /// <summary>The record a test's own change of the profile is booked under.</summary>
+    public static PlayerManager.TransactionRecord Record()
+    {
+        return new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
+    }
+
     public static void Boot(bool editor = false)
     {
         Start(editor);

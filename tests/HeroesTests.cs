@@ -79,7 +79,7 @@ public class HeroesTests
     public void AnItemDraggedOnItsSlotIsWornOnlyByAHeroOfItsFactionAndLevel()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
-        PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
+        PlayerManager.TransactionRecord record = Game.Record();
         EquipmentProfile ring = PlayerManager.Instance.AddEquipment(1, record, "Test");
         EquipmentProfile charm = PlayerManager.Instance.AddEquipment(3, record, "Test");
         Heroes.Instance.DataPanel.heroPage.LoadEquipTab();
@@ -101,7 +101,7 @@ public class HeroesTests
     private static int GiveEssence(int amount)
     {
         int essence = ResourceDataManager.Instance.EssenceID;
-        PlayerManager.Instance.SetResource(essence, amount, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.SetResource(essence, amount, Game.Record(), "Test");
         return essence;
     }
 
@@ -196,7 +196,7 @@ public class HeroesTests
     public void AMountDroppedOnTheTeamsMountIsEquippedAndDraggedOffIsRemoved()
     {
         BootWithHeroes("Thief");
-        PlayerManager.Instance.AddMount(1, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.AddMount(1, Game.Record(), "Test");
         Heroes.Instance.SwitchToMountMenu();
         Host.RunFrame();
         MountSelectionPanel panel = Heroes.Instance.MountPanel;
@@ -228,7 +228,7 @@ public class HeroesTests
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.Instance.SetResource(4, 150, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.SetResource(4, 150, Game.Record(), "Test");
         TownUIManager.Instance.OpenHireMenu();
         Host.RunFrame();
         HeroItem hire = TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire");

@@ -36,7 +36,7 @@ public class PurchaseTests
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.Instance.SetResource(1, 0, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.SetResource(1, 0, Game.Record(), "Test");
         TownUIManager.Instance.OpenResourcesMenu();
         Host.RunFrame();
         ResourceItem half = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.Product.Name == "CopperHalf");

@@ -43,7 +43,7 @@ public class QuestTests
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
+        PlayerManager.TransactionRecord record = Game.Record();
         int capacity = ResourceDataManager.Instance.FindResource(1).Capacity;
         PlayerManager.Instance.AddResource(1, capacity, record, "Test", OverflowType.Inbox);
 

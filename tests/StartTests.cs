@@ -37,7 +37,7 @@ public class StartTests
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.Instance.AddResource(1, 120, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.AddResource(1, 120, Game.Record(), "Test");
         PlayerManager.Instance.ProfileData.TownProfile.Cottage.BuildingRank = 2;
         PlayerManager.Instance.ForceSave();
         Host.RunFor(1);

@@ -28,7 +28,7 @@ public class StoryTests
         Assert.True(PlayerManager.Instance.IsQuestActive(3));
         Assert.Equal(1, PlayerManager.Instance.FindQuestProfile(3).Progress);
         Assert.False(rated.Value);
-        PlayerManager.Instance.SetResource(4, 100, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.SetResource(4, 100, Game.Record(), "Test");
         TownUIManager.Instance.OpenHireMenu();
         Host.RunFrame();
         TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire").Button.SendMessage("ResourcesSpendButtonClick");

@@ -74,7 +74,7 @@ public class TownTests
         Game.NewPlayer();
         Game.Boot();
         Repair("Cottage");
-        PlayerManager.Instance.SetResource(4, 0, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.SetResource(4, 0, Game.Record(), "Test");
         Tap("House");
         BuildingHUD.Instance.HandleUpgradeClick();
         FinishPopup.Instance.HandleFinishClick();
@@ -153,7 +153,7 @@ public class TownTests
         Assert.Equal(410, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Equal(0, cottage.CurrentResource);
 
-        PlayerManager.Instance.AddResource(1, 1000, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.AddResource(1, 1000, Game.Record(), "Test");
         Host.RunFor(600);
         Assert.True(cottage.IsFull());
         cottage.CollectResource();
@@ -277,7 +277,7 @@ public class TownTests
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.Instance.AddResource(1, -450, new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true), "Test");
+        PlayerManager.Instance.AddResource(1, -450, Game.Record(), "Test");
         Building cottage = Repair("Cottage");
 
         Assert.False(cottage.IsWorking);
