@@ -213,13 +213,14 @@ public class GameManager : BanditsSingleton<GameManager>
 
     #region Campaign
     /// <summary>
-    /// Enters a region of a zone: the campaign scene loads it.
+    /// Enters a region of a zone: the campaign scene loads it, with the duel scene added for its duels.
     /// </summary>
     public void StartCampaign(string zoneName, int regionNumber)
     {
         Zone = BanditsSingleton<ZoneDataManager>.Instance.FindZone(zoneName);
         Region = Zone.FindRegion(regionNumber);
         CampaignData = Resources.Load<CampaignScriptableObject>("Campaign/Zones/" + zoneName + "/" + CampaignScriptableObject.SectionName(regionNumber));
+        LoadType = Load.Additive;
 
         BanditsSingleton<SceneManager>.Instance.TransitionToScene("CampaignScene", true);
     }

@@ -524,7 +524,6 @@ public class RewardDataManager : DataManager<RewardDataManager> {
         Mount,
         Bonus,
         ResourcePercentage,
-        None,
-        Coin
+        None
     }
 }

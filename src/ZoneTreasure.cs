@@ -251,7 +251,7 @@ public class ZoneTreasure : BanditsBehaviour
 
 				        BanditsSingleton<TreasureParticleEffects>.Instance.CreateTreasureEffect(treasureReward);
 				    }
-				    else if (treasureReward.RewardData.RewardType == RewardDataManager.RewardType.Coin)
+				    else if (treasureReward.RewardData.RewardType == RewardDataManager.RewardType.Resource)
 				    {
 					    PlayerManager.TransactionRecord transactionRecord = new PlayerManager.TransactionRecord("Receive Reward", "Digging", PlayerManager.TransactionRecord.AcquireType.Earned, true);
 

@@ -47,21 +47,15 @@ public class ZoneTreasureReward : BanditsBehaviour
     }
 
     /// <summary>
-    /// A pile of a resource: the game's reward for that resource, for the amount given.
+    /// A pile of a resource: the resource's reward, for the amount given.
     /// </summary>
-    public void SetResourceData(int resourceID, int amount)
+    public void SetResourceData(int rewardID, int amount)
     {
         TreasureType = ZoneDataManager.Treasure.None;
-
-        ResourceDataManager.ResourceData resource = BanditsSingleton<ResourceDataManager>.Instance.FindResource(resourceID);
-        RewardDataManager.RewardData reward = BanditsSingleton<RewardDataManager>.Instance.ParsedRewards.Find(x => x.RewardType == RewardDataManager.RewardType.Resource && x.ResourceData == resource);
-
-        RewardData = (reward != null)
-            ? new RewardDataManager.RewardData(reward)
-            : new RewardDataManager.RewardData(0, resource.Name, RewardDataManager.RewardType.Resource, resource.Name, amount, string.Empty, resource.LocalizationKey, OverflowType.Inbox);
+        RewardData = new RewardDataManager.RewardData(BanditsSingleton<RewardDataManager>.Instance.FindReward(rewardID));
         RewardData.Quantity = amount;
         Active = true;
-        SetSkin(resource.Name.ToLower());
+        SetSkin(RewardData.ResourceData.Name.ToLower());
     }
 
     public void StartCollect()

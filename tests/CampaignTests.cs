@@ -1,4 +1,6 @@
 using System.Linq;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +82,111 @@ public class CampaignTests
 
         Assert.True(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
         Assert.True(PlayerManager.Instance.FindRegionProfile(1, Zone("Zone1").ZoneData.ZoneRegions[0].ID, GameManager.Instance.CurrentMastery).RegionIncompleteTeamWarning);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    /// <summary>Enters the first region with a full team, from the map, as the region popup's button does.</summary>
+    private static void EnterRegion(int seed)
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        foreach (string heroClass in new[] { "Thief", "Orderly", "Deputy" })
+        {
+            PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw(heroClass, CharacterDataManager.Tier.Novice), PlayerManager.Instance.AttackTeam.Count);
+        }
+        OpenMap();
+        UnityEngine.Random.seed = seed;
+        Enter("Zone1", 0);
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "CampaignScene" && DuelManager.Initialized, 30), string.Join("\n", Host.Errors));
+        Host.RunFor(1);
+    }
+
+    /// <summary>The encounter's PlayMaker asset is not written: its FSM starts the encounter when its arrow is clicked.</summary>
+    private static ZoneEncounter Encounter(string name, string nextStory)
+    {
+        ZoneEncounter encounter = GameObject.Find(name).GetComponent<ZoneEncounter>();
+        Fsm fsm = encounter.GetComponentInChildren<PlayMakerFSM>().Fsm;
+        fsm.AddState("Start", new StartEncounter { Encounter = encounter.gameObject, NextStory = nextStory });
+        fsm.AddGlobalTransition("AdvanceEncounter", "Start");
+        return encounter;
+    }
+
+    [Fact]
+    public void EnteringARegionBuildsItsProgressAndAnArrowsDuelComesBackToTheRegionWithHealthKept()
+    {
+        EnterRegion(7);
+        RegionProgress progress = PlayerManager.Instance.ProfileData.RegionProgress;
+
+        Assert.Equal(GameManager.Instance.Region.ID, progress.RegionID);
+        Assert.Equal(new[] { "Encounter1", "Encounter2", "Encounter3", "Encounter4" }, progress.RegionEncounterStates.Select(x => x.EncounterName));
+        Assert.Equal(ZoneEncounter.EncounterType.Duel, progress.RegionEncounterStates[0].EncounterType);
+        Assert.NotEqual(ZoneEncounter.EncounterType.Random, progress.RegionEncounterStates[3].EncounterType);
+        Assert.InRange(progress.RegionEncounterStates[1].EncounterTreasures.Count + progress.RegionEncounterStates[1].EncounterResourceRewards.Count, 1, 3);
+        Assert.All(progress.RegionEncounterStates, x => Assert.Empty(x.EncounterTreasures.Where(t => t == ZoneDataManager.Treasure.Key)));
+        int water = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID);
+        Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+
+        Assert.Equal(water - 1, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID));
+        Assert.Equal(GameManager.Duel.Campaign, GameManager.Instance.DuelType);
+        Assert.False(ZoneManager.Instance.WorldRoot.activeSelf);
+        Assert.Equal(new[] { 2, 3, 2 }, DuelManager.Instance.opponentTeam.Heroes.Select(x => x.DuelProfile.HeroProfile.HeroLevel));
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        Hero hurt = DuelManager.Instance.mainTeam.Heroes.First(x => x.CurrentHealth < x.MaxHealth);
+        DuelOverLayer.Instance.OnReturn();
+        Host.RunFor(2);
+
+        Assert.True(ZoneManager.Instance.WorldRoot.activeSelf);
+        Assert.Equal("Story1", progress.RegionCurrentStory);
+        Assert.False(PlayerManager.Instance.FindEncounterState("Encounter1").EncounterActive);
+        Assert.Equal(hurt.CurrentHealth, PlayerManager.Instance.FindHealthState(hurt.DuelProfile.HeroProfile).RegionHealth);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AMoundGivesUpItsChestsAndResourcesAndAnArrowWithNoWaterLeftAsksForMore()
+    {
+        EnterRegion(2);
+        RegionProgress.EncounterState state = PlayerManager.Instance.FindEncounterState("Encounter2");
+        int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
+        int dug = state.EncounterResourceRewards.Where(x => x.ID == RewardDataManager.Instance.FindReward("Copper").ID).Sum(x => x.Amount);
+        ZoneEncounter mound = Encounter("Encounter2", "Story1");
+        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+
+        Assert.Equal(state.EncounterTreasures.Count, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Normal) + ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
+        Assert.True(dug > 0);
+        Assert.Equal(copper + dug, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal("Story1", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
+        PlayerManager.Instance.SetResource(ResourceDataManager.Instance.StaminaID, 0, Game.Record(), "Test");
+        Encounter("Encounter3", "Story2").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+
+        Assert.True(MoreResourcesPopup.Instance.WoodPopup.IsOpen);
+        Assert.True(PlayerManager.Instance.FindEncounterState("Encounter3").EncounterActive);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void TheRegionsEndCompletesItPaysItsChestsAndReturnsToTown()
+    {
+        EnterRegion(7);
+        ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Copper");
+        int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
+        Fsm story = new Fsm();
+        story.AddState("End", new EndRegion());
+        story.Start();
+        Host.RunFor(2);
+
+        Assert.True(PlayerManager.Instance.IsRegionComplete(GameManager.Instance.Region, ZoneDataManager.Mastery.Bronze));
+        Assert.False(PlayerManager.Instance.IsRegionInProgress());
+        Assert.Equal(copper + 100, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        GameObject.Find("RegionOverLayer/ResourceA/Chest").GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        GameObject.Find("RegionOverLayer/ResourceA/Done").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 30));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }

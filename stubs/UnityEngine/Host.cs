@@ -345,6 +345,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(original.name, false);
             map[original] = copy;
             copy.selfActive = original.selfActive;
+            copy.isBlankArt = original.isBlankArt;
             copy.tag = original.tag;
             copy.layer = original.layer;
             Transform ot = original.transform, ct = copy.transform;

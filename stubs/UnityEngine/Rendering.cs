@@ -295,9 +295,11 @@ namespace UnityEngine
 
         private readonly List<Particle> particles = new List<Particle>();
         private bool playing;
+        private float started;
 
-        public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
+        // a system that does not loop stops once its duration has passed
+        public bool isPlaying { get { return playing && (loop || Time.time - started < duration); } }
+        public bool isStopped { get { return !isPlaying; } }
         public bool loop { get; set; }
         public float duration { get; set; } = 1f;
         public float startLifetime { get; set; } = 1f;
@@ -312,14 +314,14 @@ namespace UnityEngine
         public int particleCount { get { return particles.Count; } }
         public float time { get; set; }
 
-        public void Play() { playing = true; }
+        public void Play() { playing = true; started = Time.time; }
         public void Play(bool withChildren) { Play(); }
         public void Stop() { playing = false; }
         public void Stop(bool withChildren) { Stop(); }
         public void Pause() { playing = false; }
         public void Clear() { particles.Clear(); }
         public void Clear(bool withChildren) { Clear(); }
-        public bool IsAlive() { return playing || particles.Count > 0; }
+        public bool IsAlive() { return isPlaying || particles.Count > 0; }
         public bool IsAlive(bool withChildren) { return IsAlive(); }
         public void Simulate(float t) { }
 

@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine: the player's static services (Time on the simulated clock, Debug to
 // standard output, Application and scene loading, Screen, Input, PlayerPrefs kept in a file, Resources
-// over the Resources folder, Caching, WWW and AssetBundle kept local).
+// over the Resources folder (ScriptableObject assets as JSON), Caching, WWW and AssetBundle kept local).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -325,6 +327,15 @@ namespace UnityEngine
 
         private static Object LoadFile(string path, Type type)
         {
+            // a ScriptableObject asset is kept as the JSON of its serialized fields
+            string asset = Path.Combine(Host.ResourcesFolder, path + ".json");
+            if (typeof(ScriptableObject).IsAssignableFrom(type) && File.Exists(asset))
+            {
+                JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Converters = { new JsonStringEnumConverter() } };
+                ScriptableObject so = (ScriptableObject)JsonSerializer.Deserialize(File.ReadAllText(asset), type, options);
+                so.name = Path.GetFileName(path);
+                return so;
+            }
             if (!type.IsAssignableFrom(typeof(TextAsset)))
             {
                 return null;
