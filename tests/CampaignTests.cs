@@ -85,8 +85,8 @@ public class CampaignTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
-    /// <summary>Enters the first region with a full team, from the map, as the region popup's button does.</summary>
-    private static void EnterRegion(int seed)
+    /// <summary>A new player with a full team on the campaign map.</summary>
+    public static void OpenMapWithTeam()
     {
         Game.NewPlayer();
         Game.Boot();
@@ -95,14 +95,28 @@ public class CampaignTests
             PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw(heroClass, CharacterDataManager.Tier.Novice), PlayerManager.Instance.AttackTeam.Count);
         }
         OpenMap();
+    }
+
+    /// <summary>Clicks a region popup's enter button, then runs until the region and its duel scene are loaded.</summary>
+    public static void EnterRegion(string popup, int seed)
+    {
         UnityEngine.Random.seed = seed;
-        Enter("Zone1", 0);
+        GameObject.Find("Popups/" + popup + "/Background/Content/EnterButton").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "CampaignScene" && DuelManager.Initialized, 30), string.Join("\n", Host.Errors));
         Host.RunFor(1);
     }
 
+    /// <summary>Enters the first region with a full team, from the map, as the region popup's button does.</summary>
+    private static void EnterRegion(int seed)
+    {
+        OpenMapWithTeam();
+        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
+        EnterRegion("CampaignRegionPopup", seed);
+    }
+
     /// <summary>The encounter's PlayMaker asset is not written: its FSM starts the encounter when its arrow is clicked.</summary>
-    private static ZoneEncounter Encounter(string name, string nextStory)
+    public static ZoneEncounter Encounter(string name, string nextStory)
     {
         ZoneEncounter encounter = GameObject.Find(name).GetComponent<ZoneEncounter>();
         Fsm fsm = encounter.GetComponentInChildren<PlayMakerFSM>().Fsm;
@@ -187,6 +201,32 @@ public class CampaignTests
         Host.RunFor(2);
         GameObject.Find("RegionOverLayer/ResourceA/Done").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 30));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void ARegionLeftInProgressIsResumedAsItWasAndAnotherRegionAsksForAResetFirst()
+    {
+        EnterRegion(2);
+        ZoneEncounter.EncounterType[] types = PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType).ToArray();
+        ZoneEncounter mound = Encounter("Encounter2", "Story1");
+        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+        Game.Boot();
+        OpenMap();
+        Enter("Zone1", 1);
+
+        Assert.True(ResetProgressPopup.Instance.Popup.Opened);
+        ResetProgressPopup.Instance.ClosePopup();
+        GameObject.Find("ResumeRegion").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "CampaignScene" && DuelManager.Initialized, 30));
+        Host.RunFor(1);
+        Assert.Equal(types, PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType));
+        Assert.Equal("Story1", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
+        Assert.Null(GameObject.Find("Encounter2"));
+        Assert.NotNull(GameObject.Find("Encounter3"));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }

@@ -1,3 +1,5 @@
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,6 +73,34 @@ public class EventTests
         GameObject.Find("EventZoneMenu/BottomCenter/SlicedBox/Background/Content/EventGachaBoxOffer/Button").GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && EventGachaMenu.Instance.gameObject.activeSelf, 30));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AnEventRegionIsPlayedForManaAndItsChestsPayTheEventsItem()
+    {
+        CampaignTests.OpenMapWithTeam();
+        int mana = ResourceDataManager.Instance.ManaID;
+        PlayerManager.Instance.SetResource(mana, 3, Game.Record(), "Test");
+        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().SendMessage("HandleClick");
+        GameObject.Find("EventZoneMenu/Region").GetComponent<tk2dUIItem>().SimulateClick();
+        CampaignTests.EnterRegion("EventRegionPopup", 2);
+
+        Assert.True(GameManager.Instance.IsCurrentEventZone);
+        ZoneEncounter mound = CampaignTests.Encounter("Encounter1", "Story1");
+        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        Assert.Equal(2, PlayerManager.Instance.FindResourceQuantity(mana));
+        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+        int chests = PlayerManager.Instance.ProfileData.RegionProgress.RegionCollectedTreasures.Count;
+        Fsm story = new Fsm();
+        story.AddState("End", new EndRegion());
+        story.Start();
+
+        Assert.True(chests > 0);
+        Assert.Equal(chests, PlayerManager.Instance.FindItemQuantity(EventDataManager.Instance.CurrentChapter.ItemData.ID));
+        Assert.Equal(1, PlayerManager.Instance.ProfileData.EventProfile.CurrentRegion);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
