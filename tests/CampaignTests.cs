@@ -229,4 +229,33 @@ public class CampaignTests
         Assert.NotNull(GameObject.Find("Encounter3"));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsTheKeyIntoAMasteryReward()
+    {
+        OpenMapWithTeam();
+        ZoneDataManager.ZoneData zone = ZoneDataManager.Instance.FindZone(1);
+        foreach (ZoneDataManager.RegionData region in zone.ZoneRegions)
+        {
+            PlayerManager.Instance.CompleteRegion(region, ZoneDataManager.Mastery.Bronze);
+            PlayerManager.Instance.CheckForMasteryUnlock(zone.ID, region.ID, ZoneDataManager.Mastery.Bronze);
+        }
+        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/ZonePopup/Mastery").GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran").GetComponent<tk2dUIItem>().SimulateClick();
+        Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
+        EnterRegion("CampaignRegionPopup", 2);
+
+        Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.RegionProgress.RegionMastery);
+        Assert.Single(PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.SelectMany(x => x.EncounterTreasures).Where(x => x == ZoneDataManager.Treasure.Key));
+        int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Key);
+        Fsm story = new Fsm();
+        story.AddState("End", new EndRegion());
+        story.Start();
+
+        Assert.Equal(1, PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver).Count);
+        Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
