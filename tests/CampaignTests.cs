@@ -107,7 +107,7 @@ public class CampaignTests
     }
 
     /// <summary>Enters the first region with a full team, from the map, as the region popup's button does.</summary>
-    private static void EnterRegion(int seed)
+    public static void EnterRegion(int seed)
     {
         OpenMapWithTeam();
         Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();

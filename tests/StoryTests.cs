@@ -34,4 +34,29 @@ public class StoryTests
         TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire").Button.SendMessage("ResourcesSpendButtonClick");
         Assert.Equal("Deputy", Assert.Single(PlayerManager.Instance.ProfileData.Roster).HeroClass);
     }
+
+    [Fact]
+    public void ARegionsStoryWalksTheLeaderAlongTheRoadThenWaitsForItsDialogueToBeTappedThrough()
+    {
+        CampaignTests.EnterRegion(2);
+        GameObject leader = ZoneManager.Instance.Leader.gameObject;
+        Fsm story = new GameObject("Story1").AddComponent<PlayMakerFSM>().Fsm;
+        story.AddState("Walk", new MoveActor { Actor = leader, PositionX = 4, PositionY = 1, SpeedModifier = 1f, WalkAnimation = "walk", WaitForFinish = true, ResetAnimation = true });
+        story.AddState("Talk", new OpenDialogue { dialogueName = "Welcome", DialogueObjects = new OpenDialogue.DialogueObject[0], AnimationActions = new OpenDialogue.AnimationAction[0], AnimationIdleChanges = new OpenDialogue.AnimationIdleChange[0] });
+        story.AddState("Done");
+        story.AddTransition("Walk", Fsm.FinishedEvent, "Talk");
+        story.AddTransition("Talk", Fsm.FinishedEvent, "Done");
+        Host.RunFrame();
+
+        Assert.Equal("Walk", story.ActiveStateName);
+        Assert.True(Host.RunUntil(() => story.ActiveStateName == "Talk", 30));
+        Assert.Equal(4, leader.GetComponent<MapObject>().GridX);
+        Host.RunFor(2);
+        DialogueBox.Instance.SendMessage("OnBoxClick");
+        Host.RunFor(2);
+        Assert.Equal("Talk", story.ActiveStateName);
+        DialogueBox.Instance.SendMessage("OnBoxClick");
+        Assert.True(Host.RunUntil(() => story.ActiveStateName == "Done", 10));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
