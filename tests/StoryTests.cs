@@ -36,16 +36,19 @@ public class StoryTests
     }
 
     [Fact]
-    public void ARegionsStoryWalksTheLeaderAlongTheRoadThenWaitsForItsDialogueToBeTappedThrough()
+    public void ARegionsStoryWalksTheLeaderWaitsForItsDialogueToBeTappedThroughThenForTheHighlightedArrow()
     {
         CampaignTests.EnterRegion(2);
         GameObject leader = ZoneManager.Instance.Leader.gameObject;
         Fsm story = new GameObject("Story1").AddComponent<PlayMakerFSM>().Fsm;
         story.AddState("Walk", new MoveActor { Actor = leader, PositionX = 4, PositionY = 1, SpeedModifier = 1f, WalkAnimation = "walk", WaitForFinish = true, ResetAnimation = true });
         story.AddState("Talk", new OpenDialogue { dialogueName = "Welcome", DialogueObjects = new OpenDialogue.DialogueObject[0], AnimationActions = new OpenDialogue.AnimationAction[0], AnimationIdleChanges = new OpenDialogue.AnimationIdleChange[0] });
+        GameObject arrow = GameObject.Find("Encounter1").GetComponent<ZoneEncounter>().Arrow.gameObject;
+        story.AddState("Point", new CreateScreenHighlight { GameObject = arrow, Position = Vector2.zero, BlockInput = true, ArrowOffset = Vector2.zero, ArrowFlipX = false, ArrowFlipY = false, ArrowScale = Vector2.one, SpotlightOffset = Vector2.zero, SpotlightSize = Vector2.zero, MatchLayer = false, ListenForClick = true });
         story.AddState("Done");
         story.AddTransition("Walk", Fsm.FinishedEvent, "Talk");
-        story.AddTransition("Talk", Fsm.FinishedEvent, "Done");
+        story.AddTransition("Talk", Fsm.FinishedEvent, "Point");
+        story.AddTransition("Point", Fsm.FinishedEvent, "Done");
         Host.RunFrame();
 
         Assert.Equal("Walk", story.ActiveStateName);
@@ -56,7 +59,12 @@ public class StoryTests
         Host.RunFor(2);
         Assert.Equal("Talk", story.ActiveStateName);
         DialogueBox.Instance.SendMessage("OnBoxClick");
-        Assert.True(Host.RunUntil(() => story.ActiveStateName == "Done", 10));
+        Assert.True(Host.RunUntil(() => story.ActiveStateName == "Point", 10));
+        Host.RunFrame();
+        Assert.Equal("Point", story.ActiveStateName);
+        arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFrame();
+        Assert.True(story.ActiveStateName == "Done", string.Join("\n", Host.Errors));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
