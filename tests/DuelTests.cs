@@ -203,4 +203,24 @@ public class DuelTests
             Assert.True(heroes[i].CurrentTeam != heroes[i - 1].CurrentTeam || Array.IndexOf(order, heroes[i - 1].CurrentLane) < Array.IndexOf(order, heroes[i].CurrentLane));
         }
     }
+
+    [Fact]
+    public void AnEditorsRecordedDuelIsSavedToAFileAndReadBackForPlaybackWithItsSeed()
+    {
+        CampaignTests.EnterRegion(7);
+        DuelManager.Instance.recorderState = DuelRecorder.State.Record;
+        CampaignTests.Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        int recorded = UnityEngine.Random.seed;
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        DuelOverLayer.Instance.OnReturn();
+        Host.RunFor(2);
+
+        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/" + DuelManager.Instance.recorderFile));
+        DuelManager.Instance.recorderState = DuelRecorder.State.Playback;
+        DuelManager.Instance.RandomizeSeed = false;
+        GameManager.Instance.StartCampaignDuel(DuelDataManager.Instance.FindDuel("BanditAmbush", ZoneDataManager.Mastery.Bronze));
+        Assert.Equal(recorded, UnityEngine.Random.seed);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }

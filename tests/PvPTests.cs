@@ -36,7 +36,7 @@ public class PvPTests
     }
 
     [Fact]
-    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysBadgesAndIsRanked()
+    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysBadgesAndIsRankedAndReported()
     {
         RivalPushesATeam();
         AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
@@ -61,6 +61,8 @@ public class PvPTests
 
         Assert.Equal(1, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         Assert.Equal(1, PlayerManager.Instance.CurrentStreak);
+        Assert.Equal(10.0, Social.Progress["ACH_WinPvP"]);
+        Assert.Equal(1, Social.Scores["LEA_EarnBadge"]);
         TownUIManager.Instance.OpenPvPMenu();
         TownUIManager.Instance.PvPMenu.OpenLeaderboard();
         Host.RunFor(2);
