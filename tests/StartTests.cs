@@ -33,6 +33,25 @@ public class StartTests
     }
 
     [Fact]
+    public void TheEditorsDebugMenuDrawsTheProfileAndItsUnlockCompletesTheCampaign()
+    {
+        Game.NewPlayer();
+        Game.Boot(editor: true);
+        DebugProfile.Instance.EnableDebugMenu = true;
+        GUI.PressedButtons.Add("+");
+        Host.RunFrame();
+        Host.RunFrame();
+
+        Assert.Contains("Unlock Campaign", GUI.Drawn);
+        Assert.Contains("PlayerProfile", GUI.Drawn);
+        GUI.PressedButtons.Add("Unlock");
+        Host.RunFrame();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
+        Assert.True(PlayerManager.Instance.IsRegionComplete(ZoneDataManager.Instance.FindZone(2).ZoneRegions[0], ZoneDataManager.Mastery.Champion));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void AnUpgradedBuildingSavedToTheServerIsStillUpgradedOnTheNextStart()
     {
         Game.NewPlayer();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player itself: the frame loop on a simulated clock, the lifecycle messages
-// (Awake, OnEnable, Start, FixedUpdate once a frame, Update, LateUpdate, OnDisable, OnDestroy, OnLevelWasLoaded), coroutines,
+// (Awake, OnEnable, Start, FixedUpdate once a frame, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnLevelWasLoaded), coroutines,
 // Invoke, deferred Destroy, scene loading from plain text lists in Resources/Scenes, and blank
 // placeholders for serialized references that no scene sets. The start program and the tests drive it.
 using System;
@@ -132,6 +132,14 @@ namespace UnityEngine
                 if (started.Contains(mb))
                 {
                     Call(mb, "LateUpdate", null);
+                }
+            }
+            GUI.Drawn.Clear();
+            foreach (MonoBehaviour mb in ActiveBehaviours())
+            {
+                if (started.Contains(mb))
+                {
+                    Call(mb, "OnGUI", null);
                 }
             }
             try
