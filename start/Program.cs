@@ -1,6 +1,7 @@
 // The start: plays the part of Unity's player. It loads SplashScene from its scene list, runs frames at
 // 30 a second of real time, prints the game's log, and ends on Application.Quit, on Ctrl+C, or after the
-// number of seconds given as its argument. --editor plays it as the editor does.
+// number of seconds given as its argument. It plays the game as a phone does: in the editor the game hands
+// out in-app products unpaid, so only a test's own call plays it as the editor does.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -14,12 +15,7 @@ public static class Program
         double seconds = double.PositiveInfinity;
         foreach (string arg in args)
         {
-            if (arg == "--editor")
-            {
-                Host.IsEditor = true;
-                Host.IsDebugBuild = true;
-            }
-            else if (double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out double s))
+            if (double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out double s))
             {
                 seconds = s;
             }
