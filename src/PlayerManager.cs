@@ -1051,7 +1051,7 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
         int left = 0;
         foreach (ZoneDataManager.MasteryData data in zone.FindMasteries(mastery))
         {
-            MasteryRewardProfile collected = FindMasteryRewards(zoneID, mastery).FirstOrDefault(x => x.RewardID == data.Reward.ID);
+            MasteryRewardProfile collected = FindMasteryRewards(zoneID, mastery).FirstOrDefault(x => x.RewardID == data.ID);
             left += Mathf.Max(0, data.Amount - ((collected != null) ? collected.AmountCollected : 0));
         }
 

@@ -184,10 +184,11 @@ public class CampaignTests
     }
 
     [Fact]
-    public void TheRegionsEndCompletesItPaysItsChestsAndReturnsToTown()
+    public void TheRegionsEndCompletesItPaysItsChestsCountsForItsQuestAndReturnsToTown()
     {
         EnterRegion(7);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Copper");
+        PlayerManager.Instance.ActivateQuest(5);
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
         Fsm story = new Fsm();
         story.AddState("End", new EndRegion());
@@ -197,6 +198,7 @@ public class CampaignTests
         Assert.True(PlayerManager.Instance.IsRegionComplete(GameManager.Instance.Region, ZoneDataManager.Mastery.Bronze));
         Assert.False(PlayerManager.Instance.IsRegionInProgress());
         Assert.Equal(copper + 100, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal(1, PlayerManager.Instance.FindQuestProfile(5).Progress);
         GameObject.Find("RegionOverLayer/ResourceA/Chest").GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFor(2);
         GameObject.Find("RegionOverLayer/ResourceA/Done").GetComponent<tk2dUIItem>().SimulateClick();
@@ -231,7 +233,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsTheKeyIntoAMasteryReward()
+    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsItIntoAMasteryRewardAndTheLastOneBringsTheGrandPrize()
     {
         OpenMapWithTeam();
         ZoneDataManager.ZoneData zone = ZoneDataManager.Instance.FindZone(1);
@@ -249,6 +251,9 @@ public class CampaignTests
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.RegionProgress.RegionMastery);
         Assert.Single(PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.SelectMany(x => x.EncounterTreasures).Where(x => x == ZoneDataManager.Treasure.Key));
         int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
+        PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Gold, zone.FindMasteries(ZoneDataManager.Mastery.Gold)[0].ID);
+        PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Champion, zone.FindMasteries(ZoneDataManager.Mastery.Champion)[0].ID);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Key);
         Fsm story = new Fsm();
         story.AddState("End", new EndRegion());
@@ -256,6 +261,7 @@ public class CampaignTests
 
         Assert.Equal(1, PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver).Count);
         Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);
+        Assert.Equal(copper + zone.Reward.Quantity, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
