@@ -97,6 +97,20 @@ public class DuelTests
     }
 
     [Fact]
+    public void AnOpponentsTauntLeavesItTheOnlyTargetOfTheOtherTeamsAttack()
+    {
+        StartTownDuel("TrainingDuel", "Thief");
+        Hero taunting = DuelManager.Instance.opponentTeam.Heroes[1];
+        DuelManager.Instance.AddSpellCast(taunting, taunting, CharacterDataManager.Instance.FindHero("MegafootVeteran").Spells.Find(x => x.Name == "Roar"));
+        WaitForTurn(DuelManager.Instance.mainTeam);
+        DuelUIManager.Instance.SendMessage("Ability1Clicked");
+
+        Assert.True(taunting.IsTaunt());
+        Assert.True(taunting.HeroButton.IsSelectionActive());
+        Assert.False(DuelManager.Instance.opponentTeam.Heroes[0].HeroButton.IsSelectionActive());
+    }
+
+    [Fact]
     public void AFirstLossOffersASecondWindWhoseItemRevivesTheTeamAndTheNextLossEndsTheDuel()
     {
         StartTownDuel("BanditAmbush", ZoneDataManager.Mastery.Silver, "Thief");
@@ -186,6 +200,27 @@ public class DuelTests
         Assert.True(Host.RunUntil(() => acting != null && !DuelManager.Instance.IsBusy(), 120));
         Assert.True(DuelManager.Instance.mainTeam.Heroes.Sum(x => x.CurrentHealth) < health);
         Assert.True(acting.CurrentReady < 100);
+    }
+
+    [Fact]
+    public void ADamageSumIsAttackLessDefenseTimesTheSpellsDamageAndACriticalAddsItsBoost()
+    {
+        StartTownDuel("TrainingDuel", "Thief");
+        DuelManager.Instance.EnableVariance = false;
+        DuelManager.Instance.EnableCritical = false;
+        Hero thief = DuelManager.Instance.mainTeam.Heroes[0];
+        Hero bandit = DuelManager.Instance.opponentTeam.Heroes[0];
+        CharacterDataManager.SpellData spell = thief.HeroData.Spells[0];
+        float faction = thief.HeroData.ClassData.FactionData.AttackModifiers.TryGetValue(bandit.HeroData.ClassData.Faction, out float modifier) ? modifier - 1f : 0f;
+        float boost = float.Parse(GeneralDataManager.Instance.FindValue("CriticalBoost"));
+        float damage = spell.GetParam(CharacterDataManager.SpellParam.damage) + faction;
+
+        Hero.HealthModifierData hit = DuelManager.Get(thief).GetFinalAttack(CharacterDataManager.Instance.CreateSpell(spell, thief), bandit)[bandit];
+        Assert.Equal(-(int)((thief.Attack - bandit.Defense) * damage), hit.Delta);
+        DuelManager.Instance.EnableCritical = true;
+        Hero.HealthModifierData critical = DuelManager.Get(thief).GetFinalAttack(CharacterDataManager.Instance.CreateSpell(spell, thief), bandit, customCritTo: 1f)[bandit];
+        Assert.Equal(Hero.HealthModifierType.Critical, critical.Type);
+        Assert.Equal(-(int)(((1f + boost) * thief.Attack - bandit.Defense) * damage), critical.Delta);
     }
 
     [Fact]
