@@ -203,9 +203,9 @@ public class DuelTests
     }
 
     [Fact]
-    public void ADamageSumIsAttackLessDefenseTimesTheSpellsDamageAndACriticalAddsItsBoost()
+    public void ADamageSumIsAttackLessDefenseTimesTheSpellsDamageACriticalAddsItsBoostAndAHealIsAttackTimesTheHeal()
     {
-        StartTownDuel("TrainingDuel", "Thief");
+        StartTownDuel("TrainingDuel", "Thief", "Orderly");
         DuelManager.Instance.EnableVariance = false;
         DuelManager.Instance.EnableCritical = false;
         Hero thief = DuelManager.Instance.mainTeam.Heroes[0];
@@ -221,6 +221,10 @@ public class DuelTests
         Hero.HealthModifierData critical = DuelManager.Get(thief).GetFinalAttack(CharacterDataManager.Instance.CreateSpell(spell, thief), bandit, customCritTo: 1f)[bandit];
         Assert.Equal(Hero.HealthModifierType.Critical, critical.Type);
         Assert.Equal(-(int)(((1f + boost) * thief.Attack - bandit.Defense) * damage), critical.Delta);
+        DuelManager.Instance.EnableCritical = false;
+        Hero orderly = DuelManager.Instance.mainTeam.Heroes[1];
+        CharacterDataManager.SpellData bandage = orderly.HeroData.Spells.Find(x => x.Name == "Bandage");
+        Assert.Equal((int)(bandage.GetParam(CharacterDataManager.SpellParam.heal) * orderly.Attack), DuelManager.Get(orderly).GetFinalHeal(CharacterDataManager.Instance.CreateSpell(bandage, orderly), thief).Delta);
     }
 
     [Fact]
