@@ -1,21 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The market (shop) menu: gold (in-app products), resources for gold, and heroes to hire.
+/// The market (shop) menu: resources for gold, and heroes to hire.
 /// </summary>
 public class Market : BanditsBehaviour
 {
     #region Public Enums
     public enum Page
     {
-        Gold,
         Resources,
         Heroes,
     }
     #endregion
 
     #region Public Members
-    public GameObject GoldPage;
     public GameObject ResourcesPage;
     public ResourceItem ResourceTemplate;
     public HeroesPage HeroesPage;
@@ -50,11 +48,6 @@ public class Market : BanditsBehaviour
     {
         IsOpen = false;
         gameObject.SetActive(false);
-    }
-
-    public void OpenGoldPage()
-    {
-        ShowPage(Page.Gold);
     }
 
     public void OpenResourcesPage()
@@ -106,10 +99,6 @@ public class Market : BanditsBehaviour
     {
         CurrentPage = page;
 
-        if (GoldPage != null)
-        {
-            GoldPage.SetActive(page == Page.Gold);
-        }
         if (ResourcesPage != null)
         {
             ResourcesPage.SetActive(page == Page.Resources);
