@@ -1,3 +1,4 @@
+using System.Linq;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -65,6 +66,29 @@ public class StoryTests
         arrow.GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFrame();
         Assert.True(story.ActiveStateName == "Done", string.Join("\n", Host.Errors));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void ATutorialStoryTurnsAnEncounterIntoAMoundSeededWithAChestThatItsDigGives()
+    {
+        CampaignTests.EnterRegion(2);
+        GameObject encounter = GameObject.Find("Encounter3");
+        Fsm story = new GameObject("Story1").AddComponent<PlayMakerFSM>().Fsm;
+        FsmBool isMound = story.AddVariable("IsMound", new FsmBool());
+        story.AddState("Seed", new ToggleZoneHUD { Toggle = true }, new SetEncounterType { Encounter = encounter, Type = ZoneEncounter.EncounterType.Mound },
+            new IsEncounterType { Encounter = encounter, Type = ZoneEncounter.EncounterType.Mound, BoolVariable = isMound },
+            new SeedTreasureStatus { Encounter = encounter, TreasureType = ZoneDataManager.Treasure.Rare, RewardType = "" });
+        Host.RunFrame();
+        ZoneEncounter mound = CampaignTests.Encounter("Encounter3", "Story2");
+        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+
+        Assert.True(isMound.Value);
+        Assert.Equal(1, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
+        Assert.Equal("Story2", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
