@@ -91,4 +91,32 @@ public class StoryTests
         Assert.Equal("Story2", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+
+    [Fact]
+    public void ADuelTutorialSetsTheTurnHoldsTheWinAndThenShowsIt()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
+        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), 0);
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        Fsm story = new GameObject("Story0").AddComponent<PlayMakerFSM>().Fsm;
+        story.AddState("Set", new TogglePause { Pause = true }, new SetEnergy { TeamPosition = TeamPosition.Main, Energy = 10 },
+            new SetReady { TeamPosition = TeamPosition.Main, Index = 0, Ready = 99f }, new TogglePause { Pause = false });
+        story.AddState("Turn", new WaitForNextReady { TeamPosition = TeamPosition.Main });
+        story.AddState("Hold", new HoldAndWaitForDuelWin());
+        story.AddState("Show", new ShowDuelOverLayer { PlayerWin = true });
+        story.AddTransition("Set", Fsm.FinishedEvent, "Turn");
+        story.AddTransition("Turn", Fsm.FinishedEvent, "Hold");
+        story.AddTransition("Hold", Fsm.FinishedEvent, "Show");
+        Host.RunFrame();
+
+        Assert.Equal(10, DuelManager.Instance.mainTeam.Energy);
+        Assert.True(Host.RunUntil(() => story.ActiveStateName == "Hold", 10));
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult == DuelManager.DuelResult.MainWin, 600));
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 30));
+        Assert.Equal("Show", story.ActiveStateName);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
