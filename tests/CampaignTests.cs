@@ -136,7 +136,7 @@ public class CampaignTests
         Assert.Equal(ZoneEncounter.EncounterType.Duel, progress.RegionEncounterStates[0].EncounterType);
         Assert.NotEqual(ZoneEncounter.EncounterType.Random, progress.RegionEncounterStates[3].EncounterType);
         Assert.InRange(progress.RegionEncounterStates[1].EncounterTreasures.Count + progress.RegionEncounterStates[1].EncounterResourceRewards.Count, 1, 3);
-        Assert.All(progress.RegionEncounterStates, x => Assert.Empty(x.EncounterTreasures.Where(t => t == ZoneDataManager.Treasure.Key)));
+        Assert.All(progress.RegionEncounterStates, x => Assert.DoesNotContain(ZoneDataManager.Treasure.Key, x.EncounterTreasures));
         int water = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID);
         Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFor(2);
@@ -249,7 +249,7 @@ public class CampaignTests
         EnterRegion("CampaignRegionPopup", 2);
 
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.RegionProgress.RegionMastery);
-        Assert.Single(PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.SelectMany(x => x.EncounterTreasures).Where(x => x == ZoneDataManager.Treasure.Key));
+        Assert.Single(PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.SelectMany(x => x.EncounterTreasures), x => x == ZoneDataManager.Treasure.Key);
         int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Gold, zone.FindMasteries(ZoneDataManager.Mastery.Gold)[0].ID);
@@ -259,7 +259,7 @@ public class CampaignTests
         story.AddState("End", new EndRegion());
         story.Start();
 
-        Assert.Equal(1, PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver).Count);
+        Assert.Single(PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver));
         Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);
         Assert.Equal(copper + zone.Reward.Quantity, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
