@@ -33,11 +33,13 @@ public class StartTests
     }
 
     [Fact]
-    public void TheEditorsDebugMenuDrawsTheProfileAndItsUnlockCompletesTheCampaign()
+    public void TheEditorsDebugMenuDrawsTheProfileItsUnlockCompletesTheCampaignAndItsResetRestoresTheDefaultProfile()
     {
         Game.NewPlayer();
         Game.Boot(editor: true);
+        DebugProfile.Instance.SaveDefaultProfile();
         DebugProfile.Instance.EnableDebugMenu = true;
+        ZoneDataManager.RegionData region = ZoneDataManager.Instance.FindZone(2).ZoneRegions[0];
         GUI.PressedButtons.Add("+");
         Host.RunFrame();
         Host.RunFrame();
@@ -47,7 +49,13 @@ public class StartTests
         GUI.PressedButtons.Add("Unlock");
         Host.RunFrame();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
-        Assert.True(PlayerManager.Instance.IsRegionComplete(ZoneDataManager.Instance.FindZone(2).ZoneRegions[0], ZoneDataManager.Mastery.Champion));
+        Assert.True(PlayerManager.Instance.IsRegionComplete(region, ZoneDataManager.Mastery.Champion));
+        GUI.PressedButtons.Add("+");
+        Host.RunFrame();
+        GUI.PressedButtons.Add("Reset");
+        Host.RunFrame();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
+        Assert.False(PlayerManager.Instance.IsRegionComplete(region, ZoneDataManager.Mastery.Bronze));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
