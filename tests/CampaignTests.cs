@@ -125,6 +125,24 @@ public class CampaignTests
         return encounter;
     }
 
+    /// <summary>Clicks a mound's arrow, then taps the first treasure it digs up.</summary>
+    public static void Dig(string name, string nextStory)
+    {
+        ZoneEncounter mound = Encounter(name, nextStory);
+        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(2);
+        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFor(3);
+    }
+
+    /// <summary>The region's last story state ends it, as its EndRegion action does.</summary>
+    public static void FinishRegion()
+    {
+        Fsm story = new Fsm();
+        story.AddState("End", new EndRegion());
+        story.Start();
+    }
+
     [Fact]
     public void EnteringARegionBuildsItsProgressAndAnArrowsDuelComesBackToTheRegionWithHealthKept()
     {
@@ -165,11 +183,7 @@ public class CampaignTests
         RegionProgress.EncounterState state = PlayerManager.Instance.FindEncounterState("Encounter2");
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
         int dug = state.EncounterResourceRewards.Where(x => x.ID == RewardDataManager.Instance.FindReward("Copper").ID).Sum(x => x.Amount);
-        ZoneEncounter mound = Encounter("Encounter2", "Story1");
-        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(2);
-        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(3);
+        Dig("Encounter2", "Story1");
 
         Assert.Equal(state.EncounterTreasures.Count, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Normal) + ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
         Assert.True(dug > 0);
@@ -190,9 +204,7 @@ public class CampaignTests
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Copper");
         PlayerManager.Instance.ActivateQuest(5);
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
-        Fsm story = new Fsm();
-        story.AddState("End", new EndRegion());
-        story.Start();
+        FinishRegion();
         Host.RunFor(2);
 
         Assert.True(PlayerManager.Instance.IsRegionComplete(GameManager.Instance.Region, ZoneDataManager.Mastery.Bronze));
@@ -211,11 +223,7 @@ public class CampaignTests
     {
         EnterRegion(2);
         ZoneEncounter.EncounterType[] types = PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType).ToArray();
-        ZoneEncounter mound = Encounter("Encounter2", "Story1");
-        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(2);
-        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(3);
+        Dig("Encounter2", "Story1");
         Game.Boot();
         OpenMap();
         Enter("Zone1", 1);
@@ -255,9 +263,7 @@ public class CampaignTests
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Gold, zone.FindMasteries(ZoneDataManager.Mastery.Gold)[0].ID);
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Champion, zone.FindMasteries(ZoneDataManager.Mastery.Champion)[0].ID);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Key);
-        Fsm story = new Fsm();
-        story.AddState("End", new EndRegion());
-        story.Start();
+        FinishRegion();
 
         Assert.Single(PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver));
         Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);

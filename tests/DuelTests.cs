@@ -5,7 +5,8 @@ using Xunit;
 
 public class DuelTests
 {
-    private static HeroProfile[] StartTownDuel(string duelName, params string[] heroClasses)
+    /// <summary>A new player's team starts a town duel, as the StartDuel action and the debug menu start one.</summary>
+    public static HeroProfile[] StartTownDuel(string duelName, params string[] heroClasses)
     {
         return StartTownDuel(duelName, ZoneDataManager.Mastery.All, heroClasses);
     }

@@ -1,5 +1,3 @@
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -87,16 +85,10 @@ public class EventTests
         CampaignTests.EnterRegion("EventRegionPopup", 2);
 
         Assert.True(GameManager.Instance.IsCurrentEventZone);
-        ZoneEncounter mound = CampaignTests.Encounter("Encounter1", "Story1");
-        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(2);
+        CampaignTests.Dig("Encounter1", "Story1");
         Assert.Equal(2, PlayerManager.Instance.FindResourceQuantity(mana));
-        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(3);
         int chests = PlayerManager.Instance.ProfileData.RegionProgress.RegionCollectedTreasures.Count;
-        Fsm story = new Fsm();
-        story.AddState("End", new EndRegion());
-        story.Start();
+        CampaignTests.FinishRegion();
 
         Assert.True(chests > 0);
         Assert.Equal(chests, PlayerManager.Instance.FindItemQuantity(EventDataManager.Instance.CurrentChapter.ItemData.ID));

@@ -14,11 +14,7 @@ public class PurchaseTests
     [Fact]
     public void GoldBoughtAwayFromTownIsDeliveredOnlyWhenPaidAndOnlyOnce()
     {
-        Game.NewPlayer();
-        Game.Boot();
-        PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
-        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), 0);
-        Assert.True(Host.RunUntil(() => DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        DuelTests.StartTownDuel("TrainingDuel", "Thief");
         BuyGold();
 
         Assert.Equal(50, PlayerManager.Instance.FindResourceQuantity(4));

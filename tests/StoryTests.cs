@@ -1,4 +1,3 @@
-using System.Linq;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -80,11 +79,7 @@ public class StoryTests
             new IsEncounterType { Encounter = encounter, Type = ZoneEncounter.EncounterType.Mound, BoolVariable = isMound },
             new SeedTreasureStatus { Encounter = encounter, TreasureType = ZoneDataManager.Treasure.Rare, RewardType = "" });
         Host.RunFrame();
-        ZoneEncounter mound = CampaignTests.Encounter("Encounter3", "Story2");
-        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(2);
-        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(3);
+        CampaignTests.Dig("Encounter3", "Story2");
 
         Assert.True(isMound.Value);
         Assert.Equal(1, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
@@ -95,11 +90,7 @@ public class StoryTests
     [Fact]
     public void ADuelTutorialSetsTheTurnHoldsTheWinAndThenShowsIt()
     {
-        Game.NewPlayer();
-        Game.Boot();
-        PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
-        GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), 0);
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        DuelTests.StartTownDuel("TrainingDuel", "Thief");
         Fsm story = new GameObject("Story0").AddComponent<PlayMakerFSM>().Fsm;
         story.AddState("Set", new TogglePause { Pause = true }, new SetEnergy { TeamPosition = TeamPosition.Main, Energy = 10 },
             new SetReady { TeamPosition = TeamPosition.Main, Index = 0, Ready = 99f }, new TogglePause { Pause = false });
