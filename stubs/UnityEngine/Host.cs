@@ -22,7 +22,7 @@ namespace UnityEngine
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly List<PendingLoad> pendingLoads = new List<PendingLoad>();
-        private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         private static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
 
         public static readonly List<string> SceneNames = new List<string>
@@ -536,7 +536,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + "::" + name;
+            (Type, string) key = (type, name);
             if (methodCache.TryGetValue(key, out MethodInfo cached))
             {
                 return cached;
