@@ -33,21 +33,43 @@ public class PvPTests
         FindRival();
         SystemInfo.deviceUniqueIdentifier = "host-device";
         Game.Boot();
+        Host.RunFor(2);
+    }
+
+    private static void EnterDuel(BonusesPopup bonuses)
+    {
+        bonuses.DuelButton.GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        DuelTests.Settle();
+    }
+
+    private static void ReturnToTown()
+    {
+        DuelOverLayer.Instance.OnReturn();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
+        Host.RunFor(10);
+    }
+
+    /// <summary>Two wins in a row, four badges (one short of the season's first reward) and no copper.</summary>
+    private static void OnAStreak()
+    {
+        PlayerManager.Instance.CurrentStreak = 2;
+        PlayerManager.Instance.SetResource(ResourceDataManager.Instance.BadgeID, 4, Game.Record(), "Test");
+        PlayerManager.Instance.SetResource(ResourceDataManager.Instance.CopperID, 0, Game.Record(), "Test");
     }
 
     [Fact]
-    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysBadgesAndIsRankedAndReported()
+    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysTheStreaksBadgesAndTheRewardsPassedAndIsRankedAndReported()
     {
         RivalPushesATeam();
         AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
+        OnAStreak();
         BonusesPopup bonuses = FindRival().BonusesPopup;
 
         Assert.True(bonuses.IsOpen);
         Assert.Equal("Bandit1", PvPManager.Instance.SelectedOpponent.Name);
         bonuses.HealthBonus.GetComponent<tk2dUIItem>().SimulateClick();
-        bonuses.DuelButton.GetComponent<tk2dUIItem>().SimulateClick();
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
-        DuelTests.Settle();
+        EnterDuel(bonuses);
 
         Assert.Equal(3, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.TokenID));
         Assert.All(DuelManager.Instance.opponentTeam.Heroes, x => Assert.Equal("Bandit", x.HeroClass));
@@ -55,19 +77,18 @@ public class PvPTests
         Assert.True(healer.MaxHealth > healer.HeroData.Health(healer.DuelProfile.HeroProfile));
         DuelUIManager.Instance.autoBattle.StartAutoBattle();
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
-        DuelOverLayer.Instance.OnReturn();
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
-        Host.RunFor(10);
+        ReturnToTown();
 
-        Assert.Equal(1, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
-        Assert.Equal(1, PlayerManager.Instance.CurrentStreak);
+        Assert.Equal(7, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal(3, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(10.0, Social.Progress["ACH_WinPvP"]);
-        Assert.Equal(1, Social.Scores["LEA_EarnBadge"]);
+        Assert.Equal(3, Social.Scores["LEA_EarnBadge"]);
         TownUIManager.Instance.OpenPvPMenu();
         TownUIManager.Instance.PvPMenu.OpenLeaderboard();
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
-        Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
+        Assert.Equal(7, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
 
         int season = PlayerManager.Instance.CurrentSeason;
         Assert.Equal(PvPDataManager.Instance.CurrentSeason.ID, season);
@@ -78,6 +99,22 @@ public class PvPTests
         Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         Assert.Equal(0, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Ruby").ID));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void ALossPaysNoBadgesAndEndsTheStreak()
+    {
+        RivalPushesATeam();
+        AssignTeam("Thief", CharacterDataManager.Tier.Novice, 1);
+        OnAStreak();
+        EnterDuel(FindRival().BonusesPopup);
+        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
+        GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
+        ReturnToTown();
+
+        Assert.Equal(4, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
+        Assert.Equal(0, PlayerManager.Instance.CurrentStreak);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for HOTween (Holoville): tweens really move fields and properties over the simulated clock,
-// honour delay, ease, loops and relative values, and call OnStart, OnUpdate and OnComplete.
+// honour delay, ease, loops and relative values, and call OnStart, OnUpdate and OnComplete. A tween whose
+// target was destroyed stops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,7 +110,7 @@ namespace Holoville.HOTween.Core
         /// <summary>Advances by dt; returns false once the tween is done with.</summary>
         internal bool Step(float dt)
         {
-            if (killed)
+            if (killed || Targets().Any(x => x is UnityEngine.Object o && !o))
             {
                 return false;
             }
