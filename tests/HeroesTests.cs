@@ -106,7 +106,7 @@ public class HeroesTests
     }
 
     [Fact]
-    public void BoostingPaysEssenceForTheRestOfTheLevelAndACappedHeroOpensMaxLevel()
+    public void BoostingPaysEssenceForTheRestOfTheLevelLevelTenIsAnAchievementAndACappedHeroOpensMaxLevel()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
         int essence = GiveEssence(100);
@@ -117,18 +117,25 @@ public class HeroesTests
 
         Assert.Equal(2, heroes[0].HeroLevel);
         Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
+        heroes[0].HeroLevel = 9;
+        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Host.RunFor(3);
+        Assert.Equal(10, heroes[0].HeroLevel);
+        Assert.Equal(100.0, Social.Progress["ACH_LevelHero10"]);
+        int left = PlayerManager.Instance.FindResourceQuantity(essence);
         heroes[0].HeroLevel = heroes[0].MaxLevel;
         info.BoostButton.SendMessage("ResourcesSpendButtonClick");
 
         Assert.True(info.MaxLevelPopup.GetComponent<Popup>().Opened);
-        Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
+        Assert.Equal(left, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     [Fact]
-    public void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlots()
+    public void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlotsAndAFifthTrainingIsAnAchievement()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
+        heroes[0].HeroTrainingAttack = 4;
         int essence = GiveEssence(100);
         Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
         AbilityTab tab = Heroes.Instance.DataPanel.heroPage.AbilityTab;
@@ -145,6 +152,7 @@ public class HeroesTests
 
         Assert.Equal(1, heroes[0].HeroTrainingHealth);
         Assert.Equal(80, PlayerManager.Instance.FindResourceQuantity(essence));
+        Assert.Equal(100.0, Social.Progress["ACH_TrainHero5"]);
         tab.HealthTraining.SendMessage("HandleTrainingClick");
         Assert.True(tab.TrainingErrorPopup.IsOpen);
         Assert.False(tab.TrainingPopup.IsOpen);
