@@ -28,6 +28,29 @@ public class PurchaseTests
     }
 
     [Fact]
+    public void AStarterPackPaidInAnEarlierSessionIsDeliveredOnceAtTheNextStartAndStaysBought()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Assert.NotNull(GameObject.Find("StarterPackHUD"));
+        Prime31.GoogleIAB.PayEarlierPurchase("com.studio.bandits.starterpack");
+        Game.Boot();
+        Host.RunFor(2);
+
+        MarketDataManager.BanditsProduct pack = MarketDataManager.Instance.FindInAppProduct("StarterPack");
+        Assert.True(PlayerManager.Instance.IsOneTimeProductPurchased(pack.ID));
+        Assert.False(pack.CanPurchase());
+        Assert.Null(GameObject.Find("StarterPackHUD"));
+        Assert.Equal(150, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Equal(3, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Emerald").ID));
+        Game.Boot();
+        Host.RunFor(2);
+        Assert.Equal(150, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Null(GameObject.Find("StarterPackHUD"));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void AResourceProductIsBoughtForGoldAsAShareOfTheStorage()
     {
         Game.NewPlayer();

@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Google Play billing plug-in. It lists the products it is asked for and answers
 // every purchase unpaid (as a cancelled purchase); only a test's own call to PayNextPurchase makes the
-// next purchase go through. The store page is only noted.
+// next purchase go through, or to PayEarlierPurchase leaves one paid and not yet consumed, as a purchase that
+// an earlier session did not finish. The store page is only noted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -62,6 +63,12 @@ namespace Prime31
             payNext = true;
         }
 
+        /// <summary>For a test's own use only: a paid purchase that the store remembers from an earlier session.</summary>
+        public static void PayEarlierPurchase(string sku)
+        {
+            owned.Add(NewPurchase(sku));
+        }
+
         public static readonly List<string> Requests = new List<string>();
 
         public static void enableLogging(bool shouldEnable) { }
@@ -89,15 +96,20 @@ namespace Prime31
                 return;
             }
             payNext = false;
+            GooglePurchase purchase = NewPurchase(sku);
+            owned.Add(purchase);
+            GoogleIABManager.PurchaseSucceeded(purchase);
+        }
+
+        private static GooglePurchase NewPurchase(string sku)
+        {
             orders++;
             string json = "{\"orderId\":\"GPA." + orders + "\",\"productId\":\"" + sku + "\",\"purchaseState\":0,\"purchaseToken\":\"token" + orders + "\"}";
-            GooglePurchase purchase = new GooglePurchase
+            return new GooglePurchase
             {
                 orderId = "GPA." + orders, productId = sku, purchaseState = 0, purchaseToken = "token" + orders, originalJson = json,
                 signature = Convert.ToBase64String(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(json)))
             };
-            owned.Add(purchase);
-            GoogleIABManager.PurchaseSucceeded(purchase);
         }
 
         public static void consumeProduct(string sku)
