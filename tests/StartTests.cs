@@ -60,6 +60,20 @@ public class StartTests
     }
 
     [Fact]
+    public void DuelSceneOpenedInTheEditorWithNoDuelSetUpPlaysTheDebugDuel()
+    {
+        Game.NewPlayer();
+        Game.Boot(editor: true);
+        Assert.Null(GameManager.Instance.CurrentDuel);
+        SceneManager.Instance.TransitionToScene("DuelScene");
+
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
+        Assert.Same(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), GameManager.Instance.CurrentDuel);
+        Assert.NotEmpty(DuelManager.Instance.opponentTeam.Heroes);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void AnUpgradedBuildingSavedToTheServerIsStillUpgradedOnTheNextStart()
     {
         Game.NewPlayer();
