@@ -1,3 +1,4 @@
+using System;
 using NORBERIO;
 using NORBERIO.Network;
 using UnityEngine;
@@ -67,11 +68,13 @@ public class AccountTests
     }
 
     [Fact]
-    public void NotificationsOptedInAtTheFirstUpgradeAreScheduledForItsEnd()
+    public void TheSeasonsEndIsScheduledAtTheStartAndNotificationsOptedInAtTheFirstUpgradeAreScheduledForItsEnd()
     {
         Game.NewPlayer();
         Game.Boot();
         LGNotificationManager notifications = LGSingleton<LGNotificationManager>.Instance;
+        PvPDataManager.SeasonData season = PvPDataManager.Instance.CurrentSeason;
+        Assert.Contains(notifications.Scheduled, x => x.Text == "A new Wanted season has begun!" && Math.Abs(season.StartTime + season.Length - GameManager.Instance.CurrentTime - x.Seconds) < 60);
         notifications.Scheduled.Clear();
         BuildingMover.Instance.TapBuilding(BuildingManager.Instance.FindBuilding("Bank"));
         Host.RunFrame();
