@@ -70,6 +70,25 @@ public class DuelTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
+    [Fact]
+    public void TheDuelMetricWritesEachHerosHealthOverTimeAndTheResultToAFile()
+    {
+        StartTownDuel("TrainingDuel", "Thief", "Orderly");
+        // Counts is set in DuelScene's inspector before the scene starts; the test sets it and starts the metric over.
+        DuelMetric.Instance.Counts = 1;
+        typeof(DuelMetric).GetMethod("Start", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(DuelMetric.Instance, null);
+        float fps = Hero.targetFPS;
+        DuelMetric.Instance.InitiateDuel();
+        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+        Hero.targetFPS = fps;
+
+        string[] lines = System.IO.File.ReadAllLines(Application.persistentDataPath + "/duelMetric.txt");
+        Assert.Equal("session,0,MainWin", lines[0]);
+        Assert.Contains(lines, x => x.EndsWith(",Left,Thief,Novice,1"));
+        Assert.Contains(lines, x => x.StartsWith("health,") && x.Split(',').Length > 2);
+    }
+
     private static Hero WaitForTurn(Team team)
     {
         Hero ready = null;
