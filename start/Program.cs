@@ -1,7 +1,7 @@
 // The start: plays the part of Unity's player. It loads SplashScene from its scene list, runs frames at
 // 30 a second of real time, prints the game's log, and ends on Application.Quit, on Ctrl+C, or after the
 // number of seconds given as its argument. It plays the game as a phone does: in the editor the game hands
-// out in-app products unpaid, so only a test's own call plays it as the editor does.
+// out in-app products unpaid, so nothing here plays it as the editor does.
 using System;
 using System.Diagnostics;
 using System.Globalization;

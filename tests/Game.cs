@@ -23,22 +23,25 @@ public static class Game
         return new PlayerManager.TransactionRecord("Test", "Test", PlayerManager.TransactionRecord.AcquireType.Earned, true);
     }
 
-    public static void Boot(bool editor = false)
+    /// <summary>
+    /// Never as the editor: there the game's own DebugProfile hands out in-app products unpaid. A development
+    /// build (Debug.isDebugBuild) keeps purchases in force.
+    /// </summary>
+    public static void Boot(bool developmentBuild = false)
     {
-        Start(editor);
+        Start(developmentBuild);
         if (!Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && tk2dUIManager.Instance != null && tk2dUIManager.Instance.InputEnabled, 60))
         {
             throw new TimeoutException("The town did not load: " + string.Join("\n", Host.Errors));
         }
     }
 
-    public static void Start(bool editor = false)
+    public static void Start(bool developmentBuild = false)
     {
         Host.Reset();
         LGSingleton<LGServerCommunication>.Release();
         typeof(LoadingScreen).GetField("LoadingScreenHack", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Host.IsEditor = editor;
-        Host.IsDebugBuild = editor;
+        Host.IsDebugBuild = developmentBuild;
         typeof(BanditsBehaviour).Assembly.GetTypes();
         Host.LoadFirstScene("SplashScene");
     }

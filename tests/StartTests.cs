@@ -1,5 +1,4 @@
 using System.Collections;
-using I2.Loc;
 using NORBERIO.Network;
 using UnityEngine;
 using Xunit;
@@ -22,21 +21,10 @@ public class StartTests
     }
 
     [Fact]
-    public void TheEditorStartsFromLocalDataAndTheLocalProfile()
+    public void ADevelopmentBuildsDebugMenuDrawsTheProfileItsUnlockCompletesTheCampaignAndItsResetRestoresTheDefaultProfile()
     {
         Game.NewPlayer();
-        Game.Boot(editor: true);
-
-        Assert.False(LGServerCommunication.Instance.LoggedIn);
-        Assert.NotNull(ScriptLocalization.Get("Town/HeroesPageNumber"));
-        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
-    }
-
-    [Fact]
-    public void TheEditorsDebugMenuDrawsTheProfileItsUnlockCompletesTheCampaignAndItsResetRestoresTheDefaultProfile()
-    {
-        Game.NewPlayer();
-        Game.Boot(editor: true);
+        Game.Boot(developmentBuild: true);
         DebugProfile.Instance.SaveDefaultProfile();
         DebugProfile.Instance.EnableDebugMenu = true;
         ZoneDataManager.RegionData region = ZoneDataManager.Instance.FindZone(2).ZoneRegions[0];
@@ -56,20 +44,6 @@ public class StartTests
         Host.RunFrame();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
         Assert.False(PlayerManager.Instance.IsRegionComplete(region, ZoneDataManager.Mastery.Bronze));
-        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
-    }
-
-    [Fact]
-    public void DuelSceneOpenedInTheEditorWithNoDuelSetUpPlaysTheDebugDuel()
-    {
-        Game.NewPlayer();
-        Game.Boot(editor: true);
-        Assert.Null(GameManager.Instance.CurrentDuel);
-        SceneManager.Instance.TransitionToScene("DuelScene");
-
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
-        Assert.Same(DuelDataManager.Instance.FindDuel("TrainingDuel", ZoneDataManager.Mastery.All), GameManager.Instance.CurrentDuel);
-        Assert.NotEmpty(DuelManager.Instance.opponentTeam.Heroes);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
