@@ -203,6 +203,7 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
 
         float gemDiminish = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemDiminishing"));
         List<RewardDataManager.RewardData> regionRewards = new List<RewardDataManager.RewardData>();
+        List<ZoneDataManager.Treasure> regionRewardTreasures = new List<ZoneDataManager.Treasure>();
         
         ZoneDataManager.ZoneData currentZone = BanditsSingleton<GameManager>.Instance.Zone;
         List<ZoneDataManager.TreasureData> treasureDatas = new List<ZoneDataManager.TreasureData>();
@@ -345,6 +346,10 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
                 RewardDataManager.RewardData reward = BanditsSingleton<RewardDataManager>.Instance.FindReward(treasureData.ID);
                 regionRewards.Add(reward);
             }
+            while (regionRewardTreasures.Count < regionRewards.Count)
+            {
+                regionRewardTreasures.Add(treasureData.Type);
+            }
         }
 
         if (equipmentFinderIndex >= 0)
@@ -443,7 +448,7 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
             regionRewards[i].DeliverReward(transaction, BanditsSingleton<GameManager>.Instance.Region.LocalizedName);
 
             TreasureReward treasureReward = new TreasureReward();
-            treasureReward.Treasure = BanditsSingleton<PlayerManager>.Instance.ProfileData.RegionProgress.RegionCollectedTreasures[i].Type;
+            treasureReward.Treasure = regionRewardTreasures[i];
             treasureReward.RewardData = regionRewards[i];
             treasureRewards.Enqueue(treasureReward);
         }

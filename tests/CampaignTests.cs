@@ -241,7 +241,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsItIntoAMasteryRewardAndTheLastOneBringsTheGrandPrize()
+    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsItIntoAMasteryRewardAndTheLastOneBringsTheGrandPrizeWithTheChestsStillShownAsTheirOwn()
     {
         OpenMapWithTeam();
         ZoneDataManager.ZoneData zone = ZoneDataManager.Instance.FindZone(1);
@@ -263,11 +263,14 @@ public class CampaignTests
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Gold, zone.FindMasteries(ZoneDataManager.Mastery.Gold)[0].ID);
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Champion, zone.FindMasteries(ZoneDataManager.Mastery.Champion)[0].ID);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Key);
+        ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Emerald");
         FinishRegion();
+        Host.RunFor(2);
 
         Assert.Single(PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver));
         Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);
         Assert.Equal(copper + zone.Reward.Quantity, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal("common", GameObject.Find("RegionOverLayer/ResourceA").GetComponent<RewardResource>().ResourceAnimation.skeleton.Skin.Name);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }
