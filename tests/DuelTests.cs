@@ -22,16 +22,29 @@ public class DuelTests
             PlayerManager.Instance.AssignAttacker(heroes[i], i);
         }
         GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel(duelName, mastery), 0);
+        WaitForDuelStart();
+        return heroes;
+    }
+
+    /// <summary>Runs until DuelScene is loaded and its duel under way, then settles it.</summary>
+    public static void WaitForDuelStart()
+    {
         if (!Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60))
         {
             throw new TimeoutException("The duel did not start: " + string.Join("\n", Host.Errors));
         }
         Settle();
-        return heroes;
+    }
+
+    /// <summary>Surrenders, as the surrender button and its popup's confirm do.</summary>
+    public static void Surrender()
+    {
+        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
+        GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
     }
 
     /// <summary>The duel draws its seed and the heroes' first ready values from the clock: a test starts them over.</summary>
-    public static void Settle()
+    private static void Settle()
     {
         UnityEngine.Random.seed = 1000;
         foreach (Hero hero in DuelManager.Instance.mainTeam.Heroes.Concat(DuelManager.Instance.opponentTeam.Heroes))
@@ -155,8 +168,7 @@ public class DuelTests
     public void SurrenderEndsTheDuelAsALoss()
     {
         StartTownDuel("TrainingDuel", "Thief");
-        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
-        GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
+        Surrender();
 
         Assert.True(DuelOverLayer.Instance.IsShown);
         Assert.False(DuelOverLayer.Instance.PlayerWin);

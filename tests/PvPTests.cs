@@ -39,8 +39,7 @@ public class PvPTests
     private static void EnterDuel(BonusesPopup bonuses)
     {
         bonuses.DuelButton.GetComponent<tk2dUIItem>().SimulateClick();
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
-        DuelTests.Settle();
+        DuelTests.WaitForDuelStart();
     }
 
     private static void ReturnToTown()
@@ -109,8 +108,7 @@ public class PvPTests
         AssignTeam("Thief", CharacterDataManager.Tier.Novice, 1);
         OnAStreak();
         EnterDuel(FindRival().BonusesPopup);
-        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
-        GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
+        DuelTests.Surrender();
         ReturnToTown();
 
         Assert.Equal(4, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
