@@ -82,6 +82,14 @@ public class BuildingController : BanditsBehaviour
     }
 
     /// <summary>
+    /// A tap on the building.
+    /// </summary>
+    private void HandleTap()
+    {
+        BanditsSingleton<BuildingMover>.Instance.TapBuilding(GetComponent<Building>());
+    }
+
+    /// <summary>
     /// Turns on the colliders of the building's current rank (children named "Rank" and a number) and the others off.
     /// </summary>
     public void RefreshRankColliders(int rank)

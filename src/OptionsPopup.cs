@@ -8,6 +8,14 @@ public class OptionsPopup : PopupSingleton<OptionsPopup>
     public Checkbox MusicCheckbox;
     public Checkbox SoundCheckbox;
 
+    protected override void Init()
+    {
+        base.Init();
+
+        MusicCheckbox.OnCheckboxToggle += delegate { HandleMusicClick(); };
+        SoundCheckbox.OnCheckboxToggle += delegate { HandleSoundClick(); };
+    }
+
     public void HandleMusicClick()
     {
         PlayerManager player = BanditsSingleton<PlayerManager>.Instance;

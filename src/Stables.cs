@@ -38,6 +38,15 @@ public class Stables : BanditsBehaviour
         return BanditsSingleton<PlayerManager>.Instance.ProfileData.Mounts.Any(x => x.MountID == mount.ID);
     }
 
+    private void HandleMountClick(tk2dUIItem item)
+    {
+        int index = mountBoxes.IndexOf(item.GetComponent<IconBox>());
+        if (index >= 0 && PurchaseMount(BanditsSingleton<MountDataManager>.Instance.GameMounts[index]))
+        {
+            OpenMenu();
+        }
+    }
+
     /// <summary>
     /// Buys the mount: the town must be of its level; its cost is paid and the mount joins the profile.
     /// </summary>

@@ -11,24 +11,27 @@ public class AccountTests
     {
         Game.NewPlayer();
         Game.Boot();
-        OptionsPopup.Instance.OpenPopup();
-        OptionsPopup.Instance.SendMessage("HandleMusicClick");
-        OptionsPopup.Instance.SendMessage("HandleSoundClick");
+        Game.Tap("HUD/Right/Options");
+        Game.Tap("Static/OptionsPopup/Music");
+        Game.Tap("Static/OptionsPopup/Sound");
 
         Assert.False(PlayerManager.Instance.ProfileData.Music);
         Assert.False(PlayerManager.Instance.ProfileData.Sound);
-        OptionsPopup.Instance.SendMessage("HandleNameClick");
+        Game.Tap("Static/OptionsPopup/Name");
         Assert.True(ChangeNamePopup.Instance.Popup.Opened);
         ChangeNamePopup.Instance.NameInput.Text = "Sheriff";
-        ChangeNamePopup.Instance.SendMessage("HandleDoneClick");
+        Game.Tap("Static/ChangeNamePopup/Done");
+        Game.Tap("HUD/Right/Options");
+        Game.Tap("Static/OptionsPopup/Name");
         ChangeNamePopup.Instance.NameInput.Text = "Outlaw";
-        ChangeNamePopup.Instance.SendMessage("HandleDoneClick");
+        Game.Tap("Static/ChangeNamePopup/Done");
 
         Game.Boot();
         Assert.Equal("Sheriff", LGServerCommunication.Instance.Username);
         Assert.False(PlayerManager.Instance.ProfileData.AllowNameChange);
         Assert.False(PlayerManager.Instance.ProfileData.Music);
-        OptionsPopup.Instance.SendMessage("HandleQuitClick");
+        Game.Tap("HUD/Right/Options");
+        Game.Tap("Static/OptionsPopup/Quit");
         Assert.True(Host.QuitRequested);
     }
 
@@ -44,7 +47,7 @@ public class AccountTests
 
     private static void Rate(string star)
     {
-        GameObject.Find("Popups/RatePopup/Background/Content/Anchor/Rate/Star" + star).SendMessage("HandleClick");
+        Game.Tap("Popups/RatePopup/Background/Content/Anchor/Rate/Star" + star);
     }
 
     [Fact]
@@ -55,14 +58,14 @@ public class AccountTests
 
         Assert.True(RatePopup.Instance.Popup.Opened);
         Rate("Five");
-        RatePopup.Instance.SendMessage("HandleShareClick");
+        Game.Tap("Popups/RatePopup/Background/Content/Anchor/Share");
         Assert.True(PlayerManager.Instance.FindFlag("RatePopupComplete"));
         Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
 
         BootWithRatePopup();
         Rate("Two");
         Assert.True(GameObject.Find("Popups/RatePopup/Background/Content/Anchor/Complain").activeSelf);
-        RatePopup.Instance.SendMessage("HandleComplainClick");
+        Game.Tap("Popups/RatePopup/Background/Content/Anchor/Complain");
         Assert.True(ComplaintPopup.Instance.Popup.Opened);
         Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
     }
@@ -76,13 +79,12 @@ public class AccountTests
         PvPDataManager.SeasonData season = PvPDataManager.Instance.CurrentSeason;
         Assert.Contains(notifications.Scheduled, x => x.Text == "A new Wanted season has begun!" && Math.Abs(season.StartTime + season.Length - GameManager.Instance.CurrentTime - x.Seconds) < 60);
         notifications.Scheduled.Clear();
-        BuildingMover.Instance.TapBuilding(BuildingManager.Instance.FindBuilding("Bank"));
-        Host.RunFrame();
-        BuildingHUD.Instance.HandleUpgradeClick();
-        UpgradePopupSingleton<RepairPopup>.Instance.GetComponent<UpgradePopup>().ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Buildings/Bank");
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/RepairPopup/Spend");
 
         Assert.True(NotificationPopup.Instance.Popup.Opened);
-        NotificationPopup.Instance.SendMessage("HandleYesClick");
+        Game.Tap("Popups/NotificationPopup/Yes");
         Assert.True(notifications.Registered);
         Assert.True(PlayerManager.Instance.FindFlag("AllowNotifications"));
         Assert.Contains(notifications.Scheduled, x => x.Seconds == 60);
@@ -100,9 +102,9 @@ public class AccountTests
 
         Assert.True(NewsPopup.Instance.Popup.Opened);
         Assert.Equal(1, NewsPopup.Instance.CurrentNews.ID);
-        NewsPopup.Instance.HandleNextClick();
+        Game.Tap("Popups/NewsPopup/Next");
         Assert.Equal(NewsDataManager.ButtonLogic.MarketMenu, NewsPopup.Instance.CurrentNews.ButtonLogic);
-        NewsPopup.Instance.HandleButtonClick();
+        Game.Tap("Popups/NewsPopup/Button");
         Assert.True(TownUIManager.Instance.MarketMenu.IsOpen);
 
         Game.Boot();
@@ -125,10 +127,10 @@ public class AccountTests
         Host.RunFor(2);
         Assert.NotEqual(linkedAccount, LGServerCommunication.Instance.AccountID);
         Assert.True(LinkConflictPopup.Instance.Popup.Opened);
-        LinkConflictPopup.Instance.SendMessage("HandleTheirsClick");
-        LinkConfirmPopup.Instance.SendMessage("HandleYesClick");
+        Game.Tap("Static/LinkConflictPopup/Theirs");
+        Game.Tap("Static/LinkConfirmPopup/Yes");
         Assert.True(LinkCompletePopup.Instance.Popup.Opened);
-        LinkCompletePopup.Instance.SendMessage("HandleDoneClick");
+        Game.Tap("Static/LinkCompletePopup/Done");
 
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && LGServerCommunication.Instance.AccountID == linkedAccount, 60));
     }

@@ -11,8 +11,11 @@ public class AdsTests
         Game.NewPlayer();
         Game.Boot();
         int bonus = BonusDataManager.Instance.FindBonus("CopperGeneration").ID;
-        TheaterPopup.Instance.OpenPopup();
-        GameObject.Find("Popups/TheaterPopup/Item3").SendMessage("HandleClick");
+        PlayerManager.Instance.CompleteRegion(ZoneDataManager.Instance.FindZone("Zone1").FindRegion(1), ZoneDataManager.Mastery.Bronze);
+        PlayerManager.Instance.Save();
+        Game.Boot();
+        Game.Tap("Buildings/Theater");
+        Game.Tap("Popups/TheaterPopup/Item3");
         Host.RunFor(5);
 
         Assert.True(PlayerManager.Instance.IsBonusActive(bonus));

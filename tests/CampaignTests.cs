@@ -6,10 +6,17 @@ using Xunit;
 
 public class CampaignTests
 {
-    private static void OpenMap()
+    public static void OpenMap()
     {
-        TownUIManager.Instance.SendMessage("HandleCampaignClick");
+        Game.Tap("HUD/Left/Campaign");
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "MapScene" && ZoneMapManager.Initialized, 30));
+        Host.RunFor(1);
+    }
+
+    /// <summary>Taps the zone's flag and waits for its regions to spread out.</summary>
+    private static void OpenZone(string name)
+    {
+        Zone(name).transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFor(1);
     }
 
@@ -27,8 +34,8 @@ public class CampaignTests
 
         Assert.True(Zone("Zone1").gameObject.activeSelf);
         Assert.False(Zone("Zone2").gameObject.activeSelf);
-        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
-        Zone("Zone1").Regions[1].GetComponent<tk2dUIItem>().SimulateClick();
+        OpenZone("Zone1");
+        Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.True(CampaignRegionPopup.Instance.Popup.Opened);
         Assert.Equal("0-2", GameObject.Find("Popups/CampaignRegionPopup/Background/Content/RecommendedLevel/Background/Content/Level").GetComponent<TMPro.TextMeshPro>().text);
@@ -48,11 +55,13 @@ public class CampaignTests
         }
         PlayerManager.Instance.Save();
         OpenMap();
-        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        OpenZone("Zone1");
         GameObject.Find("Popups/ZonePopup/Mastery").GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.True(MasteryPopup.Instance.Popup.Opened);
-        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran").GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxElite/Button").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.Equal(ZoneDataManager.Mastery.Bronze, PlayerManager.Instance.FindZoneCachedMastery(zone.ID));
+        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran/Button").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         Game.Boot();
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.FindZoneCachedMastery(zone.ID));
@@ -60,7 +69,7 @@ public class CampaignTests
 
     private static void Enter(string zone, int region)
     {
-        Zone(zone).transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        OpenZone(zone);
         Zone(zone).Regions[region].GetComponent<tk2dUIItem>().SimulateClick();
         GameObject.Find("Popups/CampaignRegionPopup/Background/Content/EnterButton").GetComponent<tk2dUIItem>().SimulateClick();
     }
@@ -86,10 +95,11 @@ public class CampaignTests
     }
 
     /// <summary>A new player with a full team on the campaign map.</summary>
-    public static void OpenMapWithTeam()
+    public static void OpenMapWithTeam(int townLevel = 1)
     {
         Game.NewPlayer();
         Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = townLevel;
         foreach (string heroClass in new[] { "Thief", "Orderly", "Deputy" })
         {
             PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw(heroClass, CharacterDataManager.Tier.Novice), PlayerManager.Instance.AttackTeam.Count);
@@ -110,7 +120,7 @@ public class CampaignTests
     public static void EnterRegion(int seed)
     {
         OpenMapWithTeam();
-        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        OpenZone("Zone1");
         Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
         EnterRegion("CampaignRegionPopup", seed);
     }
@@ -122,6 +132,10 @@ public class CampaignTests
         Fsm fsm = encounter.GetComponentInChildren<PlayMakerFSM>().Fsm;
         fsm.AddState("Start", new StartEncounter { Encounter = encounter.gameObject, NextStory = nextStory });
         fsm.AddGlobalTransition("AdvanceEncounter", "Start");
+        Fsm story = new Fsm();
+        story.AddState("Show", new ToggleEncounterArrow { Encounter = encounter.gameObject, Toggle = true });
+        story.Start();
+        Host.RunFor(1);
         return encounter;
     }
 
@@ -163,7 +177,7 @@ public class CampaignTests
         Assert.Equal(GameManager.Duel.Campaign, GameManager.Instance.DuelType);
         Assert.False(ZoneManager.Instance.WorldRoot.activeSelf);
         Assert.Equal(new[] { 2, 3, 2 }, DuelManager.Instance.opponentTeam.Heroes.Select(x => x.DuelProfile.HeroProfile.HeroLevel));
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         Hero hurt = DuelManager.Instance.mainTeam.Heroes.First(x => x.CurrentHealth < x.MaxHealth);
         DuelOverLayer.Instance.OnReturn();
@@ -225,6 +239,7 @@ public class CampaignTests
         ZoneEncounter.EncounterType[] types = PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType).ToArray();
         Dig("Encounter2", "Story1");
         Game.Boot();
+        PlayerManager.Instance.CompleteRegion(ZoneDataManager.Instance.FindZone(1).FindRegion(1), ZoneDataManager.Mastery.Bronze);
         OpenMap();
         Enter("Zone1", 1);
 
@@ -250,9 +265,9 @@ public class CampaignTests
             PlayerManager.Instance.CompleteRegion(region, ZoneDataManager.Mastery.Bronze);
             PlayerManager.Instance.CheckForMasteryUnlock(zone.ID, region.ID, ZoneDataManager.Mastery.Bronze);
         }
-        Zone("Zone1").transform.Find("Button").GetComponent<tk2dUIItem>().SimulateClick();
+        OpenZone("Zone1");
         GameObject.Find("Popups/ZonePopup/Mastery").GetComponent<tk2dUIItem>().SimulateClick();
-        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran").GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran/Button").GetComponent<tk2dUIItem>().SimulateClick();
         Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
         EnterRegion("CampaignRegionPopup", 2);
 

@@ -39,7 +39,7 @@ public class DuelTests
     /// <summary>Surrenders, as the surrender button and its popup's confirm do.</summary>
     public static void Surrender()
     {
-        DuelUIManager.Instance.SendMessage("HandleSurrenderClick");
+        Game.Tap("DuelUI/Surrender");
         GameObject.Find("Popups/SurrenderPopup/Background/Content/Anchor/SurrenderButton").GetComponent<tk2dUIItem>().SimulateClick();
     }
 
@@ -71,7 +71,7 @@ public class DuelTests
     {
         HeroProfile[] heroes = StartTownDuel("TrainingDuel", "Thief", "Orderly");
         int townXP = PlayerManager.Instance.ProfileData.TownProfile.TownXP;
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
 
         Assert.True(DuelManager.Instance.IsAutoBattle);
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
@@ -92,7 +92,7 @@ public class DuelTests
         typeof(DuelMetric).GetMethod("Start", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(DuelMetric.Instance, null);
         float fps = Hero.targetFPS;
         DuelMetric.Instance.InitiateDuel();
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         Hero.targetFPS = fps;
 
@@ -118,7 +118,7 @@ public class DuelTests
         int energy = DuelManager.Instance.mainTeam.Energy;
         Hero target = DuelManager.Instance.opponentTeam.Heroes.First(x => x.CurrentHealth > 0);
         int health = target.CurrentHealth;
-        DuelUIManager.Instance.SendMessage("Ability1Clicked");
+        Game.Tap("DuelUI/Ability1");
 
         Assert.True(target.HeroButton.IsSelectionActive());
         Assert.False(thief.HeroButton.IsSelectionActive());
@@ -136,7 +136,7 @@ public class DuelTests
         Hero taunting = DuelManager.Instance.opponentTeam.Heroes[1];
         DuelManager.Instance.AddSpellCast(taunting, taunting, CharacterDataManager.Instance.FindHero("MegafootVeteran").Spells.Find(x => x.Name == "Roar"));
         WaitForTurn(DuelManager.Instance.mainTeam);
-        DuelUIManager.Instance.SendMessage("Ability1Clicked");
+        Game.Tap("DuelUI/Ability1");
 
         Assert.True(taunting.IsTaunt());
         Assert.True(taunting.HeroButton.IsSelectionActive());
@@ -149,16 +149,16 @@ public class DuelTests
         StartTownDuel("BanditAmbush", ZoneDataManager.Mastery.Silver, "Thief");
         int secondWind = ItemDataManager.Instance.SecondWindID;
         PlayerManager.Instance.AddItem(secondWind, 1, Game.Record(), "Test", OverflowType.Inbox, true);
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
 
         Assert.True(Host.RunUntil(() => SecondWindPopup.Instance.Popup.Opened, 600));
-        GameObject.Find("Popups/SecondWindPopup/Background/Content/Anchor/YesButton").SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Popups/SecondWindPopup/Background/Content/Anchor/YesButton");
         Host.RunFor(5);
 
         Assert.Equal(0, PlayerManager.Instance.FindItemQuantity(secondWind));
         Assert.All(DuelManager.Instance.mainTeam.Heroes, x => Assert.Equal(x.MaxHealth, x.CurrentHealth));
         Assert.Equal(DuelManager.DuelResult.None, DuelManager.Instance.duelResult);
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         Assert.False(DuelOverLayer.Instance.PlayerWin);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
@@ -189,7 +189,7 @@ public class DuelTests
         GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel("MegafootLair", ZoneDataManager.Mastery.All), 0);
         Assert.True(Host.RunUntil(() => DuelManager.Initialized && !DuelManager.Instance.Paused, 60));
         Settle();
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
 
         Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult != DuelManager.DuelResult.None, 900));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
@@ -227,7 +227,7 @@ public class DuelTests
         Hero acting = null;
         DuelManager.Instance.OnHeroReady += hero => acting = acting ?? (hero.CurrentTeam == DuelManager.Instance.opponentTeam ? hero : null);
         int health = DuelManager.Instance.mainTeam.Heroes.Sum(x => x.CurrentHealth);
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
 
         Assert.True(Host.RunUntil(() => acting != null && !DuelManager.Instance.IsBusy(), 120));
         Assert.True(DuelManager.Instance.mainTeam.Heroes.Sum(x => x.CurrentHealth) < health);
@@ -282,7 +282,7 @@ public class DuelTests
         DuelManager.Instance.recorderState = DuelRecorder.State.Record;
         CampaignTests.Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
         int recorded = UnityEngine.Random.seed;
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         DuelOverLayer.Instance.OnReturn();
         Host.RunFor(2);

@@ -17,12 +17,12 @@ public class EventTests
 
         for (int draw = 1; draw < 5; ++draw)
         {
-            buy.SendMessage("ResourcesSpendButtonClick");
+            Game.Tap(buy);
             Host.RunFor(10);
             Assert.Equal(draw, PlayerManager.Instance.ProfileData.EventProfile.EventGachas.Sum(x => x.AmountCollected));
         }
         Assert.All(PlayerManager.Instance.ProfileData.EventProfile.EventGachas, x => Assert.True(x.AmountCollected <= EventDataManager.Instance.CurrentChapter.Gachas.Find(g => g.ID == x.GachaID).Amount));
-        buy.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(buy);
         Host.RunFor(10);
 
         Assert.Empty(PlayerManager.Instance.ProfileData.EventProfile.EventGachas);
@@ -53,10 +53,15 @@ public class EventTests
     {
         Game.NewPlayer();
         Game.Boot();
-        TownUIManager.Instance.SendMessage("HandleCampaignClick");
-        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "MapScene" && ZoneMapManager.Initialized, 30));
-        Host.RunFor(1);
-        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().SendMessage("HandleClick");
+        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = int.Parse(GeneralDataManager.Instance.FindValue("EventMinimumLevel"));
+        ZoneDataManager.ZoneData zone = EventDataManager.Instance.CurrentChapter.ZoneData;
+        foreach (ZoneDataManager.RegionData region in zone.ZoneRegions)
+        {
+            PlayerManager.Instance.CompleteRegion(region, ZoneDataManager.Mastery.Bronze);
+            PlayerManager.Instance.CheckForMasteryUnlock(zone.ID, region.ID, ZoneDataManager.Mastery.Bronze);
+        }
+        CampaignTests.OpenMap();
+        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.True(EventZoneMenu.Instance.gameObject.activeSelf);
         GameObject.Find("EventZoneMenu/MasterySelection/Background/Content/LowerCenter/MasteryButtonVeteran").GetComponent<tk2dUIItem>().SimulateClick();
@@ -65,7 +70,7 @@ public class EventTests
         GameObject.Find("EventZoneMenu/MasterySelection/Background/Content/LowerCenter/MasteryButtonNormal").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(ResetEventPopup.Instance.Popup.Opened);
         Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
-        ResetEventPopup.Instance.SendMessage("HandleResetClick");
+        Game.Tap("Popups/ResetEventPopup/Background/Content/Anchor/Reset");
         Assert.Equal(ZoneDataManager.Mastery.Bronze, PlayerManager.Instance.ProfileData.EventProfile.CurrentMastery);
         Assert.False(PlayerManager.Instance.IsRegionInProgress());
         GameObject.Find("EventZoneMenu/BottomCenter/SlicedBox/Background/Content/EventGachaBoxOffer/Button").GetComponent<tk2dUIItem>().SimulateClick();
@@ -77,10 +82,10 @@ public class EventTests
     [Fact]
     public void AnEventRegionIsPlayedForManaAndItsChestsPayTheEventsItem()
     {
-        CampaignTests.OpenMapWithTeam();
+        CampaignTests.OpenMapWithTeam(int.Parse(GeneralDataManager.Instance.FindValue("EventMinimumLevel")));
         int mana = ResourceDataManager.Instance.ManaID;
         PlayerManager.Instance.SetResource(mana, 3, Game.Record(), "Test");
-        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().SendMessage("HandleClick");
+        ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().GetComponent<tk2dUIItem>().SimulateClick();
         GameObject.Find("EventZoneMenu/Region").GetComponent<tk2dUIItem>().SimulateClick();
         CampaignTests.EnterRegion("EventRegionPopup", 2);
 

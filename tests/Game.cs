@@ -36,6 +36,24 @@ public static class Game
         }
     }
 
+    /// <summary>A player's tap on the scene object at that path (its tk2dUIItem), then a frame.</summary>
+    public static void Tap(string path)
+    {
+        GameObject target = GameObject.Find(path);
+        if (target == null)
+        {
+            throw new InvalidOperationException("Nothing to tap at " + path);
+        }
+        Tap(target.transform);
+    }
+
+    /// <summary>A player's tap on a scene object the game holds (a menu's button, a list's copy), then a frame.</summary>
+    public static void Tap(Component target)
+    {
+        target.GetComponent<tk2dUIItem>().SimulateClick();
+        Host.RunFrame();
+    }
+
     public static void Start(bool developmentBuild = false)
     {
         Host.Reset();

@@ -9,8 +9,7 @@ public class HeroesTests
         Game.NewPlayer();
         Game.Boot();
         HeroProfile[] heroes = Array.ConvertAll(heroClasses, c => PlayerManager.Instance.AddHeroRaw(c, CharacterDataManager.Tier.Novice));
-        TownUIManager.Instance.OpenHeroesMenu();
-        Host.RunFrame();
+        Game.Tap("HUD/Right/Heroes");
         return heroes;
     }
 
@@ -87,7 +86,7 @@ public class HeroesTests
 
         Equipment(tab, ring).DragTo(tab.RingSlot);
         Assert.True(tab.AddPopup.IsOpen);
-        tab.AddPopup.SendMessage("HandleConfirmClick");
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Equip/AddPopup/Confirm");
 
         Assert.Same(ring, heroes[0].Ring);
         Assert.DoesNotContain(ring, PlayerManager.Instance.ProfileData.Equipments);
@@ -112,19 +111,19 @@ public class HeroesTests
         int essence = GiveEssence(100);
         Heroes.Instance.DataPanel.heroPage.LoadInfoTab();
         InfoTab info = Heroes.Instance.DataPanel.heroPage.InfoTab;
-        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(info.BoostButton);
         Host.RunFor(3);
 
         Assert.Equal(2, heroes[0].HeroLevel);
         Assert.Equal(90, PlayerManager.Instance.FindResourceQuantity(essence));
         heroes[0].HeroLevel = 9;
-        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(info.BoostButton);
         Host.RunFor(3);
         Assert.Equal(10, heroes[0].HeroLevel);
         Assert.Equal(100.0, Social.Progress["ACH_LevelHero10"]);
         int left = PlayerManager.Instance.FindResourceQuantity(essence);
         heroes[0].HeroLevel = heroes[0].MaxLevel;
-        info.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(info.BoostButton);
 
         Assert.True(info.MaxLevelPopup.GetComponent<Popup>().Opened);
         Assert.Equal(left, PlayerManager.Instance.FindResourceQuantity(essence));
@@ -139,21 +138,21 @@ public class HeroesTests
         int essence = GiveEssence(100);
         Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
         AbilityTab tab = Heroes.Instance.DataPanel.heroPage.AbilityTab;
-        tab.HealthTraining.SendMessage("HandleTrainingClick");
+        Game.Tap(tab.HealthTraining);
 
         Assert.True(tab.TrainingErrorPopup.IsOpen);
         tab.TrainingErrorPopup.ClosePopup();
         PlayerManager.Instance.ProfileData.TownProfile.OutlawHideout.BuildingRank = 1;
         PlayerManager.Instance.UpdateCapacity();
         Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
-        tab.HealthTraining.SendMessage("HandleTrainingClick");
+        Game.Tap(tab.HealthTraining);
         Host.RunFrame();
-        tab.TrainingPopup.SpendButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(tab.TrainingPopup.SpendButton);
 
         Assert.Equal(1, heroes[0].HeroTrainingHealth);
         Assert.Equal(80, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.Equal(100.0, Social.Progress["ACH_TrainHero5"]);
-        tab.HealthTraining.SendMessage("HandleTrainingClick");
+        Game.Tap(tab.HealthTraining);
         Assert.True(tab.TrainingErrorPopup.IsOpen);
         Assert.False(tab.TrainingPopup.IsOpen);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
@@ -175,7 +174,7 @@ public class HeroesTests
         Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
         Item(heroes[1]).DragTo(page.RecipeOne.SelectItem);
         Assert.True(page.PromoteButton.Enabled);
-        page.PromoteButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(page.PromoteButton);
         Host.RunFor(3);
 
         Assert.Equal(CharacterDataManager.Tier.Adept, heroes[0].HeroTier);
@@ -188,8 +187,9 @@ public class HeroesTests
     public void HeroesDraggedIntoTheSaloonAreKeptThereUntilDraggedOut()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief", "Orderly");
-        TownUIManager.Instance.OpenSaloonMenu();
-        Host.RunFrame();
+        PlayerManager.Instance.ProfileData.TownProfile.Saloon.BuildingRank = 1;
+        Game.Tap("Buildings/Saloon");
+        Game.Tap("BuildingHUD/Enter");
         SaloonPage saloon = Heroes.Instance.DataPanel.SaloonPage;
         Item(heroes[1]).DragTo(saloon.SlotItems[0].SelectItem);
 
@@ -237,17 +237,17 @@ public class HeroesTests
         Game.NewPlayer();
         Game.Boot();
         PlayerManager.Instance.SetResource(4, 150, Game.Record(), "Test");
-        TownUIManager.Instance.OpenHireMenu();
-        Host.RunFrame();
+        Game.Tap("HUD/Right/Market");
+        Game.Tap("Menus/Market/Tabs/Heroes");
         HeroItem hire = TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire");
-        hire.Button.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(hire.Button);
 
         Assert.Equal(50, PlayerManager.Instance.FindResourceQuantity(4));
         HeroProfile hero = Assert.Single(PlayerManager.Instance.ProfileData.Roster);
         Assert.NotEqual(CharacterDataManager.Rarity.Epic, CharacterDataManager.Instance.FindClass(hero.HeroClass).Rarity);
         Assert.True(HeroSummon.Instance.gameObject.activeSelf);
         Host.RunFor(3);
-        HeroSummon.Instance.SendMessage("HandleSaloonDoorsClick");
+        Game.Tap("HeroSummon/Doors");
         Host.RunFor(5);
         HeroSummon.Instance.DoneButton.GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFor(3);
@@ -262,14 +262,14 @@ public class HeroesTests
         BootWithHeroes("Thief", "Orderly");
         PlayerManager.Instance.ProfileData.TownProfile.Laboratory.BuildingRank = 1;
         PlayerManager.Instance.UpdateCapacity();
-        TownUIManager.Instance.OpenBoostMenu();
-        Host.RunFrame();
+        Game.Tap("Buildings/Laboratory");
+        Game.Tap("BuildingHUD/Enter");
         BoostPage page = Heroes.Instance.DataPanel.boostPage;
         HeroProfile selected = Heroes.Instance.DataPanel.currentSelection.Profile;
         HeroProfile booster = PlayerManager.Instance.ProfileData.Roster[0] == selected ? PlayerManager.Instance.ProfileData.Roster[1] : PlayerManager.Instance.ProfileData.Roster[0];
         Item(selected).DragTo(page.BoosterItems[0].selectItem);
         Item(booster).DragTo(page.BoosterItems[0].selectItem);
-        page.BoostButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap(page.BoostButton);
 
         Assert.Equal(10, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.EssenceID));
         Assert.Equal(480, PlayerManager.Instance.FindResourceQuantity(1));

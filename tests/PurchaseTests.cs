@@ -56,8 +56,8 @@ public class PurchaseTests
         Game.NewPlayer();
         Game.Boot();
         PlayerManager.Instance.SetResource(1, 0, Game.Record(), "Test");
-        TownUIManager.Instance.OpenResourcesMenu();
-        Host.RunFrame();
+        Game.Tap("HUD/Right/Market");
+        Game.Tap("Menus/Market/Tabs/Resources");
         ResourceItem half = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.Product.Name == "CopperHalf");
         int amount = ResourceDataManager.Instance.FindResource(1).Capacity / 2;
         int price = ResourceDataManager.Instance.ResourceToGoldConversion(ResourceDataManager.Instance.FindResource(1), amount);

@@ -16,9 +16,10 @@ public class PvPTests
 
     private static PvPMenu FindRival()
     {
-        TownUIManager.Instance.OpenPvPMenu();
-        Host.RunFrame();
-        TownUIManager.Instance.PvPMenu.FindRivalButton.SendMessage("ResourcesSpendButtonClick");
+        PlayerManager.Instance.ProfileData.TownProfile.SheriffsOffice.BuildingRank = 1;
+        Game.Tap("Buildings/SheriffsOffice");
+        Game.Tap("BuildingHUD/Enter");
+        Game.Tap("Menus/PvPMenu/FindRival");
         Host.RunFor(2);
         return TownUIManager.Instance.PvPMenu;
     }
@@ -74,7 +75,7 @@ public class PvPTests
         Assert.All(DuelManager.Instance.opponentTeam.Heroes, x => Assert.Equal("Bandit", x.HeroClass));
         Hero healer = DuelManager.Instance.mainTeam.Heroes[0];
         Assert.True(healer.MaxHealth > healer.HeroData.Health(healer.DuelProfile.HeroProfile));
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         ReturnToTown();
 
@@ -83,8 +84,8 @@ public class PvPTests
         Assert.Equal(3, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(10.0, Social.Progress["ACH_WinPvP"]);
         Assert.Equal(3, Social.Scores["LEA_EarnBadge"]);
-        TownUIManager.Instance.OpenPvPMenu();
-        TownUIManager.Instance.PvPMenu.OpenLeaderboard();
+        Game.Tap("HUD/Bottom/PvP");
+        Game.Tap("Menus/PvPMenu/Main/Leaderboard");
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
         Assert.Equal(7, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);

@@ -14,20 +14,19 @@ public class QuestTests
     {
         Game.NewPlayer();
         Game.Boot();
-        TownUIManager.Instance.OpenQuestsMenu();
+        Game.Tap("HUD/Left/Quests");
 
         Assert.NotNull(Box(1));
         Assert.Null(Box(3));
         Assert.Null(Box(4));
         Assert.False(Box(1).ClaimButton.Enabled);
         TownUIManager.Instance.CloseCurrentMenu();
-        BuildingMover.Instance.TapBuilding(BuildingManager.Instance.FindBuilding("Bank"));
-        Host.RunFrame();
-        BuildingHUD.Instance.HandleUpgradeClick();
-        UpgradePopupSingleton<RepairPopup>.Instance.GetComponent<UpgradePopup>().ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Buildings/Bank");
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/RepairPopup/Spend");
         BuildingManager.Instance.FindBuilding("Bank").FinishWork();
         int copper = PlayerManager.Instance.FindResourceQuantity(1);
-        TownUIManager.Instance.OpenQuestsMenu();
+        Game.Tap("HUD/Left/Quests");
 
         Assert.True(Box(1).ClaimButton.Enabled);
         Box(1).ClaimButton.GetComponent<tk2dUIItem>().SimulateClick();
@@ -50,7 +49,7 @@ public class QuestTests
         Assert.Equal(capacity, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Single(PlayerManager.Instance.ProfileData.Inboxes);
         PlayerManager.Instance.SetResource(1, 0, record, "Test");
-        TownUIManager.Instance.OpenInboxMenu();
+        Game.Tap("HUD/Left/Inbox");
         Inbox.Instance.inboxItems.Find(x => x.gameObject.activeSelf).ClaimButton.GetComponent<tk2dUIItem>().SimulateClick();
 
         Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));

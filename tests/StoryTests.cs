@@ -29,9 +29,9 @@ public class StoryTests
         Assert.Equal(1, PlayerManager.Instance.FindQuestProfile(3).Progress);
         Assert.False(rated.Value);
         PlayerManager.Instance.SetResource(4, 100, Game.Record(), "Test");
-        TownUIManager.Instance.OpenHireMenu();
-        Host.RunFrame();
-        TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire").Button.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("HUD/Right/Market");
+        Game.Tap("Menus/Market/Tabs/Heroes");
+        Game.Tap(TownUIManager.Instance.MarketMenu.HeroesPage.HeroItems.Find(x => x.Product.Name == "GoldHire").Button);
         Assert.Equal("Deputy", Assert.Single(PlayerManager.Instance.ProfileData.Roster).HeroClass);
     }
 
@@ -45,9 +45,11 @@ public class StoryTests
         story.AddState("Talk", new OpenDialogue { dialogueName = "Welcome", DialogueObjects = new OpenDialogue.DialogueObject[0], AnimationActions = new OpenDialogue.AnimationAction[0], AnimationIdleChanges = new OpenDialogue.AnimationIdleChange[0] });
         GameObject arrow = GameObject.Find("Encounter1").GetComponent<ZoneEncounter>().Arrow.gameObject;
         story.AddState("Point", new CreateScreenHighlight { GameObject = arrow, Position = Vector2.zero, BlockInput = true, ArrowOffset = Vector2.zero, ArrowFlipX = false, ArrowFlipY = false, ArrowScale = Vector2.one, SpotlightOffset = Vector2.zero, SpotlightSize = Vector2.zero, MatchLayer = false, ListenForClick = true });
+        story.AddState("Show", new ShowArrow { arrow = arrow });
         story.AddState("Done");
         story.AddTransition("Walk", Fsm.FinishedEvent, "Talk");
-        story.AddTransition("Talk", Fsm.FinishedEvent, "Point");
+        story.AddTransition("Talk", Fsm.FinishedEvent, "Show");
+        story.AddTransition("Show", Fsm.FinishedEvent, "Point");
         story.AddTransition("Point", Fsm.FinishedEvent, "Done");
         Host.RunFrame();
 
@@ -55,10 +57,10 @@ public class StoryTests
         Assert.True(Host.RunUntil(() => story.ActiveStateName == "Talk", 30));
         Assert.Equal(4, leader.GetComponent<MapObject>().GridX);
         Host.RunFor(2);
-        DialogueBox.Instance.SendMessage("OnBoxClick");
+        Game.Tap("DialogueBox");
         Host.RunFor(2);
         Assert.Equal("Talk", story.ActiveStateName);
-        DialogueBox.Instance.SendMessage("OnBoxClick");
+        Game.Tap("DialogueBox");
         Assert.True(Host.RunUntil(() => story.ActiveStateName == "Point", 10));
         Host.RunFrame();
         Assert.Equal("Point", story.ActiveStateName);
@@ -104,7 +106,7 @@ public class StoryTests
 
         Assert.Equal(10, DuelManager.Instance.mainTeam.Energy);
         Assert.True(Host.RunUntil(() => story.ActiveStateName == "Hold", 10));
-        DuelUIManager.Instance.autoBattle.StartAutoBattle();
+        Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult == DuelManager.DuelResult.MainWin, 600));
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 30));
         Assert.Equal("Show", story.ActiveStateName);

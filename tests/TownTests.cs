@@ -6,15 +6,14 @@ public class TownTests
     private static Building Tap(string buildingType)
     {
         Building building = BuildingManager.Instance.FindBuilding(buildingType);
-        BuildingMover.Instance.TapBuilding(building);
+        building.GetComponent<tk2dUIItem>().SimulateClick();
         Host.RunFrame();
         return building;
     }
 
     private static void Spend<T>() where T : UpgradePopupSingleton<T>
     {
-        UpgradePopupSingleton<T>.Instance.GetComponent<UpgradePopup>().ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
-        Host.RunFrame();
+        Game.Tap("Popups/" + typeof(T).Name + "/Spend");
     }
 
     [Fact]
@@ -23,7 +22,7 @@ public class TownTests
         Game.NewPlayer();
         Game.Boot();
         Building cottage = Tap("Cottage");
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
         Spend<RepairPopup>();
 
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
@@ -40,10 +39,16 @@ public class TownTests
         Assert.Empty(Host.Errors);
     }
 
+    private static void ReturnToTown()
+    {
+        SceneManager.Instance.TransitionToScene("TownScene");
+        Host.RunUntil(() => tk2dUIManager.Instance != null && tk2dUIManager.Instance.InputEnabled && BuildingManager.Instance.FindBuilding("Cottage") != null, 30);
+    }
+
     private static Building Repair(string buildingType)
     {
         Building building = Tap(buildingType);
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
         Spend<RepairPopup>();
         return building;
     }
@@ -55,13 +60,13 @@ public class TownTests
         Game.Boot();
         Building cottage = Repair("Cottage");
         Tap("House");
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
 
         Assert.True(FinishPopup.Instance.GetComponent<WoodPopup>().IsOpen);
         Assert.Same(cottage, FinishPopup.Instance.Building);
         int cost = FinishPopup.Instance.GoldCost;
         Assert.True(cost > 0);
-        FinishPopup.Instance.HandleFinishClick();
+        Game.Tap("Popups/FinishPopup/Finish");
 
         Assert.Equal(50 - cost, PlayerManager.Instance.FindResourceQuantity(4));
         Assert.Equal(1, cottage.Profile.BuildingRank);
@@ -76,8 +81,8 @@ public class TownTests
         Repair("Cottage");
         PlayerManager.Instance.SetResource(4, 0, Game.Record(), "Test");
         Tap("House");
-        BuildingHUD.Instance.HandleUpgradeClick();
-        FinishPopup.Instance.HandleFinishClick();
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/FinishPopup/Finish");
 
         Assert.True(MoreGoldPopup.Instance.WoodPopup.IsOpen);
         MoreGoldPopup.Instance.MarketButton.GetComponent<tk2dUIItem>().SimulateClick();
@@ -95,8 +100,8 @@ public class TownTests
         PlayerManager.Instance.ProfileData.TownProfile.TownHall.BuildingRank = 2;
         PlayerManager.Instance.ProfileData.TownProfile.TownLevel = 3;
         Tap("TownHall");
-        BuildingHUD.Instance.HandleUpgradeClick();
-        GameObject.Find("Popups/NewBuildingPopup/upgradeButton").SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/NewBuildingPopup/upgradeButton");
 
         Assert.True(NotEnoughStoragePopup.Instance.WoodPopup.IsOpen);
         Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(1));
@@ -112,7 +117,7 @@ public class TownTests
         Tap("Cottage");
         Tap("House");
         Tap("Cottage");
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
 
         Assert.False(UpgradeGeneratorPopup.Instance.GetComponent<UpgradePopup>().IsOpen);
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
@@ -126,10 +131,10 @@ public class TownTests
         Game.Boot();
         PlayerManager.Instance.ProfileData.TownProfile.TownLevel = 2;
         Building townHall = Tap("TownHall");
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
 
         Assert.True(GameObject.Find("Popups/NewBuildingPopup/Box8").activeSelf);
-        GameObject.Find("Popups/NewBuildingPopup/upgradeButton").SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Popups/NewBuildingPopup/upgradeButton");
         Host.RunFor(601);
 
         Assert.Equal(2, townHall.Profile.BuildingRank);
@@ -172,8 +177,8 @@ public class TownTests
         Tap("Windmill");
         Tap("Cottage");
         Tap("Windmill");
-        BuildingHUD.Instance.HandleEnterClick();
-        CraftingHUD.Instance.Craftables[0].SendMessage("HandleClick");
+        Game.Tap("BuildingHUD/Enter");
+        Game.Tap("CraftingHUD/ItemA");
 
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
         Assert.Equal(250, PlayerManager.Instance.FindResourceQuantity(1));
@@ -198,14 +203,14 @@ public class TownTests
         Tap("TravelingMerchant");
         Tap("Cottage");
         Tap("TravelingMerchant");
-        BuildingHUD.Instance.HandleEnterClick();
+        Game.Tap("BuildingHUD/Enter");
         TravelingMerchantProfile store = PlayerManager.Instance.ProfileData.TownProfile.TravelingMerchant;
         long nextSale = store.StoreNextSaleTime;
 
         Assert.Equal(3, store.StoreInventoryEx.Count);
         Assert.True(nextSale > new System.DateTime(1970, 1, 1).AddSeconds(GameManager.Instance.CurrentTime).Ticks);
         int copper = PlayerManager.Instance.FindResourceQuantity(1), gold = PlayerManager.Instance.FindResourceQuantity(4);
-        TravelingMerchant.Instance.ResourceButton.gameObject.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Menus/TravelingMerchant/Purchase/Button");
 
         Assert.Single(store.StorePurchasedItems);
         Assert.True(PlayerManager.Instance.FindResourceQuantity(1) < copper || PlayerManager.Instance.FindResourceQuantity(4) < gold);
@@ -229,7 +234,7 @@ public class TownTests
         PlayerManager.Instance.AddEquipment(new EquipmentProfile(3, 1));
         PlayerManager.Instance.AddEquipment(new EquipmentProfile(1, 2));
         Tap("TradingPost");
-        BuildingHUD.Instance.HandleEnterClick();
+        Game.Tap("BuildingHUD/Enter");
         TradingPost tradingPost = TownUIManager.Instance.TradingPostMenu;
         tradingPost.EquipmentInventory.ShowCharms();
         tradingPost.EquipmentInventory.itemList[0].DragTo(tradingPost.EquipmentItem);
@@ -282,7 +287,7 @@ public class TownTests
 
         Assert.False(cottage.IsWorking);
         Assert.True(MoreResourcesPopup.Instance.WoodPopup.IsOpen);
-        MoreResourcesPopup.Instance.SpendButton.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Popups/MoreResourcesPopup/Spend");
         Assert.Equal(100, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Equal(45, PlayerManager.Instance.FindResourceQuantity(4));
 
@@ -298,8 +303,8 @@ public class TownTests
         Game.NewPlayer();
         Game.Boot();
         Obstacle rock = GameObject.Find("Obstacles/Rock").GetComponent<Obstacle>();
-        rock.HandleClick();
-        RepairRoadPopup.Instance.Button.SendMessage("ResourcesSpendButtonClick");
+        Game.Tap("Obstacles/Rock");
+        Game.Tap("Popups/RepairRoadPopup/Spend");
         Host.RunFor(2);
 
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
@@ -319,8 +324,10 @@ public class TownTests
     {
         Game.NewPlayer();
         Game.Boot();
-        TheaterPopup.Instance.OpenPopup();
-        GameObject.Find("Popups/TheaterPopup/Item1").SendMessage("HandleClick");
+        PlayerManager.Instance.CompleteRegion(ZoneDataManager.Instance.FindZone("Zone1").FindRegion(1), ZoneDataManager.Mastery.Bronze);
+        ReturnToTown();
+        Game.Tap("Buildings/Theater");
+        Game.Tap("Popups/TheaterPopup/Item1");
         Host.RunFor(5);
 
         Assert.Equal(4, PlayerManager.Instance.TheaterBonusesRemaining);
@@ -331,8 +338,8 @@ public class TownTests
         PlayerManager.Instance.UseTheaterBonus();
         PlayerManager.Instance.UseTheaterBonus();
         PlayerManager.Instance.UseTheaterBonus();
-        TheaterPopup.Instance.OpenPopup();
-        GameObject.Find("Popups/TheaterPopup/Item1").SendMessage("HandleClick");
+        Game.Tap("Buildings/Theater");
+        Game.Tap("Popups/TheaterPopup/Item1");
         Host.RunFor(5);
 
         Assert.Equal(0, PlayerManager.Instance.TheaterBonusesToGoal);
@@ -365,8 +372,7 @@ public class TownTests
         Repair("Cottage").FinishWork();
         Tap("Cottage");
         Host.Skip(600);
-        SceneManager.Instance.TransitionToScene("TownScene");
-        Host.RunUntil(() => tk2dUIManager.Instance != null && tk2dUIManager.Instance.InputEnabled && BuildingManager.Instance.FindBuilding("Cottage") != null, 30);
+        ReturnToTown();
 
         Assert.Equal(10, ((ResourceGeneratorBuilding)BuildingManager.Instance.FindBuilding("Cottage")).CurrentResource);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
@@ -383,7 +389,7 @@ public class TownTests
         Tap("Cottage");
         Tap("House");
         Tap("Cottage");
-        BuildingHUD.Instance.HandleUpgradeClick();
+        Game.Tap("BuildingHUD/Upgrade");
         Spend<UpgradeGeneratorPopup>();
         cottage.FinishWork();
 

@@ -289,8 +289,14 @@ public class tk2dUIItem : MonoBehaviour
         Send(SendMessageOnReleaseMethodName);
     }
 
+    /// <summary>A finger reaches only an active, enabled item whose collider (if it has one) is on.</summary>
     public void SimulateClick()
     {
+        Collider touch = GetComponent<Collider>();
+        if (!enabled || !gameObject.activeInHierarchy || (touch != null && !touch.enabled))
+        {
+            return;
+        }
         SimulateDown();
         SimulateUpClick();
     }
