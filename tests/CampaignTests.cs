@@ -94,12 +94,19 @@ public class CampaignTests
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
-    /// <summary>A new player with a full team on the campaign map.</summary>
-    public static void OpenMapWithTeam(int townLevel = 1)
+    /// <summary>A new player with a full team on the campaign map, Zone1's first regions done at Bronze, events open or not.</summary>
+    public static void OpenMapWithTeam(int regionsDone = 0, bool eventsOpen = false)
     {
         Game.NewPlayer();
         Game.Boot();
-        PlayerManager.Instance.ProfileData.TownProfile.TownLevel = townLevel;
+        for (int i = 1; i <= regionsDone; ++i)
+        {
+            PlayerManager.Instance.CompleteRegion(ZoneDataManager.Instance.FindZone(1).FindRegion(i), ZoneDataManager.Mastery.Bronze);
+        }
+        if (eventsOpen)
+        {
+            PlayerManager.Instance.ProfileData.TownProfile.TownLevel = int.Parse(GeneralDataManager.Instance.FindValue("EventMinimumLevel"));
+        }
         foreach (string heroClass in new[] { "Thief", "Orderly", "Deputy" })
         {
             PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw(heroClass, CharacterDataManager.Tier.Novice), PlayerManager.Instance.AttackTeam.Count);
@@ -116,37 +123,54 @@ public class CampaignTests
         Host.RunFor(1);
     }
 
-    /// <summary>Enters the first region with a full team, from the map, as the region popup's button does.</summary>
-    public static void EnterRegion(int seed)
+    /// <summary>Enters a region of Zone1 (the ones before it done at Bronze) with a full team, from the map.</summary>
+    public static void EnterRegion(int seed, int region = 0)
     {
-        OpenMapWithTeam();
+        OpenMapWithTeam(region);
         OpenZone("Zone1");
-        Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
+        Zone("Zone1").Regions[region].GetComponent<tk2dUIItem>().SimulateClick();
         EnterRegion("CampaignRegionPopup", seed);
     }
 
-    /// <summary>The encounter's PlayMaker asset is not written: its FSM starts the encounter when its arrow is clicked.</summary>
-    public static ZoneEncounter Encounter(string name, string nextStory)
+    /// <summary>Waits for the region's story to show the encounter's arrow, then taps it.</summary>
+    public static ZoneEncounter TapArrow(string name)
     {
         ZoneEncounter encounter = GameObject.Find(name).GetComponent<ZoneEncounter>();
-        Fsm fsm = encounter.GetComponentInChildren<PlayMakerFSM>().Fsm;
-        fsm.AddState("Start", new StartEncounter { Encounter = encounter.gameObject, NextStory = nextStory });
-        fsm.AddGlobalTransition("AdvanceEncounter", "Start");
-        Fsm story = new Fsm();
-        story.AddState("Show", new ToggleEncounterArrow { Encounter = encounter.gameObject, Toggle = true });
-        story.Start();
-        Host.RunFor(1);
+        Assert.True(Host.RunUntil(() => encounter.Arrow.GetComponent<Collider>().enabled, 30), name + "'s arrow was not shown");
+        Game.Tap(encounter.Arrow);
         return encounter;
     }
 
-    /// <summary>Clicks a mound's arrow, then taps the first treasure it digs up.</summary>
-    public static void Dig(string name, string nextStory)
+    /// <summary>Taps a mound's arrow, then the first treasure it digs up.</summary>
+    public static void Dig(string name)
     {
-        ZoneEncounter mound = Encounter(name, nextStory);
-        mound.Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        ZoneEncounter mound = TapArrow(name);
         Host.RunFor(2);
-        mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active).GetComponent<tk2dUIItem>().SimulateClick();
+        Game.Tap(mound.GetComponentsInChildren<ZoneTreasureReward>().First(x => x.Active));
         Host.RunFor(3);
+    }
+
+    /// <summary>Plays an encounter as its type says: a duel won on auto battle, a mound dug, or nothing.</summary>
+    public static void Play(string name)
+    {
+        switch (PlayerManager.Instance.FindEncounterState(name).EncounterType)
+        {
+            case ZoneEncounter.EncounterType.Duel:
+                TapArrow(name);
+                Assert.True(Host.RunUntil(() => DuelManager.Instance.duelResult == DuelManager.DuelResult.DuelNotOver && GameObject.Find("DuelUI/AutoBattle") != null, 30));
+                Game.Tap("DuelUI/AutoBattle");
+                Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+                Game.Tap("DuelOverLayer/Return");
+                Host.RunFor(2);
+                break;
+            case ZoneEncounter.EncounterType.Mound:
+                Dig(name);
+                break;
+            default:
+                TapArrow(name);
+                Host.RunFor(2);
+                break;
+        }
     }
 
     /// <summary>The region's last story state ends it, as its EndRegion action does.</summary>
@@ -170,7 +194,7 @@ public class CampaignTests
         Assert.InRange(progress.RegionEncounterStates[1].EncounterTreasures.Count + progress.RegionEncounterStates[1].EncounterResourceRewards.Count, 1, 3);
         Assert.All(progress.RegionEncounterStates, x => Assert.DoesNotContain(ZoneDataManager.Treasure.Key, x.EncounterTreasures));
         int water = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID);
-        Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        TapArrow("Encounter1");
         Host.RunFor(2);
 
         Assert.Equal(water - 1, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID));
@@ -180,7 +204,7 @@ public class CampaignTests
         Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         Hero hurt = DuelManager.Instance.mainTeam.Heroes.First(x => x.CurrentHealth < x.MaxHealth);
-        DuelOverLayer.Instance.OnReturn();
+        Game.Tap("DuelOverLayer/Return");
         Host.RunFor(2);
 
         Assert.True(ZoneManager.Instance.WorldRoot.activeSelf);
@@ -193,41 +217,53 @@ public class CampaignTests
     [Fact]
     public void AMoundGivesUpItsChestsAndResourcesAndAnArrowWithNoWaterLeftAsksForMore()
     {
-        EnterRegion(2);
-        RegionProgress.EncounterState state = PlayerManager.Instance.FindEncounterState("Encounter2");
+        EnterRegion(2, 1);
+        RegionProgress.EncounterState state = PlayerManager.Instance.FindEncounterState("Encounter1");
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
         int dug = state.EncounterResourceRewards.Where(x => x.ID == RewardDataManager.Instance.FindReward("Copper").ID).Sum(x => x.Amount);
-        Dig("Encounter2", "Story1");
+        Dig("Encounter1");
 
         Assert.Equal(state.EncounterTreasures.Count, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Normal) + ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
         Assert.True(dug > 0);
         Assert.Equal(copper + dug, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Assert.Equal("Story1", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
         PlayerManager.Instance.SetResource(ResourceDataManager.Instance.StaminaID, 0, Game.Record(), "Test");
-        Encounter("Encounter3", "Story2").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        TapArrow("Encounter2");
 
         Assert.True(MoreResourcesPopup.Instance.WoodPopup.IsOpen);
-        Assert.True(PlayerManager.Instance.FindEncounterState("Encounter3").EncounterActive);
+        Assert.True(PlayerManager.Instance.FindEncounterState("Encounter2").EncounterActive);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     [Fact]
-    public void TheRegionsEndCompletesItPaysItsChestsCountsForItsQuestAndReturnsToTown()
+    public void ARegionPlayedThroughItsStoriesEndsCompletedPaysItsChestsCountsForItsQuestAndReturnsToTown()
     {
         EnterRegion(7);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Copper");
         PlayerManager.Instance.ActivateQuest(5);
+        Play("Encounter1");
+        Play("Encounter2");
+        Play("Encounter3");
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
-        FinishRegion();
-        Host.RunFor(2);
+        Play("Encounter4");
+        Assert.True(Host.RunUntil(() => GameObject.Find("RegionOverLayer/ResourceA/Chest") != null, 30));
 
         Assert.True(PlayerManager.Instance.IsRegionComplete(GameManager.Instance.Region, ZoneDataManager.Mastery.Bronze));
         Assert.False(PlayerManager.Instance.IsRegionInProgress());
-        Assert.Equal(copper + 100, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID) >= copper + 100);
         Assert.Equal(1, PlayerManager.Instance.FindQuestProfile(5).Progress);
-        GameObject.Find("RegionOverLayer/ResourceA/Chest").GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFor(2);
-        GameObject.Find("RegionOverLayer/ResourceA/Done").GetComponent<tk2dUIItem>().SimulateClick();
+        for (int page = 0; page < 20 && Host.LoadedLevelName != "TownScene"; ++page)
+        {
+            foreach (string button in new[] { "Chest", "Done" })
+            {
+                GameObject shown = GameObject.Find("RegionOverLayer/Resource" + (page % 2 == 0 ? "A/" : "B/") + button);
+                if (shown != null)
+                {
+                    Game.Tap(shown.transform);
+                }
+                Host.RunFor(2);
+            }
+        }
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 30));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
@@ -235,13 +271,12 @@ public class CampaignTests
     [Fact]
     public void ARegionLeftInProgressIsResumedAsItWasAndAnotherRegionAsksForAResetFirst()
     {
-        EnterRegion(2);
+        EnterRegion(2, 1);
         ZoneEncounter.EncounterType[] types = PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType).ToArray();
-        Dig("Encounter2", "Story1");
+        Dig("Encounter1");
         Game.Boot();
-        PlayerManager.Instance.CompleteRegion(ZoneDataManager.Instance.FindZone(1).FindRegion(1), ZoneDataManager.Mastery.Bronze);
         OpenMap();
-        Enter("Zone1", 1);
+        Enter("Zone1", 0);
 
         Assert.True(ResetProgressPopup.Instance.Popup.Opened);
         ResetProgressPopup.Instance.ClosePopup();
@@ -250,41 +285,47 @@ public class CampaignTests
         Host.RunFor(1);
         Assert.Equal(types, PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.Select(x => x.EncounterType));
         Assert.Equal("Story1", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
-        Assert.Null(GameObject.Find("Encounter2"));
-        Assert.NotNull(GameObject.Find("Encounter3"));
+        Assert.Null(GameObject.Find("Encounter1"));
+        TapArrow("Encounter2");
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     [Fact]
-    public void FromSilverOnAMoundHidesAKeyAndTheRegionsEndTurnsItIntoAMasteryRewardAndTheLastOneBringsTheGrandPrizeWithTheChestsStillShownAsTheirOwn()
+    public void AtGoldOnceSilverIsDoneAMoundHidesAKeyTheRegionsEndTurnsItIntoAMasteryRewardARareChestPaysAndTheLastRewardBringsTheGrandPrize()
     {
         OpenMapWithTeam();
         ZoneDataManager.ZoneData zone = ZoneDataManager.Instance.FindZone(1);
-        foreach (ZoneDataManager.RegionData region in zone.ZoneRegions)
+        foreach (ZoneDataManager.Mastery mastery in new[] { ZoneDataManager.Mastery.Bronze, ZoneDataManager.Mastery.Silver })
         {
-            PlayerManager.Instance.CompleteRegion(region, ZoneDataManager.Mastery.Bronze);
-            PlayerManager.Instance.CheckForMasteryUnlock(zone.ID, region.ID, ZoneDataManager.Mastery.Bronze);
+            foreach (ZoneDataManager.RegionData region in zone.ZoneRegions)
+            {
+                PlayerManager.Instance.CompleteRegion(region, mastery);
+                PlayerManager.Instance.CheckForMasteryUnlock(zone.ID, region.ID, mastery);
+            }
         }
         OpenZone("Zone1");
         GameObject.Find("Popups/ZonePopup/Mastery").GetComponent<tk2dUIItem>().SimulateClick();
-        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxVeteran/Button").GetComponent<tk2dUIItem>().SimulateClick();
+        GameObject.Find("Popups/MasteryPopup/Background/Content/Anchor/MasteryBoxElite/Button").GetComponent<tk2dUIItem>().SimulateClick();
         Zone("Zone1").Regions[0].GetComponent<tk2dUIItem>().SimulateClick();
         EnterRegion("CampaignRegionPopup", 2);
 
-        Assert.Equal(ZoneDataManager.Mastery.Silver, PlayerManager.Instance.ProfileData.RegionProgress.RegionMastery);
+        Assert.Equal(ZoneDataManager.Mastery.Gold, PlayerManager.Instance.ProfileData.RegionProgress.RegionMastery);
         Assert.Single(PlayerManager.Instance.ProfileData.RegionProgress.RegionEncounterStates.SelectMany(x => x.EncounterTreasures), x => x == ZoneDataManager.Treasure.Key);
-        int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        int emerald = PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Emerald").ID);
         int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
-        PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Gold, zone.FindMasteries(ZoneDataManager.Mastery.Gold)[0].ID);
+        int ruby = PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Ruby").ID);
+        PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Silver, zone.FindMasteries(ZoneDataManager.Mastery.Silver)[0].ID);
         PlayerManager.Instance.AddMasteryReward(zone.ID, ZoneDataManager.Mastery.Champion, zone.FindMasteries(ZoneDataManager.Mastery.Champion)[0].ID);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Key);
         ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Normal, "Emerald");
+        ZoneManager.Instance.AddTreasureReward(ZoneDataManager.Treasure.Rare);
         FinishRegion();
         Host.RunFor(2);
 
-        Assert.Single(PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Silver));
-        Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) > gold);
+        Assert.Single(PlayerManager.Instance.FindMasteryRewards(zone.ID, ZoneDataManager.Mastery.Gold));
+        Assert.Equal(emerald + 2, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Emerald").ID));
         Assert.Equal(copper + zone.Reward.Quantity, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal(ruby + 1, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Ruby").ID));
         Assert.Equal("common", GameObject.Find("RegionOverLayer/ResourceA").GetComponent<RewardResource>().ResourceAnimation.skeleton.Skin.Name);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }

@@ -78,7 +78,7 @@ public class DuelTests
         Assert.Equal(DuelManager.DuelResult.MainWin, DuelManager.Instance.duelResult);
         Assert.All(heroes, x => Assert.Equal(20, x.HeroXP));
         Assert.Equal(townXP + 10, PlayerManager.Instance.ProfileData.TownProfile.TownXP);
-        DuelOverLayer.Instance.OnReturn();
+        Game.Tap("DuelOverLayer/Return");
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 30));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
@@ -280,11 +280,11 @@ public class DuelTests
     {
         CampaignTests.EnterRegion(7);
         DuelManager.Instance.recorderState = DuelRecorder.State.Record;
-        CampaignTests.Encounter("Encounter1", "Story1").Arrow.GetComponent<tk2dUIItem>().SimulateClick();
+        CampaignTests.TapArrow("Encounter1");
         int recorded = UnityEngine.Random.seed;
         Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
-        DuelOverLayer.Instance.OnReturn();
+        Game.Tap("DuelOverLayer/Return");
         Host.RunFor(2);
 
         Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/" + DuelManager.Instance.recorderFile));

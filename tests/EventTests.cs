@@ -82,18 +82,29 @@ public class EventTests
     [Fact]
     public void AnEventRegionIsPlayedForManaAndItsChestsPayTheEventsItem()
     {
-        CampaignTests.OpenMapWithTeam(int.Parse(GeneralDataManager.Instance.FindValue("EventMinimumLevel")));
+        CampaignTests.OpenMapWithTeam(eventsOpen: true);
         int mana = ResourceDataManager.Instance.ManaID;
-        PlayerManager.Instance.SetResource(mana, 3, Game.Record(), "Test");
         ZoneMapManager.Instance.ZoneContainer.GetComponentInChildren<EventZoneButton>().GetComponent<tk2dUIItem>().SimulateClick();
         GameObject.Find("EventZoneMenu/Region").GetComponent<tk2dUIItem>().SimulateClick();
         CampaignTests.EnterRegion("EventRegionPopup", 2);
 
         Assert.True(GameManager.Instance.IsCurrentEventZone);
-        CampaignTests.Dig("Encounter1", "Story1");
-        Assert.Equal(2, PlayerManager.Instance.FindResourceQuantity(mana));
+        Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(mana));
+        CampaignTests.TapArrow("Encounter1");
+        Assert.True(MoreResourcesPopup.Instance.WoodPopup.IsOpen);
+        int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        Game.Tap("Popups/MoreResourcesPopup/Spend");
+        Assert.Equal(ResourceDataManager.Instance.FindResource(mana).Capacity, PlayerManager.Instance.FindResourceQuantity(mana));
+        Assert.True(PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID) < gold);
+        CampaignTests.Dig("Encounter1");
+        Assert.Equal(ResourceDataManager.Instance.FindResource(mana).Capacity - 1, PlayerManager.Instance.FindResourceQuantity(mana));
+        CampaignTests.TapArrow("Encounter2");
+        Host.RunFor(2);
+        Game.Tap("DuelUI/AutoBattle");
+        Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         int chests = PlayerManager.Instance.ProfileData.RegionProgress.RegionCollectedTreasures.Count;
-        CampaignTests.FinishRegion();
+        Game.Tap("DuelOverLayer/Return");
+        Assert.True(Host.RunUntil(() => !PlayerManager.Instance.IsRegionInProgress(), 30));
 
         Assert.True(chests > 0);
         Assert.Equal(chests, PlayerManager.Instance.FindItemQuantity(EventDataManager.Instance.CurrentChapter.ItemData.ID));

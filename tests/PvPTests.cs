@@ -45,7 +45,7 @@ public class PvPTests
 
     private static void ReturnToTown()
     {
-        DuelOverLayer.Instance.OnReturn();
+        Game.Tap("DuelOverLayer/Return");
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
         Host.RunFor(10);
     }

@@ -79,13 +79,14 @@ public class StoryTests
         FsmBool isMound = story.AddVariable("IsMound", new FsmBool());
         story.AddState("Seed", new ToggleZoneHUD { Toggle = true }, new SetEncounterType { Encounter = encounter, Type = ZoneEncounter.EncounterType.Mound },
             new IsEncounterType { Encounter = encounter, Type = ZoneEncounter.EncounterType.Mound, BoolVariable = isMound },
-            new SeedTreasureStatus { Encounter = encounter, TreasureType = ZoneDataManager.Treasure.Rare, RewardType = "" });
+            new SeedTreasureStatus { Encounter = encounter, TreasureType = ZoneDataManager.Treasure.Rare, RewardType = "" },
+            new ToggleEncounterArrow { Encounter = encounter, Toggle = true });
         Host.RunFrame();
-        CampaignTests.Dig("Encounter3", "Story2");
+        CampaignTests.Dig("Encounter3");
 
         Assert.True(isMound.Value);
         Assert.Equal(1, ZoneManager.Instance.TreasureCount(ZoneDataManager.Treasure.Rare));
-        Assert.Equal("Story2", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
+        Assert.Equal("Story3", PlayerManager.Instance.ProfileData.RegionProgress.RegionCurrentStory);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -1,10 +1,13 @@
 // Stand-in for PlayMaker's runtime (HutongGames.PlayMaker): an Fsm of states, each a list of actions that
 // enter in order, update each frame until they Finish, and leave on an event. FINISHED is sent when every
-// action of a state has finished. The stories themselves are PlayMaker assets and are not written: a
-// story or test builds its Fsm with AddState/AddTransition.
+// action of a state has finished. An FSM asset is read from its PlayMakerFSM's lines in a prefab (States,
+// Transitions, GlobalTransitions), or built with AddState/AddTransition.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
@@ -150,6 +153,9 @@ namespace HutongGames.PlayMaker
 
         public string Name { get; private set; }
         public FsmStateAction[] Actions { get; private set; }
+
+        /// <summary>Sets the actions' scene references as the state is entered.</summary>
+        internal Action Bind { get; set; }
     }
 
     public class Fsm
@@ -247,6 +253,7 @@ namespace HutongGames.PlayMaker
                 }
             }
             ActiveState = next;
+            next.Bind?.Invoke();
             depth++;
             foreach (FsmStateAction action in next.Actions)
             {
@@ -292,6 +299,17 @@ namespace HutongGames.PlayMaker
 
 public class PlayMakerFSM : MonoBehaviour
 {
+    private static readonly Regex ActionSpec = new Regex(@"(\w+)(?:\(([^)]*)\))?");
+
+    /// <summary>The asset's states: "Name" or "Name: Action(field=value, ...) Action ...", the first one the start.</summary>
+    public List<string> States = new List<string>();
+
+    /// <summary>"State: EVENT -> Target".</summary>
+    public List<string> Transitions = new List<string>();
+
+    /// <summary>"EVENT -> Target".</summary>
+    public List<string> GlobalTransitions = new List<string>();
+
     private HutongGames.PlayMaker.Fsm fsm;
 
     public HutongGames.PlayMaker.Fsm Fsm
@@ -320,6 +338,60 @@ public class PlayMakerFSM : MonoBehaviour
     public void SendEvent(string eventName)
     {
         Fsm.Event(eventName);
+    }
+
+    private void Awake()
+    {
+        foreach (string spec in States)
+        {
+            int colon = spec.IndexOf(':');
+            string name = (colon < 0 ? spec : spec.Substring(0, colon)).Trim();
+            List<HutongGames.PlayMaker.FsmStateAction> actions = new List<HutongGames.PlayMaker.FsmStateAction>();
+            List<Action> binds = new List<Action>();
+            foreach (Match m in ActionSpec.Matches(colon < 0 ? "" : spec.Substring(colon + 1)))
+            {
+                HutongGames.PlayMaker.FsmStateAction action = (HutongGames.PlayMaker.FsmStateAction)Activator.CreateInstance(Host.FindType("HutongGames.PlayMaker.Actions." + m.Groups[1].Value));
+                action.Reset();
+                foreach (string pair in m.Groups[2].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] kv = pair.Split('=');
+                    FieldInfo field = action.GetType().GetField(kv[0].Trim());
+                    string value = kv[1].Trim();
+                    if (field.FieldType == typeof(HutongGames.PlayMaker.FsmGameObject))
+                    {
+                        binds.Add(() => field.SetValue(action, new HutongGames.PlayMaker.FsmGameObject { Value = GameObject.Find(value) }));
+                    }
+                    else
+                    {
+                        field.SetValue(action, Parse(field.FieldType, value));
+                    }
+                }
+                actions.Add(action);
+            }
+            Fsm.AddState(name, actions.ToArray()).Bind = () => binds.ForEach(b => b());
+        }
+        foreach (string spec in Transitions)
+        {
+            string[] parts = spec.Split(new[] { ':', '>' });
+            Fsm.AddTransition(parts[0].Trim(), parts[1].TrimEnd('-').Trim(), parts[2].Trim());
+        }
+        foreach (string spec in GlobalTransitions)
+        {
+            string[] parts = spec.Split('>');
+            Fsm.AddGlobalTransition(parts[0].TrimEnd('-').Trim(), parts[1].Trim());
+        }
+    }
+
+    private static object Parse(Type type, string value)
+    {
+        if (typeof(HutongGames.PlayMaker.NamedVariable).IsAssignableFrom(type))
+        {
+            object variable = Activator.CreateInstance(type);
+            PropertyInfo property = type.GetProperty("Value");
+            property.SetValue(variable, Parse(property.PropertyType, value));
+            return variable;
+        }
+        return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 
     private void Start()
