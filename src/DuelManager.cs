@@ -284,11 +284,12 @@ public class DuelManager : BanditsSceneSingleton<DuelManager> {
         mainTeam.Position = TeamPosition.Main;
 
         //////Add bonus energy for PvP...
+        int bonusEnergy = 0;
         if (GameManager.Instance.DuelType == GameManager.Duel.PvP && GameManager.Instance.PvPBonusEnergy == true) {
-            startEnergyValue += int.Parse(GeneralDataManager.Instance.FindValue("PvPBonusEnergy"));
+            bonusEnergy = int.Parse(GeneralDataManager.Instance.FindValue("PvPBonusEnergy"));
         }
         ///////////////////////////////////////////////
-        mainTeam.SetEnergy(startEnergyValue);
+        mainTeam.SetEnergy(startEnergyValue + bonusEnergy);
 
         opponentTeam = new Team();
         opponentTeam.Controller = opponentController;

@@ -13,12 +13,17 @@ public class DuelTests
 
     private static HeroProfile[] StartTownDuel(string duelName, ZoneDataManager.Mastery mastery, params string[] heroClasses)
     {
+        return StartTownDuel(duelName, mastery, CharacterDataManager.Tier.Novice, heroClasses);
+    }
+
+    private static HeroProfile[] StartTownDuel(string duelName, ZoneDataManager.Mastery mastery, CharacterDataManager.Tier tier, params string[] heroClasses)
+    {
         Game.NewPlayer();
         Game.Boot();
         HeroProfile[] heroes = new HeroProfile[heroClasses.Length];
         for (int i = 0; i < heroClasses.Length; ++i)
         {
-            heroes[i] = PlayerManager.Instance.AddHeroRaw(heroClasses[i], CharacterDataManager.Tier.Novice);
+            heroes[i] = PlayerManager.Instance.AddHeroRaw(heroClasses[i], tier);
             PlayerManager.Instance.AssignAttacker(heroes[i], i);
         }
         GameManager.Instance.StartTownDuel(DuelDataManager.Instance.FindDuel(duelName, mastery), 0);
@@ -127,6 +132,22 @@ public class DuelTests
         Assert.Equal(energy - 2, DuelManager.Instance.mainTeam.Energy);
         Assert.True(target.CurrentHealth < health);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void AScoutThiefAndOrderlyAdeptsWinOnAutoBattleWithTheScoutsStatusShownAndItsFoxBiting()
+    {
+        StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Scout");
+        WaitForTurn(DuelManager.Instance.mainTeam);
+        Assert.True(DuelUIManager.Instance.PlayerStatus.StatusContainer.childCount > 0);
+        Assert.Empty(Host.Errors);
+        StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Scout", "Thief", "Orderly");
+        Game.Tap("DuelUI/AutoBattle");
+        bool fox = false;
+
+        Assert.True(Host.RunUntil(() => (fox |= DuelManager.Instance.opponentTeam.Heroes.Any(h => h.CurrentDebuffs.Any(d => d.spellData.Name == "Fox"))) && DuelOverLayer.Instance.IsShown, 600));
+        Assert.True(DuelOverLayer.Instance.PlayerWin);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors.Take(3)));
     }
 
     [Fact]
