@@ -86,6 +86,7 @@ public class DuelMetric : BanditsSceneSingleton<DuelMetric> {
 			if (sessions.Count < Counts) {
 				InitiateDuel();
 				BanditsSingleton<DuelManager>.Instance.Restart(true);
+				BanditsSingleton<DuelManager>.Instance.ResetDuelResult();
 			} else {
 				var sb = new StringBuilder();
 				int sessionCount = 0;

@@ -639,6 +639,9 @@ public class Hero : Actor
 	
 	void BroadcastAttackToCasterTeam(HealthModifierData modData)
 	{
+		if (modData.CastSpell == null)
+			return;
+
 		for(int i=0; i<modData.CastSpell.spellCaster.PassiveBuffs.Count; i++)
 		{
 			BaseEffect buff = modData.CastSpell.spellCaster.PassiveBuffs[i];

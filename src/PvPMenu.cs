@@ -254,7 +254,7 @@ public class PvPMenu : BanditsBehaviour
         #region Calculate properties.
 
         // Get the badges earned.
-        int badgesPerWin = int.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPWinStreak" + (BanditsSingleton<GameManager>.Instance.PreviousStreak + 1)));
+        int badgesPerWin = int.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPWinStreak" + Mathf.Min(BanditsSingleton<GameManager>.Instance.PreviousStreak + 1, WinningStreak.StreakIcons.Count)));
         int badgesRemaining = badgesPerWin;
 
         // Calculate our new badge count and find the rewards received in the duel.

@@ -17,10 +17,10 @@ public class WinningStreakEffect : BanditsBehaviour
 
     public void StartWinEffect(int currentStreak)
     {
-        this.currentStreak = currentStreak;
+        this.currentStreak = Mathf.Min(currentStreak, StreakAnimations.Count - 1);
         SetupEffect();
         int i = 0;
-        for (; i < currentStreak; ++i)
+        for (; i < this.currentStreak; ++i)
         {
             StreakAnimations[i].AnimationName = "fillIdle";
         }

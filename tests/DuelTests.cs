@@ -89,11 +89,11 @@ public class DuelTests
     }
 
     [Fact]
-    public void TheDuelMetricWritesEachHerosHealthOverTimeAndTheResultToAFile()
+    public void TheDuelMetricWritesEachSessionsHealthOverTimeAndResultToAFile()
     {
         StartTownDuel("TrainingDuel", "Thief", "Orderly");
         // Counts is set in DuelScene's inspector before the scene starts; the test sets it and starts the metric over.
-        DuelMetric.Instance.Counts = 1;
+        DuelMetric.Instance.Counts = 2;
         typeof(DuelMetric).GetMethod("Start", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(DuelMetric.Instance, null);
         float fps = Hero.targetFPS;
         DuelMetric.Instance.InitiateDuel();
@@ -103,6 +103,7 @@ public class DuelTests
 
         string[] lines = System.IO.File.ReadAllLines(Application.persistentDataPath + "/duelMetric.txt");
         Assert.Equal("session,0,MainWin", lines[0]);
+        Assert.Contains(lines, x => x.StartsWith("session,1,"));
         Assert.Contains(lines, x => x.EndsWith(",Left,Thief,Novice,1"));
         Assert.Contains(lines, x => x.StartsWith("health,") && x.Split(',').Length > 2);
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -103,12 +104,44 @@ public class PvPTests
     }
 
     [Fact]
-    public void ALossPaysNoBadgesAndEndsTheStreak()
+    public void WinsPastAFullStreakBarPayTheFullBarsBadgesAndTheMenuShowsWithoutError()
+    {
+        RivalPushesATeam();
+        AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
+        PlayerManager.Instance.CurrentStreak = 5;
+        int perWin = int.Parse(GeneralDataManager.Instance.FindValue("PvPWinStreak5"));
+        int errors = 0;
+        Action<string, LogType> count = (message, type) => errors += type == LogType.Error ? 1 : 0;
+        Debug.OnLog += count;
+
+        for (int streak = 6; streak <= 7; ++streak)
+        {
+            int badges = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID);
+            EnterDuel(FindRival().BonusesPopup);
+            Game.Tap("DuelUI/AutoBattle");
+            Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
+            ReturnToTown();
+            Assert.Equal(streak, PlayerManager.Instance.CurrentStreak);
+            Assert.Equal(badges + perWin, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
+        }
+        Debug.OnLog -= count;
+        Assert.Equal(0, errors);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void TheEnergyBonusGoesToThePlayersTeamOnlyAndALossPaysNoBadgesAndEndsTheStreak()
     {
         RivalPushesATeam();
         AssignTeam("Thief", CharacterDataManager.Tier.Novice, 1);
         OnAStreak();
-        EnterDuel(FindRival().BonusesPopup);
+        BonusesPopup bonuses = FindRival().BonusesPopup;
+        Game.Tap(bonuses.EnergyBonus);
+        EnterDuel(bonuses);
+        int start = int.Parse(GeneralDataManager.Instance.FindValue("EnergyStart"));
+
+        Assert.Equal(start + int.Parse(GeneralDataManager.Instance.FindValue("PvPBonusEnergy")), DuelManager.Instance.mainTeam.Energy);
+        Assert.Equal(start, DuelManager.Instance.opponentTeam.Energy);
         DuelTests.Surrender();
         ReturnToTown();
 

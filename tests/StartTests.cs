@@ -21,12 +21,11 @@ public class StartTests
     }
 
     [Fact]
-    public void ADevelopmentBuildsDebugMenuDrawsTheProfileItsUnlockCompletesTheCampaignAndItsResetRestoresTheDefaultProfile()
+    public void ADevelopmentBuildsDebugMenuDrawsTheProfileItsUnlockCompletesTheCampaignItsResetRestoresTheDefaultProfileAndItsEnterStartsTheTypedDuel()
     {
         Game.NewPlayer();
         Game.Boot(developmentBuild: true);
         DebugProfile.Instance.SaveDefaultProfile();
-        DebugProfile.Instance.EnableDebugMenu = true;
         ZoneDataManager.RegionData region = ZoneDataManager.Instance.FindZone(2).ZoneRegions[0];
         GUI.PressedButtons.Add("+");
         Host.RunFrame();
@@ -44,6 +43,13 @@ public class StartTests
         Host.RunFrame();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene" && TownManager.Initialized, 30));
         Assert.False(PlayerManager.Instance.IsRegionComplete(region, ZoneDataManager.Mastery.Bronze));
+        GUI.PressedButtons.Add("+");
+        Host.RunFrame();
+        GUI.TextFieldValues["Enter Duel: "] = "BanditAmbush";
+        GUI.PressedButtons.Add("Enter");
+        Host.RunFrame();
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "DuelScene" && DuelManager.Initialized, 30));
+        Assert.Equal("BanditAmbush", GameManager.Instance.CurrentDuel.Name);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -441,9 +441,23 @@ namespace UnityEngine
     {
         public static readonly HashSet<string> PressedButtons = new HashSet<string>();
         public static readonly List<string> Drawn = new List<string>();
+
+        /// <summary>What a user types into the field drawn after a label, keyed by that label; typed once.</summary>
+        public static readonly Dictionary<string, string> TextFieldValues = new Dictionary<string, string>();
         public static Color color { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
         public static GUISkin skin { get; set; } = new GUISkin();
+
+        internal static string Type(string text)
+        {
+            string label = Drawn.Count > 0 ? Drawn[Drawn.Count - 1] : "";
+            if (TextFieldValues.TryGetValue(label, out string typed))
+            {
+                TextFieldValues.Remove(label);
+                return typed;
+            }
+            return text;
+        }
 
         internal static bool Press(string text)
         {
@@ -457,8 +471,8 @@ namespace UnityEngine
         public static void Box(Rect position, string text, GUIStyle style) { Drawn.Add(text); }
         public static void Label(Rect position, string text) { Drawn.Add(text); }
         public static void Label(Rect position, string text, GUIStyle style) { Drawn.Add(text); }
-        public static string TextField(Rect position, string text) { return text; }
-        public static string TextField(Rect position, string text, GUIStyle style) { return text; }
+        public static string TextField(Rect position, string text) { return Type(text); }
+        public static string TextField(Rect position, string text, GUIStyle style) { return Type(text); }
         public static void SetNextControlName(string name) { }
         public static void FocusControl(string name) { }
     }
@@ -480,8 +494,8 @@ namespace UnityEngine
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Press(text); }
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Press(text); }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Press(text) ? !value : value; }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
+        public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Type(text); }
+        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Type(text); }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static void BeginVertical(params GUILayoutOption[] options) { }
