@@ -282,6 +282,24 @@ public class DuelTests
     }
 
     [Fact]
+    public void DynamiteHitsAboutAsOftenAsItsChance()
+    {
+        StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Orderly");
+        Hero orderly = DuelManager.Instance.mainTeam.Heroes[0];
+        CharacterDataManager.SpellData dynamite = orderly.HeroData.Spells.Find(x => x.Name == "Dynamite");
+        float chance = dynamite.GetParam(CharacterDataManager.SpellParam.chance);
+        UnityEngine.Random.seed = 3;
+        int hits = 0;
+        for (int cast = 0; cast < 400; ++cast)
+        {
+            hits += orderly.GetFinalAttacks(CharacterDataManager.Instance.CreateSpell(dynamite, orderly), DuelManager.Instance.opponentTeam.Heroes.ToList(), 0f, chance).Values.Count(x => x.Type != Hero.HealthModifierType.Miss);
+        }
+
+        Assert.InRange(chance, 0.01f, 0.99f);
+        Assert.InRange(hits / (400f * DuelManager.Instance.opponentTeam.Heroes.Count), chance - 0.1f, chance + 0.1f);
+    }
+
+    [Fact]
     public void TiesForTheNextTurnGoToTheMainTeamThenFromTheRightLane()
     {
         StartTownDuel("TrainingDuel", "Thief", "Orderly");
