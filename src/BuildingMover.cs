@@ -59,6 +59,10 @@ public class BuildingMover : BanditsSceneSingleton<BuildingMover>
         {
             CurrentSelection.Controller.CurrentMode = BuildingController.Mode.Default;
             BanditsSingleton<BuildingHUD>.Instance.HideHUD();
+            if (CurrentSelection.IsOpen)
+            {
+                CurrentSelection.Controller.Close();
+            }
         }
 
         CurrentSelection = null;

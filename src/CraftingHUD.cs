@@ -34,7 +34,15 @@ public class CraftingHUD : BanditsSceneSingleton<CraftingHUD>
             if (building.BuildingData.Params.TryGetValue("item" + suffixes[i], out itemName))
             {
                 craftable.gameObject.SetActive(true);
-                craftable.SetData(building, BanditsSingleton<CraftingDataManager>.Instance.FindCraftable(itemName));
+                BuildingDataManager.UpgradeData unlock = building.BuildingData.Upgrades.Find(x => x.Params["unlock" + suffixes[i]] == "1");
+                if (unlock != null && unlock.Rank > building.Profile.BuildingRank)
+                {
+                    craftable.SetData(unlock.Rank);
+                }
+                else
+                {
+                    craftable.SetData(building, BanditsSingleton<CraftingDataManager>.Instance.FindCraftable(itemName));
+                }
             }
             else
             {

@@ -92,6 +92,7 @@ public class EquipmentInventory : BanditsBehaviour
         }
         for (int i = 0; i < page.Count && i < itemList.Count; i++)
         {
+            itemList[i].ToggleAllowDrag(true);
             itemList[i].SetData(page[i], ShowAll ? null : heroProfile);
         }
 

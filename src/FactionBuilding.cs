@@ -8,4 +8,15 @@ public abstract class FactionBuilding : Building
     public abstract CharacterDataManager.Faction Faction { get; }
 
     #endregion
+
+    #region Protected Methods
+
+    protected override void HandleUpgradeComplete()
+    {
+        base.HandleUpgradeComplete();
+
+        BanditsSingleton<PlayerManager>.Instance.UpdateCapacity();
+    }
+
+    #endregion
 }

@@ -107,6 +107,7 @@ public class InventoryItem : BanditsBehaviour
     public void TogglePurchased(bool purchased)
     {
         IsPurchased = purchased;
+        Enabled = !purchased;
         if (PurchasedObject != null)
         {
             PurchasedObject.SetActive(purchased);

@@ -336,6 +336,7 @@ public class MountSelectionPanel : BanditsBehaviour
 	{
 		teamMount.SetData(new MountDragItem.MountMetaData(mountDragItem.MountData.MountData));
 		BanditsSingleton<PlayerManager>.Instance.EquipMount = mountDragItem.MountData.MountData.ID;
+		BanditsSingleton<PlayerManager>.Instance.Save();
 		if (this.OnMountDragStop != null)
 		{
 			this.OnMountDragStop(mountDragItem);
@@ -409,6 +410,7 @@ public class MountSelectionPanel : BanditsBehaviour
 	private void RemoveTeamMount()
 	{
 		BanditsSingleton<PlayerManager>.Instance.EquipMount = 0;
+		BanditsSingleton<PlayerManager>.Instance.Save();
 		if (this.OnMountDragStop != null)
 		{
 			this.OnMountDragStop(currentMountDragItem);

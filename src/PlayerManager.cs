@@ -1279,11 +1279,13 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
     #region Bonuses and Theater
     public bool IsBonusActive(int bonusID)
     {
-        return FindBonusTime(bonusID) > BanditsSingleton<GameManager>.Instance.CurrentTime;
+        BonusDataManager.BonusData data = BanditsSingleton<BonusDataManager>.Instance.FindBonus(bonusID);
+
+        return BanditsSingleton<GameManager>.Instance.CurrentTime < FindBonusTime(bonusID) + ((data != null) ? data.Duration : 0);
     }
 
     /// <summary>
-    /// The time the bonus ends.
+    /// The time the bonus started.
     /// </summary>
     public int FindBonusTime(int bonusID)
     {
@@ -1297,17 +1299,14 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
     /// </summary>
     public void SetBonusTime(int bonusID, int startTime)
     {
-        BonusDataManager.BonusData data = BanditsSingleton<BonusDataManager>.Instance.FindBonus(bonusID);
-        int endTime = startTime + ((data != null) ? data.Duration : 0);
-
         BonusProfile bonus = ProfileData.BonusProfiles.FirstOrDefault(x => x.BonusID == bonusID);
         if (bonus == null)
         {
-            ProfileData.AddBonusProfile(new BonusProfile(bonusID, endTime));
+            ProfileData.AddBonusProfile(new BonusProfile(bonusID, startTime));
         }
         else
         {
-            bonus.Time = endTime;
+            bonus.Time = startTime;
         }
 
         if (OnBonusChange != null)

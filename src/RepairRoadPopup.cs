@@ -55,6 +55,7 @@ public class RepairRoadPopup : WoodPopupSingleton<RepairRoadPopup>
         transactionRecord.Send(true);
         // Remove this obstacle
         BanditsSingleton<PlayerManager>.Instance.SetObstacleUnlock(this.Obstacle.ObstacleData, true);
+        BanditsSingleton<PlayerManager>.Instance.Save();
         this.Obstacle.PlayUnlockEffect();
         // Close the popup
         CloseWoodPopup();

@@ -170,6 +170,7 @@ public class TradingPost : BanditsBehaviour
 				PlayerManager.TransactionRecord record = new PlayerManager.TransactionRecord("Sell Item", "Trading Post", PlayerManager.TransactionRecord.AcquireType.Earned, true);
 				BanditsSingleton<PlayerManager>.Instance.AddResource(BanditsSingleton<ResourceDataManager>.Instance.CopperID, Reward, record, I2.Loc.ScriptLocalization.BuildingNames.TradingPost, OverflowType.Inbox);
 				BanditsSingleton<PlayerManager>.Instance.AddQuestProgress("SellItem", 1);
+				BanditsSingleton<PlayerManager>.Instance.Save();
 				SetForgePanel(null);
 			}
 		}

@@ -19,7 +19,8 @@ public class AdsTests
         Host.RunFor(5);
 
         Assert.True(PlayerManager.Instance.IsBonusActive(bonus));
-        Host.Skip(3600);
+        Assert.InRange(GameManager.Instance.CurrentTime - PlayerManager.Instance.FindBonusTime(bonus), 0, 10);
+        Host.Skip(BonusDataManager.Instance.FindBonus(bonus).Duration);
         Assert.False(PlayerManager.Instance.IsBonusActive(bonus));
     }
 

@@ -142,8 +142,10 @@ public class HeroesTests
 
         Assert.True(tab.TrainingErrorPopup.IsOpen);
         tab.TrainingErrorPopup.ClosePopup();
-        PlayerManager.Instance.ProfileData.TownProfile.OutlawHideout.BuildingRank = 1;
-        PlayerManager.Instance.UpdateCapacity();
+        Game.Tap("Buildings/OutlawHideout");
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/RepairPopup/Spend");
+        BuildingManager.Instance.FindBuilding("OutlawHideout").FinishWork();
         Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
         Game.Tap(tab.HealthTraining);
         Host.RunFrame();

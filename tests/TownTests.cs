@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -184,7 +185,7 @@ public class TownTests
         Assert.Equal(250, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.Equal(1, windmill.CraftingProfile.BuildingCraftingID[0]);
         Assert.False(CraftingHUD.Instance.Craftables[0].GetComponent<BaseButton>().Enabled);
-        windmill.Controller.Close();
+        Tap("Cottage");
         Host.RunFor(61);
 
         Assert.Equal(new[] { 1 }, windmill.CraftingProfile.BuildingFinishID);
@@ -214,6 +215,10 @@ public class TownTests
 
         Assert.Single(store.StorePurchasedItems);
         Assert.True(PlayerManager.Instance.FindResourceQuantity(1) < copper || PlayerManager.Instance.FindResourceQuantity(4) < gold);
+        Host.RunFor(1);
+        Game.Tap(TravelingMerchant.Instance.GetComponentsInChildren<InventoryItem>().First(x => x.IsPurchased));
+        Host.RunFor(1);
+        Assert.Equal(-100f, TravelingMerchant.Instance.PurchasePanel.transform.localPosition.x);
         TravelingMerchant.Instance.CloseMenu();
         TravelingMerchant.Instance.OpenMenu();
         Assert.Equal(nextSale, store.StoreNextSaleTime);
@@ -242,6 +247,11 @@ public class TownTests
         Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
         tradingPost.ActivateForge();
         Assert.Equal(500 + 20 * 5 * (1 + (int)CharacterDataManager.Rarity.Uncommon), PlayerManager.Instance.FindResourceQuantity(1));
+        Game.Boot();
+        Assert.Equal(500 + 20 * 5 * (1 + (int)CharacterDataManager.Rarity.Uncommon), PlayerManager.Instance.FindResourceQuantity(1));
+        Game.Tap("Buildings/TradingPost");
+        Game.Tap("BuildingHUD/Enter");
+        tradingPost = TownUIManager.Instance.TradingPostMenu;
         Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
 
         tradingPost.EquipmentInventory.ShowRings();
@@ -310,8 +320,6 @@ public class TownTests
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(1));
         Assert.True(PlayerManager.Instance.IsObstacleUnlock(rock.ObstacleData));
         Assert.False(rock.gameObject.activeSelf);
-        PlayerManager.Instance.ForceSave();
-        Host.RunFor(1);
 
         Game.Boot();
         Assert.Null(GameObject.Find("Obstacles/Rock"));
