@@ -43,11 +43,35 @@ public class HeroDataPanel : BanditsBehaviour
     public SaloonPage SaloonPage;
 
     public State currentState = State.None;
-    public HeroDragItem currentSelection;
     public MountDragItem.MountMetaData currentMount;
     #endregion
 
+    #region Private Members
+    private HeroDragItem selectedItem;
+    private HeroProfile selectedHero;
+    #endregion
+
     #region Public Properties
+    /// <summary>
+    /// The selected hero's item. The lists reuse their items for other heroes, so the hero is kept and its
+    /// item looked up again.
+    /// </summary>
+    public HeroDragItem currentSelection
+    {
+        get
+        {
+            if (selectedItem != null && selectedItem.Profile != selectedHero)
+            {
+                selectedItem = System.Array.Find(BanditsSingleton<Heroes>.Instance.GetComponentsInChildren<HeroDragItem>(), x => x.Profile == selectedHero);
+            }
+            return selectedItem;
+        }
+        set
+        {
+            selectedItem = value;
+            selectedHero = (value != null) ? value.Profile : null;
+        }
+    }
     public bool IsOpen { get; private set; }
     #endregion
 

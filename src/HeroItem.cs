@@ -37,6 +37,7 @@ public class HeroItem : BanditsBehaviour
     {
         if (Button != null)
         {
+            Button.OnClickPreCheck += HandleClickPreCheck;
             Button.OnClickSuccess += HandleClickSuccess;
         }
     }
@@ -45,6 +46,7 @@ public class HeroItem : BanditsBehaviour
     {
         if (Button != null)
         {
+            Button.OnClickPreCheck -= HandleClickPreCheck;
             Button.OnClickSuccess -= HandleClickSuccess;
         }
     }
@@ -106,6 +108,20 @@ public class HeroItem : BanditsBehaviour
     #endregion
 
     #region Private Methods
+    /// <summary>
+    /// A hire needs room in the roster for its hero.
+    /// </summary>
+    private bool HandleClickPreCheck()
+    {
+        if (BanditsSingleton<RewardDataManager>.Instance.FindReward("RandomHero").CanReward())
+        {
+            return true;
+        }
+
+        BanditsSingleton<HeroCapacityPopup>.Instance.OpenPopup();
+        return false;
+    }
+
     private void HandleClickSuccess(PlayerManager.TransactionRecord transactionRecord)
     {
         string heroClass = BanditsSingleton<TownManager>.Initialized ? BanditsSingleton<TownManager>.Instance.SeededClass : null;

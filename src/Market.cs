@@ -106,9 +106,18 @@ public class Market : BanditsBehaviour
         if (page == Page.Resources && ResourceTemplate != null)
         {
             System.Collections.Generic.List<MarketDataManager.ResourceProduct> products = BanditsSingleton<MarketDataManager>.Instance.ResourceProducts;
-            foreach (ResourceItem item in ResourceTemplate.transform.parent.ShowCopies(resourceItems, ResourceTemplate, products.Count, Vector3.zero))
+            System.Collections.Generic.List<MarketDataManager.BanditsProduct> inAppProducts = BanditsSingleton<MarketDataManager>.Instance.InAppProducts.FindAll(x => x.CanPurchase());
+            foreach (ResourceItem item in ResourceTemplate.transform.parent.ShowCopies(resourceItems, ResourceTemplate, products.Count + inAppProducts.Count, Vector3.zero))
             {
-                item.SetData(products[resourceItems.IndexOf(item)]);
+                int index = resourceItems.IndexOf(item);
+                if (index < products.Count)
+                {
+                    item.SetData(products[index]);
+                }
+                else
+                {
+                    item.SetData(inAppProducts[index - products.Count]);
+                }
             }
             ResourceTemplate.gameObject.SetActive(false);
         }

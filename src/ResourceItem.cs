@@ -11,12 +11,27 @@ public class ResourceItem : BanditsBehaviour
 
     #region Public Properties
     public MarketDataManager.ResourceProduct Product { get; private set; }
+
+    /// <summary>An in-app product (gold, the starter pack) in place of a resource product.</summary>
+    public MarketDataManager.BanditsProduct InAppProduct { get; private set; }
     #endregion
 
     #region Public Methods
+    public void SetData(MarketDataManager.BanditsProduct product)
+    {
+        Product = null;
+        InAppProduct = product;
+
+        if (Label != null)
+        {
+            Label.text = product.Name;
+        }
+    }
+
     public void SetData(MarketDataManager.ResourceProduct product)
     {
         Product = product;
+        InAppProduct = null;
 
         if (Label != null)
         {
@@ -26,6 +41,12 @@ public class ResourceItem : BanditsBehaviour
 
     public void HandleClick()
     {
+        if (InAppProduct != null)
+        {
+            BanditsSingleton<PurchaseManager>.Instance.AttemptPurchaseProduct(InAppProduct.Product, "Market", null);
+            return;
+        }
+
         BanditsSingleton<TownUIManager>.Instance.MarketMenu.PurchaseResource(Product);
     }
     #endregion

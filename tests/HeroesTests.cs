@@ -234,7 +234,7 @@ public class HeroesTests
     }
 
     [Fact]
-    public void HiringAtTheMarketPaysTheProductsPriceForAHeroOfADrawnRarityRevealedInTheSaloon()
+    public void HiringAtTheMarketPaysTheProductsPriceForAHeroOfADrawnRarityRevealedInTheSaloonAndAFullRosterIsRefused()
     {
         Game.NewPlayer();
         Game.Boot();
@@ -255,6 +255,15 @@ public class HeroesTests
         Host.RunFor(3);
 
         Assert.False(HeroSummon.Instance.gameObject.activeSelf);
+        while (PlayerManager.Instance.ProfileData.Roster.Count < BanditsUtils.HeroCapacity)
+        {
+            PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice);
+        }
+        PlayerManager.Instance.SetResource(4, 150, Game.Record(), "Test");
+        Game.Tap(hire.Button);
+        Assert.Equal(BanditsUtils.HeroCapacity, PlayerManager.Instance.ProfileData.Roster.Count);
+        Assert.Equal(150, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.True(HeroCapacityPopup.Instance.Popup.Opened);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -51,6 +51,25 @@ public class PurchaseTests
     }
 
     [Fact]
+    public void GoldBoughtInTheTownsMarketIsDeliveredOnlyWhenPaid()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        Game.Tap("StarterPackHUD");
+        ResourceItem gold = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.InAppProduct != null && x.InAppProduct.Name == "GoldLarge");
+        Assert.Contains(TownUIManager.Instance.MarketMenu.ResourceItems, x => x.InAppProduct != null && x.InAppProduct.Name == "StarterPack");
+        Game.Tap(gold);
+        Host.RunFor(2);
+
+        Assert.Equal(50, PlayerManager.Instance.FindResourceQuantity(4));
+        Prime31.GoogleIAB.PayNextPurchase();
+        Game.Tap(gold);
+        Host.RunFor(2);
+        Assert.Equal(350, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void AResourceProductIsBoughtForGoldAsAShareOfTheStorage()
     {
         Game.NewPlayer();
@@ -58,7 +77,7 @@ public class PurchaseTests
         PlayerManager.Instance.SetResource(1, 0, Game.Record(), "Test");
         Game.Tap("HUD/Right/Market");
         Game.Tap("Menus/Market/Tabs/Resources");
-        ResourceItem half = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.Product.Name == "CopperHalf");
+        ResourceItem half = TownUIManager.Instance.MarketMenu.ResourceItems.Find(x => x.Product != null && x.Product.Name == "CopperHalf");
         int amount = ResourceDataManager.Instance.FindResource(1).Capacity / 2;
         int price = ResourceDataManager.Instance.ResourceToGoldConversion(ResourceDataManager.Instance.FindResource(1), amount);
         half.GetComponent<tk2dUIItem>().SimulateClick();
