@@ -84,6 +84,9 @@ public class StartTests
 
         Assert.NotEqual(GameInitialization.State.Complete, GameInitialization.Instance.CurrentState);
         Assert.StartsWith("There was an error accessing your account", ErrorPopup.Instance.CurrentMessage);
+        Assert.Equal("ErrorPopup", ErrorPopup.Instance.name);
+        Assert.True(ErrorPopup.Instance.Popup.Opened);
+        Assert.NotNull(GameObject.Find("Static/ErrorPopup/Button"));
         Assert.NotEqual("TownScene", Host.LoadedLevelName);
     }
 }
