@@ -130,6 +130,8 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
     private PlayerProfile profileData;
     private bool enableSave;
     private ulong nextUID;
+    private string profileHash;
+    private int changeDepth;
     #endregion
 
     #region Public Properties
@@ -139,7 +141,7 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
         {
             if (profileData == null)
             {
-                profileData = LoadDefaultProfile();
+                ProfileData = LoadDefaultProfile();
             }
 
             return profileData;
@@ -147,6 +149,7 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
         set
         {
             profileData = value;
+            profileHash = HashProfile();
         }
     }
 
@@ -238,11 +241,41 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
 
     #region Profile
     /// <summary>
-    /// Runs a change of the profile. Every change of the profile goes through here.
+    /// Runs a change of the profile. Every change of the profile goes through here: a profile that no longer
+    /// matches the hash taken at the last change was changed outside it, and the game logs out.
     /// </summary>
     public void PerformHashCheck(Action change, bool updateHash)
     {
-        change();
+        if (changeDepth == 0 && BanditsSingleton<DebugProfile>.Instance.UserChecksum && profileHash != HashProfile())
+        {
+            BanditsSingleton<SceneManager>.Instance.LogoutWithError("There was an error accessing your account. If this continues to occur, email us at support@studio.example", true);
+            return;
+        }
+
+        changeDepth++;
+        try
+        {
+            change();
+        }
+        finally
+        {
+            changeDepth--;
+        }
+
+        if (updateHash && changeDepth == 0)
+        {
+            profileHash = HashProfile();
+        }
+    }
+
+    private string HashProfile()
+    {
+        return GeneralUtils.SHA1Hash(EncodeProfile());
+    }
+
+    private string EncodeProfile()
+    {
+        return ProfileSerializer.Encode(JSON.JsonEncode(ProfileSerializer.ConvertToHashTable(ProfileData, "profile")));
     }
 
     public PlayerProfile CloneFromProfileData()
@@ -328,7 +361,7 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
 
     public void ForceSave()
     {
-        string encoded = ProfileSerializer.Encode(JSON.JsonEncode(ProfileSerializer.ConvertToHashTable(ProfileData, "profile")));
+        string encoded = EncodeProfile();
 
         PlayerPrefs.SetString(CachedProfileKey, encoded);
         if (Application.isEditor && !BanditsSingleton<DebugProfile>.Instance.UseServer)
@@ -769,7 +802,9 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
     public void AddTownExperience(int experience)
     {
         int level = TownLevel;
-        ProfileData.TownProfile.ChangeXP(experience);
+        PerformHashCheck(delegate() {
+            ProfileData.TownProfile.ChangeXP(experience);
+        }, true);
         InvokeXPChange();
 
         if (TownLevel != level)

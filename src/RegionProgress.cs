@@ -59,19 +59,43 @@ public class RegionProgress
         public string EncounterName
         {
             get { return Name; }
-            set { Name = value; }
+            set
+            {
+                BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                    delegate()
+                    {
+                        Name = value;
+                    },
+                true);
+            }
         }
 
         public bool EncounterActive
         {
             get { return Active; }
-            set { Active = value; }
+            set
+            {
+                BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                    delegate()
+                    {
+                        Active = value;
+                    },
+                true);
+            }
         }
 
         public ZoneEncounter.EncounterType EncounterType
         {
             get { return Type; }
-            set { Type = value; }
+            set
+            {
+                BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                    delegate()
+                    {
+                        Type = value;
+                    },
+                true);
+            }
         }
 
         public ReadOnlyCollection<ZoneDataManager.Treasure> EncounterTreasures
@@ -91,32 +115,62 @@ public class RegionProgress
 
         public void AddEncounterTreasure(ZoneDataManager.Treasure treasure)
         {
-            Treasures.Add(treasure);
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    Treasures.Add(treasure);
+                },
+            true);
         }
 
         public void AddEncounterReward(int rewardID)
         {
-            Rewards.Add(rewardID);
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    Rewards.Add(rewardID);
+                },
+            true);
         }
 
         public void AddEncounterResourceReward(ResourceReward reward)
         {
-            ResourceRewards.Add(reward);
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    ResourceRewards.Add(reward);
+                },
+            true);
         }
 
         public void ClearEncounterTreasure()
         {
-            Treasures.Clear();
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    Treasures.Clear();
+                },
+            true);
         }
 
         public void ClearEncounterReward()
         {
-            Rewards.Clear();
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    Rewards.Clear();
+                },
+            true);
         }
 
         public void ClearEncounterResourceReward()
         {
-            ResourceRewards.Clear();
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    ResourceRewards.Clear();
+                },
+            true);
         }
 
         /// <summary>
@@ -124,25 +178,30 @@ public class RegionProgress
         /// </summary>
         public void RemoveRandom()
         {
-            int total = Treasures.Count + Rewards.Count + ResourceRewards.Count;
-            if (total == 0)
-            {
-                return;
-            }
+            BanditsSingleton<PlayerManager>.Instance.PerformHashCheck(
+                delegate()
+                {
+                    int total = Treasures.Count + Rewards.Count + ResourceRewards.Count;
+                    if (total == 0)
+                    {
+                        return;
+                    }
 
-            int index = UnityEngine.Random.Range(0, total);
-            if (index < Treasures.Count)
-            {
-                Treasures.RemoveAt(index);
-            }
-            else if (index - Treasures.Count < Rewards.Count)
-            {
-                Rewards.RemoveAt(index - Treasures.Count);
-            }
-            else
-            {
-                ResourceRewards.RemoveAt(index - Treasures.Count - Rewards.Count);
-            }
+                    int index = UnityEngine.Random.Range(0, total);
+                    if (index < Treasures.Count)
+                    {
+                        Treasures.RemoveAt(index);
+                    }
+                    else if (index - Treasures.Count < Rewards.Count)
+                    {
+                        Rewards.RemoveAt(index - Treasures.Count);
+                    }
+                    else
+                    {
+                        ResourceRewards.RemoveAt(index - Treasures.Count - Rewards.Count);
+                    }
+                },
+            true);
         }
     }
 

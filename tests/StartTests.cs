@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using System.Collections;
 using NORBERIO.Network;
 using UnityEngine;
@@ -88,5 +90,24 @@ public class StartTests
         Assert.True(ErrorPopup.Instance.Popup.Opened);
         Assert.NotNull(GameObject.Find("Static/ErrorPopup/Button"));
         Assert.NotEqual("TownScene", Host.LoadedLevelName);
+    }
+
+    [Fact]
+    public void AProfileValueChangedOutsideItsCheckIsRefusedAtTheNextChangeAndTheServersCopyComesBack()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        ResourceProfile profile = PlayerManager.Instance.ProfileData.Resources.First(x => x.ResourceID == ResourceDataManager.Instance.GoldID);
+        typeof(ResourceProfile).GetField("Amount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(profile, 99999);
+
+        Game.Tap("HUD/Right/Options");
+        Game.Tap("Static/OptionsPopup/Music");
+
+        Assert.True(PlayerManager.Instance.ProfileData.Music);
+        Assert.StartsWith("There was an error accessing your account", ErrorPopup.Instance.CurrentMessage);
+        Game.Tap("Static/ErrorPopup/Button");
+        Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 60));
+        Assert.Equal(gold, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID));
     }
 }
