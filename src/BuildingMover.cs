@@ -25,6 +25,11 @@ public class BuildingMover : BanditsSceneSingleton<BuildingMover>
     /// </summary>
     public void TapBuilding(Building building)
     {
+        if (!building.IsObstacleClear())
+        {
+            return;
+        }
+
         if (building == CurrentSelection)
         {
             if (building.CanClick())

@@ -60,7 +60,7 @@ public class HeroDataPanel : BanditsBehaviour
     {
         get
         {
-            if (selectedItem != null && selectedItem.Profile != selectedHero)
+            if (selectedHero != null && (selectedItem == null || selectedItem.Profile != selectedHero))
             {
                 selectedItem = System.Array.Find(BanditsSingleton<Heroes>.Instance.GetComponentsInChildren<HeroDragItem>(), x => x.Profile == selectedHero);
             }

@@ -75,25 +75,29 @@ public class HeroesTests
     }
 
     [Fact]
-    public void AnItemDraggedOnItsSlotIsWornOnlyByAHeroOfItsFactionAndLevel()
+    public void AnItemDraggedOnItsSlotIsWornOnlyByAHeroOfItsFactionAndLevelEvenAfterAnotherHerosPage()
     {
-        HeroProfile[] heroes = BootWithHeroes("Thief");
+        HeroProfile[] heroes = BootWithHeroes("Orderly", "Thief");
         PlayerManager.TransactionRecord record = Game.Record();
         EquipmentProfile ring = PlayerManager.Instance.AddEquipment(1, record, "Test");
         EquipmentProfile charm = PlayerManager.Instance.AddEquipment(3, record, "Test");
+        Item(heroes[0]).DragTo(null);
         Heroes.Instance.DataPanel.heroPage.LoadEquipTab();
         EquipmentTab tab = Heroes.Instance.DataPanel.heroPage.EquipTab;
+        Equipment(tab, ring).DragTo(tab.RingSlot);
+        Assert.False(tab.AddPopup.IsOpen);
 
+        Item(heroes[1]).DragTo(null);
         Equipment(tab, ring).DragTo(tab.RingSlot);
         Assert.True(tab.AddPopup.IsOpen);
         Game.Tap("Menus/Heroes/DataPanel/HeroPage/Equip/AddPopup/Confirm");
 
-        Assert.Same(ring, heroes[0].Ring);
+        Assert.Same(ring, heroes[1].Ring);
         Assert.DoesNotContain(ring, PlayerManager.Instance.ProfileData.Equipments);
         tab.Inventory.ShowCharms();
         Equipment(tab, charm).DragTo(tab.CharmSlot);
         Assert.False(tab.AddPopup.IsOpen);
-        Assert.False(BanditsUtils.ValidEquipmentProfile(heroes[0].Charm));
+        Assert.False(BanditsUtils.ValidEquipmentProfile(heroes[1].Charm));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
@@ -161,26 +165,27 @@ public class HeroesTests
     }
 
     [Fact]
-    public void PromotingFromThePromoteLevelConsumesADuplicateAndEssence()
+    public void PromotingFromThePromoteLevelConsumesADuplicateAndEssenceAndStaysOnThePickedHero()
     {
-        HeroProfile[] heroes = BootWithHeroes("Deputy", "Deputy");
+        HeroProfile[] heroes = BootWithHeroes("Deputy", "Deputy", "Deputy");
         int essence = GiveEssence(500);
         PromotePage page = Heroes.Instance.DataPanel.promotePage;
-        Item(heroes[0]).DragTo(null);
+        Item(heroes[1]).DragTo(null);
         Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
-        Item(heroes[1]).DragTo(page.RecipeOne.SelectItem);
+        Item(heroes[0]).DragTo(page.RecipeOne.SelectItem);
 
         Assert.False(page.PromoteButton.Enabled);
-        heroes[0].HeroLevel = heroes[0].PromoteLevel;
+        heroes[1].HeroLevel = heroes[1].PromoteLevel;
         Heroes.Instance.DataPanel.ClosePromotePage();
         Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
-        Item(heroes[1]).DragTo(page.RecipeOne.SelectItem);
+        Item(heroes[0]).DragTo(page.RecipeOne.SelectItem);
         Assert.True(page.PromoteButton.Enabled);
         Game.Tap(page.PromoteButton);
         Host.RunFor(3);
 
-        Assert.Equal(CharacterDataManager.Tier.Adept, heroes[0].HeroTier);
-        Assert.DoesNotContain(heroes[1], PlayerManager.Instance.ProfileData.Roster);
+        Assert.Equal(CharacterDataManager.Tier.Adept, heroes[1].HeroTier);
+        Assert.DoesNotContain(heroes[0], PlayerManager.Instance.ProfileData.Roster);
+        Assert.Same(heroes[1], Heroes.Instance.DataPanel.currentSelection.Profile);
         Assert.Equal(400, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
@@ -203,7 +208,7 @@ public class HeroesTests
     }
 
     [Fact]
-    public void AMountDroppedOnTheTeamsMountIsEquippedAndDraggedOffIsRemoved()
+    public void AMountDroppedOnTheTeamsMountIsEquippedAndKeptAtTheNextStartAndDraggedOffIsRemoved()
     {
         BootWithHeroes("Thief");
         PlayerManager.Instance.AddMount(1, Game.Record(), "Test");
@@ -216,7 +221,10 @@ public class HeroesTests
         Assert.Equal(1, PlayerManager.Instance.EquipMount);
         panel.teamMount.DragTo(null);
         Assert.Equal(0, PlayerManager.Instance.EquipMount);
+        mount.DragTo(panel.teamMount);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+        Game.Boot();
+        Assert.Equal(1, PlayerManager.Instance.EquipMount);
     }
 
     [Fact]

@@ -308,11 +308,13 @@ public class TownTests
     }
 
     [Fact]
-    public void ARoadIsRepairedForCopperAndStaysOpen()
+    public void ARoadIsRepairedForCopperAndStaysOpenWithTheBuildingBehindIt()
     {
         Game.NewPlayer();
         Game.Boot();
         Obstacle rock = GameObject.Find("Obstacles/Rock").GetComponent<Obstacle>();
+        Game.Tap("Buildings/Stables");
+        Assert.Null(BuildingMover.Instance.CurrentSelection);
         Game.Tap("Obstacles/Rock");
         Game.Tap("Popups/RepairRoadPopup/Spend");
         Host.RunFor(2);
@@ -324,6 +326,8 @@ public class TownTests
         Game.Boot();
         Assert.Null(GameObject.Find("Obstacles/Rock"));
         Assert.NotNull(GameObject.Find("Obstacles/Rubble"));
+        Game.Tap("Buildings/Stables");
+        Assert.IsType<StablesBuilding>(BuildingMover.Instance.CurrentSelection);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
