@@ -59,6 +59,7 @@ public class InfoTab : BanditsBehaviour
         BoostButton.OnClickPreCheck += HandleClickPreCheck;
         BoostButton.OnClickSuccess += HandleClickSuccess;
         BoostButton.OnClickFail += HandleClickFail;
+        MaxLevelPopup.OnTrain += HandleMaxLevelTrain;
 
         for ( int i = 0; i < abilityBoxes.Count; ++i )
         {
@@ -74,6 +75,7 @@ public class InfoTab : BanditsBehaviour
         BoostButton.OnClickPreCheck -= HandleClickPreCheck;
         BoostButton.OnClickSuccess -= HandleClickSuccess;
         BoostButton.OnClickFail -= HandleClickFail;
+        MaxLevelPopup.OnTrain -= HandleMaxLevelTrain;
 
         for ( int i = 0; i < abilityBoxes.Count; ++i )
         {
@@ -315,6 +317,11 @@ public class InfoTab : BanditsBehaviour
         }
 
         return true;
+    }
+
+    void HandleMaxLevelTrain()
+    {
+        BanditsSingleton<Heroes>.Instance.DataPanel.heroPage.LoadAbilityTab();
     }
 
     void HandleClickFail()

@@ -68,6 +68,8 @@ public class AccountTests
         Game.Tap("Popups/RatePopup/Background/Content/Anchor/Complain");
         Assert.True(ComplaintPopup.Instance.Popup.Opened);
         Assert.Equal(opened + 1, Prime31.EtceteraAndroid.ReviewPagesOpened);
+        Game.Tap("Popups/ComplaintPopup/Contact");
+        Assert.False(ComplaintPopup.Instance.Popup.Opened);
     }
 
     [Fact]

@@ -83,13 +83,15 @@ public class CampaignTests
         Enter("Zone1", 0);
 
         Assert.True(TeamErrorPopup.Instance.WoodPopup.IsOpen);
-        TeamErrorPopup.Instance.CloseWoodPopup();
+        Game.Tap("Popups/TeamErrorPopup/Backdrop");
         PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
         PlayerManager.Instance.AddHeroRaw("Orderly", CharacterDataManager.Tier.Novice);
-        CampaignRegionPopup.Instance.ClosePopup();
+        Game.Tap("Static/Backdrop");
         Enter("Zone1", 0);
 
         Assert.True(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
+        Game.Tap("Popups/TeamIncompletePopup/Backdrop");
+        Assert.False(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
         Assert.True(PlayerManager.Instance.FindRegionProfile(1, Zone("Zone1").ZoneData.ZoneRegions[0].ID, GameManager.Instance.CurrentMastery).RegionIncompleteTeamWarning);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
@@ -279,7 +281,7 @@ public class CampaignTests
         Enter("Zone1", 0);
 
         Assert.True(ResetProgressPopup.Instance.Popup.Opened);
-        ResetProgressPopup.Instance.ClosePopup();
+        Game.Tap("Static/Backdrop");
         GameObject.Find("ResumeRegion").GetComponent<tk2dUIItem>().SimulateClick();
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "CampaignScene" && DuelManager.Initialized, 30));
         Host.RunFor(1);

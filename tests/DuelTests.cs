@@ -77,6 +77,12 @@ public class DuelTests
         HeroProfile[] heroes = StartTownDuel("TrainingDuel", "Thief", "Orderly");
         int townXP = PlayerManager.Instance.ProfileData.TownProfile.TownXP;
         Game.Tap("DuelUI/AutoBattle");
+        Assert.True(DuelManager.Instance.IsAutoBattle);
+        Host.RunFor(2);
+        Game.Tap("DuelUI/AutoBattle/Stop");
+        Assert.False(DuelManager.Instance.IsAutoBattle);
+        WaitForTurn(DuelManager.Instance.mainTeam);
+        Game.Tap("DuelUI/AutoBattle");
 
         Assert.True(DuelManager.Instance.IsAutoBattle);
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));

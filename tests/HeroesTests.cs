@@ -37,6 +37,10 @@ public class HeroesTests
         Assert.Same(heroes[0], PlayerManager.Instance.ProfileData.Attackers[1]);
         Slot(1).DragTo(null);
         Assert.Contains(heroes[0], PlayerManager.Instance.ProfileData.Roster);
+        Input.PressedKeys.Add(KeyCode.Escape);
+        Host.RunFor(1);
+        Assert.False(Heroes.Instance.gameObject.activeSelf);
+        Assert.True(TownUIManager.Instance.TownHUD.activeSelf);
 
         Game.Boot();
         Assert.Equal("Orderly", PlayerManager.Instance.ProfileData.Attackers[0].HeroClass);
@@ -57,7 +61,8 @@ public class HeroesTests
 
         Assert.True(HeroCapacityPopup.Instance.Popup.Opened);
         Assert.Same(heroes[0], PlayerManager.Instance.ProfileData.Attackers[0]);
-        HeroCapacityPopup.Instance.ClosePopup();
+        Game.Tap("Static/Backdrop");
+        Assert.False(HeroCapacityPopup.Instance.Popup.Opened);
 
         PlayerManager.Instance.ProfileData.RegionProgress.RegionID = 1;
         Item(heroes[1]).DragTo(Slot(1));
@@ -82,7 +87,7 @@ public class HeroesTests
         EquipmentProfile ring = PlayerManager.Instance.AddEquipment(1, record, "Test");
         EquipmentProfile charm = PlayerManager.Instance.AddEquipment(3, record, "Test");
         Item(heroes[0]).DragTo(null);
-        Heroes.Instance.DataPanel.heroPage.LoadEquipTab();
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Tabs/Equip");
         EquipmentTab tab = Heroes.Instance.DataPanel.heroPage.EquipTab;
         Equipment(tab, ring).DragTo(tab.RingSlot);
         Assert.False(tab.AddPopup.IsOpen);
@@ -94,7 +99,7 @@ public class HeroesTests
 
         Assert.Same(ring, heroes[1].Ring);
         Assert.DoesNotContain(ring, PlayerManager.Instance.ProfileData.Equipments);
-        tab.Inventory.ShowCharms();
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Equip/Inventory/Charms");
         Equipment(tab, charm).DragTo(tab.CharmSlot);
         Assert.False(tab.AddPopup.IsOpen);
         Assert.False(BanditsUtils.ValidEquipmentProfile(heroes[1].Charm));
@@ -112,9 +117,14 @@ public class HeroesTests
     public void BoostingPaysEssenceForTheRestOfTheLevelLevelTenIsAnAchievementAndACappedHeroOpensMaxLevel()
     {
         HeroProfile[] heroes = BootWithHeroes("Thief");
-        int essence = GiveEssence(100);
-        Heroes.Instance.DataPanel.heroPage.LoadInfoTab();
         InfoTab info = Heroes.Instance.DataPanel.heroPage.InfoTab;
+        Game.Tap(info.BoostButton);
+        Assert.True(GameObject.Find("Menus/Heroes/DataPanel/HeroPage/Info/NotEnoughEssencePopup").GetComponent<Popup>().Opened);
+        Game.Tap("Static/Backdrop");
+        Assert.Null(GameObject.Find("Menus/Heroes/DataPanel/HeroPage/Info/NotEnoughEssencePopup"));
+        Game.Tap("Popups/MoreResourcesPopup/Backdrop");
+        int essence = GiveEssence(100);
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Tabs/Info");
         Game.Tap(info.BoostButton);
         Host.RunFor(3);
 
@@ -131,6 +141,8 @@ public class HeroesTests
 
         Assert.True(info.MaxLevelPopup.GetComponent<Popup>().Opened);
         Assert.Equal(left, PlayerManager.Instance.FindResourceQuantity(essence));
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Info/MaxLevelPopup/Train");
+        Assert.True(Heroes.Instance.DataPanel.heroPage.AbilityTab.gameObject.activeSelf);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
@@ -140,17 +152,17 @@ public class HeroesTests
         HeroProfile[] heroes = BootWithHeroes("Thief");
         heroes[0].HeroTrainingAttack = 4;
         int essence = GiveEssence(100);
-        Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Tabs/Ability");
         AbilityTab tab = Heroes.Instance.DataPanel.heroPage.AbilityTab;
         Game.Tap(tab.HealthTraining);
 
         Assert.True(tab.TrainingErrorPopup.IsOpen);
-        tab.TrainingErrorPopup.ClosePopup();
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Ability/TrainingErrorPopup/Backdrop");
         Game.Tap("Buildings/OutlawHideout");
         Game.Tap("BuildingHUD/Upgrade");
         Game.Tap("Popups/RepairPopup/Spend");
         BuildingManager.Instance.FindBuilding("OutlawHideout").FinishWork();
-        Heroes.Instance.DataPanel.heroPage.LoadAbilityTab();
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Tabs/Ability");
         Game.Tap(tab.HealthTraining);
         Host.RunFrame();
         Game.Tap(tab.TrainingPopup.SpendButton);
@@ -176,7 +188,7 @@ public class HeroesTests
 
         Assert.False(page.PromoteButton.Enabled);
         heroes[1].HeroLevel = heroes[1].PromoteLevel;
-        Heroes.Instance.DataPanel.ClosePromotePage();
+        Game.Tap("Menus/Heroes/DataPanel/PromotePage/Close");
         Heroes.Instance.DataPanel.heroPage.InfoTab.PromoteButton.GetComponent<tk2dUIItem>().SimulateClick();
         Item(heroes[0]).DragTo(page.RecipeOne.SelectItem);
         Assert.True(page.PromoteButton.Enabled);
@@ -212,7 +224,7 @@ public class HeroesTests
     {
         BootWithHeroes("Thief");
         PlayerManager.Instance.AddMount(1, Game.Record(), "Test");
-        Heroes.Instance.SwitchToMountMenu();
+        Game.Tap("Menus/Heroes/MountTab");
         Host.RunFrame();
         MountSelectionPanel panel = Heroes.Instance.MountPanel;
         MountDragItem mount = Array.Find(panel.GetComponentsInChildren<MountDragItem>(), x => x != panel.teamMount && x.MountData.MountData != null);

@@ -20,7 +20,7 @@ public class QuestTests
         Assert.Null(Box(3));
         Assert.Null(Box(4));
         Assert.False(Box(1).ClaimButton.Enabled);
-        TownUIManager.Instance.CloseCurrentMenu();
+        Game.Tap("Menus/QuestLog/Close");
         Game.Tap("Buildings/Bank");
         Game.Tap("BuildingHUD/Upgrade");
         Game.Tap("Popups/RepairPopup/Spend");

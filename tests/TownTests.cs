@@ -219,8 +219,10 @@ public class TownTests
         Game.Tap(TravelingMerchant.Instance.GetComponentsInChildren<InventoryItem>().First(x => x.IsPurchased));
         Host.RunFor(1);
         Assert.Equal(-100f, TravelingMerchant.Instance.PurchasePanel.transform.localPosition.x);
-        TravelingMerchant.Instance.CloseMenu();
-        TravelingMerchant.Instance.OpenMenu();
+        Game.Tap("Menus/TravelingMerchant/Close");
+        Tap("Cottage");
+        Tap("TravelingMerchant");
+        Game.Tap("BuildingHUD/Enter");
         Assert.Equal(nextSale, store.StoreNextSaleTime);
         Assert.Single(store.StorePurchasedItems);
 
@@ -241,11 +243,11 @@ public class TownTests
         Tap("TradingPost");
         Game.Tap("BuildingHUD/Enter");
         TradingPost tradingPost = TownUIManager.Instance.TradingPostMenu;
-        tradingPost.EquipmentInventory.ShowCharms();
+        Game.Tap("Menus/TradingPost/Inventory/Charms");
         tradingPost.EquipmentInventory.itemList[0].DragTo(tradingPost.EquipmentItem);
 
         Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
-        tradingPost.ActivateForge();
+        Game.Tap("Menus/TradingPost/Forge/Button");
         Assert.Equal(500 + 20 * 5 * (1 + (int)CharacterDataManager.Rarity.Uncommon), PlayerManager.Instance.FindResourceQuantity(1));
         Game.Boot();
         Assert.Equal(500 + 20 * 5 * (1 + (int)CharacterDataManager.Rarity.Uncommon), PlayerManager.Instance.FindResourceQuantity(1));
@@ -254,10 +256,10 @@ public class TownTests
         tradingPost = TownUIManager.Instance.TradingPostMenu;
         Assert.Single(PlayerManager.Instance.ProfileData.Equipments);
 
-        tradingPost.EquipmentInventory.ShowRings();
+        Game.Tap("Menus/TradingPost/Inventory/Rings");
         tradingPost.EquipmentInventory.itemList[0].DragTo(tradingPost.EquipmentItem);
         Assert.Empty(PlayerManager.Instance.ProfileData.Equipments);
-        tradingPost.CloseMenu();
+        Game.Tap("Menus/TradingPost/Close");
         Assert.Equal(1, PlayerManager.Instance.ProfileData.Equipments[0].EquID);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }

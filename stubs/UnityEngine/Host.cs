@@ -152,6 +152,7 @@ namespace UnityEngine
             }
             RunCoroutines(true);
             RunDestroys();
+            Input.PressedKeys.Clear();
         }
 
         /// <summary>Runs frames until the given seconds of game time have passed.</summary>

@@ -175,7 +175,9 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
         public static bool GetMouseButton(int button) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        /// <summary>The keys a user presses (the phone's back key is Escape): each is down for the next frame only.</summary>
+        public static readonly HashSet<KeyCode> PressedKeys = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) { return PressedKeys.Contains(key); }
         public static int touchCount { get { return 0; } }
     }
 
