@@ -241,14 +241,17 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
 
     #region Profile
     /// <summary>
-    /// Runs a change of the profile. Every change of the profile goes through here: a profile that no longer
-    /// matches the hash taken at the last change was changed outside it, and the game logs out.
+    /// Runs a change of the profile. Every change of the profile, and every save, goes through here: a profile that
+    /// no longer matches the hash taken at the last change was changed outside it, and the game logs out once.
     /// </summary>
     public void PerformHashCheck(Action change, bool updateHash)
     {
         if (changeDepth == 0 && BanditsSingleton<DebugProfile>.Instance.UserChecksum && profileHash != HashProfile())
         {
-            BanditsSingleton<SceneManager>.Instance.LogoutWithError("There was an error accessing your account. If this continues to occur, email us at support@studio.example", true);
+            if (ProfileLoaded)
+            {
+                BanditsSingleton<SceneManager>.Instance.LogoutWithError("There was an error accessing your account. If this continues to occur, email us at support@studio.example", true);
+            }
             return;
         }
 
@@ -351,12 +354,12 @@ public class PlayerManager : BanditsSingleton<PlayerManager>
 
     public void Save()
     {
-        if (!enableSave)
+        if (!enableSave || !ProfileLoaded)
         {
             return;
         }
 
-        ForceSave();
+        PerformHashCheck(ForceSave, false);
     }
 
     public void ForceSave()

@@ -38,7 +38,7 @@ public class WinningStreakEffect : BanditsBehaviour
 
         if (previousEffect > 0)
         {
-            for (int i = 0; i < previousEffect; ++i)
+            for (int i = 0; i < previousEffect && i < StreakAnimations.Count; ++i)
             {
                 StreakAnimations[i].loop = false;
                 StreakAnimations[i].AnimationName = "break";

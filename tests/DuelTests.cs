@@ -149,6 +149,7 @@ public class DuelTests
         Assert.True(DuelUIManager.Instance.PlayerStatus.StatusContainer.childCount > 0);
         Assert.Empty(Host.Errors);
         StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Scout", "Thief", "Orderly");
+        UnityEngine.Random.seed = 3;
         Game.Tap("DuelUI/AutoBattle");
         bool fox = false;
 
@@ -306,6 +307,35 @@ public class DuelTests
     }
 
     [Fact]
+    public void StealCastByThePlayerWithAITurnsBetweenHitsAboutAsOftenAsItsChance()
+    {
+        StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Thief");
+        CharacterDataManager.SpellData steal = DuelManager.Instance.mainTeam.Heroes[0].HeroData.Spells.Find(x => x.Name == "Steal");
+        int casts = 200, hits = 0;
+        for (int cast = 0; cast <= casts; ++cast)
+        {
+            WaitForTurn(DuelManager.Instance.mainTeam);
+            hits += DuelManager.Instance.StolenHeroes.Count;
+            DuelManager.Instance.StolenHeroes.Clear();
+            foreach (Hero hero in DuelManager.Instance.mainTeam.Heroes.Concat(DuelManager.Instance.opponentTeam.Heroes))
+            {
+                hero.CurrentHealth = hero.MaxHealth;
+            }
+            if (cast < casts)
+            {
+                DuelManager.Instance.mainTeam.SetEnergy(10);
+                Game.Tap(UnityEngine.Object.FindObjectsOfType<AbilityButton>().First(x => x.abilityInterface.Spell != null && x.abilityInterface.Spell.Name == "Steal"));
+                DuelManager.Instance.opponentTeam.Heroes[0].GetComponent<tk2dUIItem>().SimulateClick();
+            }
+        }
+
+        float chance = steal.GetParam(CharacterDataManager.SpellParam.chance);
+        Assert.Equal(0.5f, chance);
+        Assert.InRange(hits / (float)casts, chance - 0.1f, chance + 0.1f);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors.Take(3)));
+    }
+
+    [Fact]
     public void TiesForTheNextTurnGoToTheMainTeamThenFromTheRightLane()
     {
         StartTownDuel("TrainingDuel", "Thief", "Orderly");
@@ -321,13 +351,22 @@ public class DuelTests
         }
     }
 
+    /// <summary>The seed the duel's recorder keeps with its session (the one it records, or the one it read back).</summary>
+    private static int RecordedSeed()
+    {
+        const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object recorder = typeof(DuelManager).GetField("Recorder", Private).GetValue(DuelManager.Instance);
+        object session = typeof(DuelRecorder).GetField("session", Private).GetValue(recorder);
+        return (int)session.GetType().GetField("RandomSeed").GetValue(session);
+    }
+
     [Fact]
     public void AnEditorsRecordedDuelIsSavedToAFileAndReadBackForPlaybackWithItsSeed()
     {
         CampaignTests.EnterRegion(7);
         DuelManager.Instance.recorderState = DuelRecorder.State.Record;
         CampaignTests.TapArrow("Encounter1");
-        int recorded = UnityEngine.Random.seed;
+        int recorded = RecordedSeed();
         Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         Game.Tap("DuelOverLayer/Return");
@@ -337,7 +376,7 @@ public class DuelTests
         DuelManager.Instance.recorderState = DuelRecorder.State.Playback;
         DuelManager.Instance.RandomizeSeed = false;
         GameManager.Instance.StartCampaignDuel(DuelDataManager.Instance.FindDuel("BanditAmbush", ZoneDataManager.Mastery.Bronze));
-        Assert.Equal(recorded, UnityEngine.Random.seed);
+        Assert.Equal(recorded, RecordedSeed());
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 }

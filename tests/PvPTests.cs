@@ -104,7 +104,7 @@ public class PvPTests
     }
 
     [Fact]
-    public void WinsPastAFullStreakBarPayTheFullBarsBadgesAndTheMenuShowsWithoutError()
+    public void WinsPastAFullStreakBarPayTheFullBarsBadgesAndTheMenuShowsWithoutErrorAndALossThenEndsTheStreak()
     {
         RivalPushesATeam();
         AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
@@ -124,6 +124,12 @@ public class PvPTests
             Assert.Equal(streak, PlayerManager.Instance.CurrentStreak);
             Assert.Equal(badges + perWin, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         }
+        int kept = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID);
+        EnterDuel(FindRival().BonusesPopup);
+        DuelTests.Surrender();
+        ReturnToTown();
+        Assert.Equal(0, PlayerManager.Instance.CurrentStreak);
+        Assert.Equal(kept, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         Debug.OnLog -= count;
         Assert.Equal(0, errors);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));

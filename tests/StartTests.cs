@@ -93,21 +93,25 @@ public class StartTests
     }
 
     [Fact]
-    public void AProfileValueChangedOutsideItsCheckIsRefusedAtTheNextChangeAndTheServersCopyComesBack()
+    public void AProfileValueChangedOutsideItsCheckIsRefusedAtTheNextChangeIsNotSavedAndTheServersCopyComesBack()
     {
         Game.NewPlayer();
         Game.Boot();
         int gold = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID);
+        int copper = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
         ResourceProfile profile = PlayerManager.Instance.ProfileData.Resources.First(x => x.ResourceID == ResourceDataManager.Instance.GoldID);
         typeof(ResourceProfile).GetField("Amount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(profile, 99999);
 
-        Game.Tap("HUD/Right/Options");
-        Game.Tap("Static/OptionsPopup/Music");
+        Game.Tap("Buildings/Cottage");
+        Game.Tap("BuildingHUD/Upgrade");
+        Game.Tap("Popups/RepairPopup/Spend");
 
-        Assert.True(PlayerManager.Instance.ProfileData.Music);
+        Assert.Equal(copper, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Assert.StartsWith("There was an error accessing your account", ErrorPopup.Instance.CurrentMessage);
         Game.Tap("Static/ErrorPopup/Button");
         Assert.True(Host.RunUntil(() => Host.LoadedLevelName == "TownScene", 60));
+        Assert.Equal(gold, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID));
+        Game.Boot();
         Assert.Equal(gold, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.GoldID));
     }
 }

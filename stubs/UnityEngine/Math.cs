@@ -389,34 +389,39 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-        private static int currentSeed;
+        // The generator's whole state is one int, so reading seed and setting it back continues the sequence, as in Unity.
+        private static uint state = (uint)Environment.TickCount;
 
         public static int seed
         {
-            get { return currentSeed; }
-            set
-            {
-                currentSeed = value;
-                generator = new System.Random(value);
-            }
+            get { return (int)state; }
+            set { state = (uint)value; }
+        }
+
+        private static uint Next()
+        {
+            state += 0x9E3779B9u;
+            uint z = state;
+            z = (z ^ (z >> 16)) * 0x85EBCA6Bu;
+            z = (z ^ (z >> 13)) * 0xC2B2AE35u;
+            return z ^ (z >> 16);
         }
 
         public static float value
         {
-            get { return (float)generator.NextDouble(); }
+            get { return (Next() >> 8) / 16777216f; }
         }
 
         /// <summary>Inclusive of both ends, as Unity's float Range is.</summary>
         public static float Range(float min, float max)
         {
-            return min + (float)generator.NextDouble() * (max - min);
+            return min + value * (max - min);
         }
 
         /// <summary>Exclusive of max, as Unity's int Range is.</summary>
         public static int Range(int min, int max)
         {
-            return max <= min ? min : generator.Next(min, max);
+            return max <= min ? min : min + (int)(((ulong)Next() * (ulong)(uint)(max - min)) >> 32);
         }
 
         public static Vector3 insideUnitSphere
