@@ -117,8 +117,10 @@ public class DuelTests
     private static Hero WaitForTurn(Team team)
     {
         Hero ready = null;
-        DuelManager.Instance.OnHeroReady += hero => ready = hero;
+        DuelManager.DuelManagerHeroDelegate onReady = hero => ready = hero;
+        DuelManager.Instance.OnHeroReady += onReady;
         Assert.True(Host.RunUntil(() => ready != null && ready.CurrentTeam == team && !DuelManager.Instance.IsBusy(), 120));
+        DuelManager.Instance.OnHeroReady -= onReady;
         return ready;
     }
 

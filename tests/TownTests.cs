@@ -7,8 +7,7 @@ public class TownTests
     private static Building Tap(string buildingType)
     {
         Building building = BuildingManager.Instance.FindBuilding(buildingType);
-        building.GetComponent<tk2dUIItem>().SimulateClick();
-        Host.RunFrame();
+        Game.Tap(building);
         return building;
     }
 
