@@ -196,6 +196,7 @@ public class CampaignTests
         Assert.InRange(progress.RegionEncounterStates[1].EncounterTreasures.Count + progress.RegionEncounterStates[1].EncounterResourceRewards.Count, 1, 3);
         Assert.All(progress.RegionEncounterStates, x => Assert.DoesNotContain(ZoneDataManager.Treasure.Key, x.EncounterTreasures));
         int water = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.StaminaID);
+        Assert.Null(GameObject.Find("DuelUI/AutoBattle"));
         TapArrow("Encounter1");
         Host.RunFor(2);
 
@@ -210,6 +211,7 @@ public class CampaignTests
         Host.RunFor(2);
 
         Assert.True(ZoneManager.Instance.WorldRoot.activeSelf);
+        Assert.Null(GameObject.Find("DuelUI/AutoBattle"));
         Assert.Equal("Story1", progress.RegionCurrentStory);
         Assert.False(PlayerManager.Instance.FindEncounterState("Encounter1").EncounterActive);
         Assert.Equal(hurt.CurrentHealth, PlayerManager.Instance.FindHealthState(hurt.DuelProfile.HeroProfile).RegionHealth);

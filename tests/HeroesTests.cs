@@ -251,6 +251,11 @@ public class HeroesTests
         Assert.True(stun.Locked);
         stun.GetComponent<tk2dUIItem>().SimulateDown();
         Assert.Equal("Stun", info.transform.Find("selectedAbilityName").GetComponent<TMPro.TextMeshPro>().text);
+        Game.Tap("Menus/Heroes/DataPanel/HeroPage/Info/FactionDamage");
+        Assert.True(FactionBonusPopup.Instance.WoodPopup.IsOpen);
+        Game.Tap("Popups/FactionBonusPopup/Backdrop");
+        Assert.False(FactionBonusPopup.Instance.WoodPopup.IsOpen);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     [Fact]

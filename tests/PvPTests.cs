@@ -20,7 +20,7 @@ public class PvPTests
         PlayerManager.Instance.ProfileData.TownProfile.SheriffsOffice.BuildingRank = 1;
         Game.Tap("Buildings/SheriffsOffice");
         Game.Tap("BuildingHUD/Enter");
-        Game.Tap("Menus/PvPMenu/FindRival");
+        Game.Tap("Menus/PvPMenu/Main/FindRival");
         Host.RunFor(2);
         return TownUIManager.Instance.PvPMenu;
     }

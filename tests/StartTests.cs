@@ -20,6 +20,7 @@ public class StartTests
         Assert.NotNull(BuildingManager.Instance.FindBuilding("TownHall"));
         Assert.Equal("Copper", ResourceDataManager.Instance.FindResource(1).LocalizedName);
         Assert.Equal(1, PlayerManager.Instance.ProfileData.SessionCount);
+        Assert.All(new[] { "Menus/QuestLog", "Menus/Inbox", "Menus/Inventory", "Menus/Stables" }, x => Assert.Null(GameObject.Find(x)));
     }
 
     [Fact]
