@@ -93,6 +93,14 @@ public class CampaignTests
         Game.Tap("Popups/TeamIncompletePopup/Backdrop");
         Assert.False(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
         Assert.True(PlayerManager.Instance.FindRegionProfile(1, Zone("Zone1").ZoneData.ZoneRegions[0].ID, GameManager.Instance.CurrentMastery).RegionIncompleteTeamWarning);
+        Game.Tap("Popups/CampaignRegionPopup/ChangeTeam");
+        HeroDragItem orderly = System.Array.Find(Heroes.Instance.SelectionPanel.GetComponentsInChildren<HeroDragItem>(), x => x.Profile != null && x.Profile.HeroClass == "Orderly");
+        orderly.DragTo(Heroes.Instance.TeamPage.teamItems[1]);
+        Game.Tap("Menus/Heroes/Close");
+        Host.RunFor(1);
+
+        Assert.Equal("Orderly", PlayerManager.Instance.ProfileData.Attackers[1].HeroClass);
+        Assert.False(Heroes.Instance.gameObject.activeSelf);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
