@@ -85,7 +85,7 @@ public class CampaignTests
         Assert.True(TeamErrorPopup.Instance.WoodPopup.IsOpen);
         Game.Tap("Popups/TeamErrorPopup/Backdrop");
         PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
-        PlayerManager.Instance.AddHeroRaw("Orderly", CharacterDataManager.Tier.Novice);
+        HeroProfile orderly = PlayerManager.Instance.AddHeroRaw("Orderly", CharacterDataManager.Tier.Novice);
         Game.Tap("Static/Backdrop");
         Enter("Zone1", 0);
 
@@ -94,8 +94,7 @@ public class CampaignTests
         Assert.False(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
         Assert.True(PlayerManager.Instance.FindRegionProfile(1, Zone("Zone1").ZoneData.ZoneRegions[0].ID, GameManager.Instance.CurrentMastery).RegionIncompleteTeamWarning);
         Game.Tap("Popups/CampaignRegionPopup/ChangeTeam");
-        HeroDragItem orderly = System.Array.Find(Heroes.Instance.SelectionPanel.GetComponentsInChildren<HeroDragItem>(), x => x.Profile != null && x.Profile.HeroClass == "Orderly");
-        orderly.DragTo(Heroes.Instance.TeamPage.teamItems[1]);
+        HeroesTests.Item(orderly).DragTo(HeroesTests.Slot(1));
         Game.Tap("Menus/Heroes/Close");
         Host.RunFor(1);
 

@@ -13,12 +13,12 @@ public class HeroesTests
         return heroes;
     }
 
-    private static HeroDragItem Item(HeroProfile hero)
+    public static HeroDragItem Item(HeroProfile hero)
     {
         return Array.Find(Heroes.Instance.SelectionPanel.GetComponentsInChildren<HeroDragItem>(), x => x.Profile == hero);
     }
 
-    private static HeroDragItem Slot(int index)
+    public static HeroDragItem Slot(int index)
     {
         return Heroes.Instance.TeamPage.teamItems[index];
     }
