@@ -30,7 +30,7 @@ public class BuildingMover : BanditsSceneSingleton<BuildingMover>
             return;
         }
 
-        if (building == CurrentSelection)
+        if (building == CurrentSelection && BanditsSingleton<BuildingHUD>.Instance.IsShown)
         {
             if (building.CanClick())
             {

@@ -22,6 +22,7 @@ public class Inbox : BanditsSceneSingleton<Inbox>
     {
         IsOpen = true;
         gameObject.SetActive(true);
+        BanditsSingleton<GameManager>.Instance.AddBackButtonCallback(this, BanditsSingleton<TownUIManager>.Instance.CloseCurrentMenu);
 
         foreach (InboxProfile profile in BanditsSingleton<PlayerManager>.Instance.ProfileData.Inboxes)
         {
@@ -35,6 +36,7 @@ public class Inbox : BanditsSceneSingleton<Inbox>
     {
         IsOpen = false;
         gameObject.SetActive(false);
+        BanditsSingleton<GameManager>.Instance.RemoveBackButtonCallback(this);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class Inventory : BanditsBehaviour
     {
         IsOpen = true;
         gameObject.SetActive(true);
+        BanditsSingleton<GameManager>.Instance.AddBackButtonCallback(this, BanditsSingleton<TownUIManager>.Instance.CloseCurrentMenu);
 
         List<ItemProfile> held = BanditsSingleton<PlayerManager>.Instance.ProfileData.Items.Where(x => x.Quantity > 0).ToList();
         transform.ShowCopies(items, ItemTemplate, held.Count, new Vector3(ItemSpacing, 0f, 0f));
@@ -31,5 +32,6 @@ public class Inventory : BanditsBehaviour
     {
         IsOpen = false;
         gameObject.SetActive(false);
+        BanditsSingleton<GameManager>.Instance.RemoveBackButtonCallback(this);
     }
 }

@@ -41,6 +41,7 @@ public class Market : BanditsBehaviour
     {
         IsOpen = true;
         gameObject.SetActive(true);
+        BanditsSingleton<GameManager>.Instance.AddBackButtonCallback(this, BanditsSingleton<TownUIManager>.Instance.CloseCurrentMenu);
         ShowPage(CurrentPage);
     }
 
@@ -48,6 +49,7 @@ public class Market : BanditsBehaviour
     {
         IsOpen = false;
         gameObject.SetActive(false);
+        BanditsSingleton<GameManager>.Instance.RemoveBackButtonCallback(this);
     }
 
     public void OpenResourcesPage()

@@ -31,6 +31,7 @@ public class QuestLog : BanditsBehaviour
     {
         IsOpen = true;
         gameObject.SetActive(true);
+        BanditsSingleton<GameManager>.Instance.AddBackButtonCallback(this, BanditsSingleton<TownUIManager>.Instance.CloseCurrentMenu);
         Refresh();
     }
 
@@ -38,6 +39,7 @@ public class QuestLog : BanditsBehaviour
     {
         IsOpen = false;
         gameObject.SetActive(false);
+        BanditsSingleton<GameManager>.Instance.RemoveBackButtonCallback(this);
 
         foreach (QuestProfile quest in BanditsSingleton<PlayerManager>.Instance.ProfileData.QuestLogs.Where(x => x.IsNew))
         {

@@ -18,6 +18,7 @@ public class Stables : BanditsBehaviour
     {
         IsOpen = true;
         gameObject.SetActive(true);
+        BanditsSingleton<GameManager>.Instance.AddBackButtonCallback(this, BanditsSingleton<TownUIManager>.Instance.CloseCurrentMenu);
 
         List<MountDataManager.MountData> mounts = BanditsSingleton<MountDataManager>.Instance.GameMounts;
         transform.ShowCopies(mountBoxes, MountTemplate, mounts.Count, new Vector3(MountSpacing, 0f, 0f));
@@ -31,6 +32,7 @@ public class Stables : BanditsBehaviour
     {
         IsOpen = false;
         gameObject.SetActive(false);
+        BanditsSingleton<GameManager>.Instance.RemoveBackButtonCallback(this);
     }
 
     public bool IsOwned(MountDataManager.MountData mount)

@@ -86,8 +86,12 @@ public class CampaignTests
         Game.Tap("Popups/TeamErrorPopup/Backdrop");
         PlayerManager.Instance.AssignAttacker(PlayerManager.Instance.AddHeroRaw("Thief", CharacterDataManager.Tier.Novice), 0);
         HeroProfile orderly = PlayerManager.Instance.AddHeroRaw("Orderly", CharacterDataManager.Tier.Novice);
+        PlayerManager.Instance.EquipMount = 1;
         Game.Tap("Static/Backdrop");
         Enter("Zone1", 0);
+        TeamHUD team = GameObject.Find("Popups/CampaignRegionPopup/Background/Content/TeamHUD").GetComponent<TeamHUD>();
+        Assert.Equal(new[] { "Thief" }, team.heroBoxes.Where(x => x.gameObject.activeSelf).Select(x => x.Profile.HeroClass));
+        Assert.True(team.mountBox.gameObject.activeSelf);
 
         Assert.True(TeamIncompletePopup.Instance.WoodPopup.IsOpen);
         Game.Tap("Popups/TeamIncompletePopup/Backdrop");
@@ -100,6 +104,7 @@ public class CampaignTests
 
         Assert.Equal("Orderly", PlayerManager.Instance.ProfileData.Attackers[1].HeroClass);
         Assert.False(Heroes.Instance.gameObject.activeSelf);
+        Assert.Equal(new[] { "Thief", "Orderly" }, team.heroBoxes.Where(x => x.gameObject.activeSelf).Select(x => x.Profile.HeroClass));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,22 @@ public class HeroesTests
         Assert.Equal("Orderly", PlayerManager.Instance.ProfileData.Attackers[0].HeroClass);
         Assert.False(BanditsUtils.ValidHeroProfile(PlayerManager.Instance.ProfileData.Attackers[1]));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
+    public void HeroesPastTheFirstTwelveAreShownOnTheNextPageAndJoinTheTeamFromThere()
+    {
+        HeroProfile[] heroes = BootWithHeroes(Enumerable.Repeat("Orderly", 12).Concat(new[] { "Thief", "Thief" }).ToArray());
+        Assert.Null(Item(heroes[12]));
+
+        Game.Tap("Menus/Heroes/SelectionPanel/PageRight");
+        Assert.Null(Item(heroes[0]));
+        Assert.NotNull(Item(heroes[13]));
+        Item(heroes[12]).DragTo(Slot(0));
+        Assert.Same(heroes[12], PlayerManager.Instance.ProfileData.Attackers[0]);
+        Game.Tap("Menus/Heroes/SelectionPanel/PageLeft");
+        Assert.NotNull(Item(heroes[0]));
+        Assert.Null(Item(heroes[13]));
     }
 
     [Fact]

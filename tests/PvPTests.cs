@@ -59,6 +59,17 @@ public class PvPTests
         PlayerManager.Instance.SetResource(ResourceDataManager.Instance.CopperID, 0, Game.Record(), "Test");
     }
 
+    /// <summary>Each tap once what it taps stands shown: the win's Next, the badges' Next, the chest, the reward screen's Done.</summary>
+    private static void TapThroughTheEffect(params string[] paths)
+    {
+        foreach (string path in paths)
+        {
+            Assert.True(Host.RunUntil(() => GameObject.Find(path) != null && GameObject.Find(path).GetComponentInChildren<Collider>()?.enabled != false, 30), path);
+            Game.Tap(path);
+        }
+        Host.RunFor(2);
+    }
+
     [Fact]
     public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysTheStreaksBadgesAndTheRewardsPassedAndIsRankedAndReported()
     {
@@ -85,7 +96,9 @@ public class PvPTests
         Assert.Equal(3, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(10.0, Social.Progress["ACH_WinPvP"]);
         Assert.Equal(3, Social.Scores["LEA_EarnBadge"]);
-        Game.Tap("HUD/Bottom/PvP");
+        TapThroughTheEffect("PvPEffect/Button", "PvPEffect/Button", "TreasureReceiveEffect/One", "TreasureReceiveEffect/Button");
+        Assert.False(GameObject.Find("TreasureReceiveEffect"));
+        Assert.True(TownUIManager.Instance.PvPMenu.MainPopup.Opened);
         Game.Tap("Menus/PvPMenu/Main/Leaderboard");
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
@@ -100,6 +113,8 @@ public class PvPTests
         Assert.Equal(0, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         Assert.Equal(0, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(ItemDataManager.Instance.FindItem("Ruby").ID));
+        TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button");
+        Assert.False(GameObject.Find("TreasureReceiveEffect"));
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

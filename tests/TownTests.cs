@@ -93,6 +93,64 @@ public class TownTests
     }
 
     [Fact]
+    public void TheBackKeyClosesTheMarketOpenedOverARepairAndNotTheRepairBeneath()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddResource(1, -450, Game.Record(), "Test");
+        PlayerManager.Instance.SetResource(4, 0, Game.Record(), "Test");
+        Repair("Cottage");
+        Game.Tap("Popups/MoreResourcesPopup/Spend");
+        Game.Tap("Popups/MoreGoldPopup/Market");
+        Assert.True(TownUIManager.Instance.MarketMenu.IsOpen);
+
+        Input.PressedKeys.Add(KeyCode.Escape);
+        Host.RunFor(1);
+        Assert.False(TownUIManager.Instance.MarketMenu.IsOpen);
+        Assert.True(RepairPopup.Instance.GetComponent<UpgradePopup>().IsOpen);
+    }
+
+    [Fact]
+    public void TheHUDsInventoryListsTheItemsHeldAndTheCopperAndWaterBarsOpenTheMarketAtTheirResource()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.AddItem(ItemDataManager.Instance.FindItem("Tonic").ID, 3, Game.Record(), "Test");
+        Game.Tap("HUD/Left/Inventory");
+
+        Inventory inventory = TownUIManager.Instance.InventoryMenu;
+        Assert.True(inventory.IsOpen);
+        Assert.Contains("3", inventory.GetComponentsInChildren<IconBox>().Where(x => x != inventory.ItemTemplate).Select(x => x.Quantity.text));
+        Game.Tap("Menus/Inventory/Close");
+        Assert.False(inventory.IsOpen);
+        Assert.True(TownUIManager.Instance.TownHUD.activeSelf);
+
+        Game.Tap("HUD/Bars/Copper");
+        Assert.True(TownUIManager.Instance.MarketMenu.IsOpen);
+        Assert.Equal(Market.Page.Resources, TownUIManager.Instance.MarketMenu.CurrentPage);
+        Assert.Equal(ResourceDataManager.Instance.CopperID, TownUIManager.Instance.MarketMenu.FocusedResourceID);
+        Game.Tap("Menus/Market/Close");
+        Game.Tap("HUD/Bars/Stamina");
+        Assert.Equal(ResourceDataManager.Instance.StaminaID, TownUIManager.Instance.MarketMenu.FocusedResourceID);
+    }
+
+    [Fact]
+    public void ABuildingTappedAgainAfterItsMenuIsClosedShowsItsHUD()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.TownProfile.SheriffsOffice.BuildingRank = 1;
+        Building office = Tap("SheriffsOffice");
+        Game.Tap("BuildingHUD/Enter");
+        Game.Tap("Menus/PvPMenu/Main/Close");
+        Assert.False(BuildingHUD.Instance.IsShown);
+
+        Tap("SheriffsOffice");
+        Assert.True(BuildingHUD.Instance.IsShown);
+        Assert.Same(office, BuildingHUD.Instance.CurrentBuilding);
+    }
+
+    [Fact]
     public void ACostAboveTheStorageSaysTheStorageIsTooSmall()
     {
         Game.NewPlayer();
