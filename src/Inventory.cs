@@ -26,6 +26,7 @@ public class Inventory : BanditsBehaviour
         {
             items[i].SetData(BanditsSingleton<ItemDataManager>.Instance.FindItem(held[i].ItemID), held[i].Quantity);
         }
+        ItemTemplate.gameObject.SetActive(false);
     }
 
     public void CloseMenu()

@@ -160,6 +160,7 @@ public class PvPEffect : BanditsSceneSingleton<PvPEffect>
                     rewards.Add(rewardData[i].RewardData);
                 }
                 BanditsSingleton<TreasureReceiveEffect>.Instance.BeginEffect(rewards, "PvP Menu", "Badge Reward", ZoneDataManager.Treasure.Normal);
+                BanditsSingleton<PlayerManager>.Instance.Save();
             }
         }
         else

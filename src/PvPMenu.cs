@@ -296,12 +296,6 @@ public class PvPMenu : BanditsBehaviour
 
         BanditsSingleton<PlayerManager>.Instance.AddQuestProgress("CollectBadge", badgesPerWin);
 
-        for (int i = 0; i < rewardDataList.Count; ++i)
-        {
-            PlayerManager.TransactionRecord transactionRecord1 = new PlayerManager.TransactionRecord("Receive Reward", "PvP Menu", PlayerManager.TransactionRecord.AcquireType.Earned);
-            rewardDataList[i].RewardData.DeliverReward(transactionRecord1, I2.Loc.ScriptLocalization.BuildingNames.BountyOffice);
-        }
-
         // Save player data.
         BanditsSingleton<SocialDataManager>.Instance.AddProgress("ACH_WinPvP", 1);
         BanditsSingleton<SocialDataManager>.Instance.AddScore("LEA_EarnBadge", currentBadgeCount - previousBadgeCount);

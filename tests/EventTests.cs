@@ -32,6 +32,31 @@ public class EventTests
     }
 
     [Fact]
+    public void TheDoneAfterTheBoxsLastDrawUnchecksEverySlotForTheNextBox()
+    {
+        Game.NewPlayer();
+        Game.Boot();
+        PlayerManager.Instance.ProfileData.EventProfile.ChapterID = EventDataManager.Instance.CurrentChapter.ID;
+        foreach (int gachaID in new[] { 1, 1, 2, 2 })
+        {
+            PlayerManager.Instance.ProfileData.EventProfile.AddEventGacha(gachaID);
+        }
+        GameManager.Instance.SetFlag("EventOpenGachaMenu", true);
+        SceneManager.Instance.TransitionToScene("TownScene");
+        Assert.True(Host.RunUntil(() => EventGachaMenu.Instance.gameObject.activeSelf, 30));
+        Game.Tap("EventGachaMenu/InfoPopup/Background/Content/BuyButton");
+
+        PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button", "TreasureReceiveEffect/Two", "TreasureReceiveEffect/Button");
+        Assert.False(GameObject.Find("TreasureReceiveEffect"));
+        Assert.Equal("0/5", GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal(20, EventGachaMenu.Instance.transform.Find("GachaBox/Background/Content/Anchor").GetComponentsInChildren<EventGachaReward>().Count(x => !x.Collected));
+        Game.Tap("EventGachaMenu/InfoPopup/Background/Content/BuyButton");
+        PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button");
+        Assert.Equal("1/5", GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
+
+    [Fact]
     public void EventMilestonesArePaidOnceWhenTheEventItemCountReachesThem()
     {
         Game.NewPlayer();

@@ -60,7 +60,7 @@ public class PvPTests
     }
 
     /// <summary>Each tap once what it taps stands shown: the win's Next, the badges' Next, the chest, the reward screen's Done.</summary>
-    private static void TapThroughTheEffect(params string[] paths)
+    internal static void TapThroughTheEffect(params string[] paths)
     {
         foreach (string path in paths)
         {
@@ -71,7 +71,7 @@ public class PvPTests
     }
 
     [Fact]
-    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysTheStreaksBadgesAndTheRewardsPassedAndIsRankedAndReported()
+    public void ARivalsPushedTeamIsFoughtWithTheChosenBonusAndAWinPaysTheStreaksBadgesAndTheRewardsPassedOnceAndIsRankedAndReported()
     {
         RivalPushesATeam();
         AssignTeam("Orderly", CharacterDataManager.Tier.Adept, 10);
@@ -92,7 +92,6 @@ public class PvPTests
         ReturnToTown();
 
         Assert.Equal(7, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
-        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Assert.Equal(3, PlayerManager.Instance.CurrentStreak);
         Assert.Equal(10.0, Social.Progress["ACH_WinPvP"]);
         Assert.Equal(3, Social.Scores["LEA_EarnBadge"]);
@@ -103,6 +102,10 @@ public class PvPTests
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
         Assert.Equal(7, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Game.Boot();
+        Host.RunFor(10);
+        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
 
         int season = PlayerManager.Instance.CurrentSeason;
         Assert.Equal(PvPDataManager.Instance.CurrentSeason.ID, season);

@@ -120,7 +120,7 @@ public class TownTests
 
         Inventory inventory = TownUIManager.Instance.InventoryMenu;
         Assert.True(inventory.IsOpen);
-        Assert.Contains("3", inventory.GetComponentsInChildren<IconBox>().Where(x => x != inventory.ItemTemplate).Select(x => x.Quantity.text));
+        Assert.Equal(new[] { "3" }, inventory.GetComponentsInChildren<IconBox>().Select(x => x.Quantity.text));
         Game.Tap("Menus/Inventory/Close");
         Assert.False(inventory.IsOpen);
         Assert.True(TownUIManager.Instance.TownHUD.activeSelf);
