@@ -44,15 +44,16 @@ public class EventTests
         GameManager.Instance.SetFlag("EventOpenGachaMenu", true);
         SceneManager.Instance.TransitionToScene("TownScene");
         Assert.True(Host.RunUntil(() => EventGachaMenu.Instance.gameObject.activeSelf, 30));
+        TMPro.TextMeshPro completion = GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>();
         Game.Tap("EventGachaMenu/InfoPopup/Background/Content/BuyButton");
 
         PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button", "TreasureReceiveEffect/Two", "TreasureReceiveEffect/Button");
         Assert.False(GameObject.Find("TreasureReceiveEffect"));
-        Assert.Equal("0/5", GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal("0/5", completion.text);
         Assert.Equal(20, EventGachaMenu.Instance.transform.Find("GachaBox/Background/Content/Anchor").GetComponentsInChildren<EventGachaReward>().Count(x => !x.Collected));
         Game.Tap("EventGachaMenu/InfoPopup/Background/Content/BuyButton");
         PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button");
-        Assert.Equal("1/5", GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal("1/5", completion.text);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 

@@ -59,7 +59,7 @@ public class PvPTests
         PlayerManager.Instance.SetResource(ResourceDataManager.Instance.CopperID, 0, Game.Record(), "Test");
     }
 
-    /// <summary>Each tap once what it taps stands shown: the win's Next, the badges' Next, the chest, the reward screen's Done.</summary>
+    /// <summary>Each tap once what it taps stands shown: an effect's Next, a chest, the reward screen's Next or Done.</summary>
     internal static void TapThroughTheEffect(params string[] paths)
     {
         foreach (string path in paths)
