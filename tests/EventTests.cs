@@ -14,8 +14,13 @@ public class EventTests
         Assert.True(Host.RunUntil(() => EventGachaMenu.Instance.gameObject.activeSelf, 30));
         ResourcesSpendButton buy = GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/BuyButton").GetComponent<ResourcesSpendButton>();
         int ruby = ItemDataManager.Instance.FindItem("Ruby").ID;
+        Transform hero = EventGachaMenu.Instance.transform.Find("GachaBox/Background/Content/Anchor/GachaRewardHero");
 
-        for (int draw = 1; draw < 5; ++draw)
+        Assert.Equal("0/20", GameObject.Find("EventGachaMenu/InfoPopup/Background/Content/CompletionBar/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.All(EventGachaMenu.Instance.GetComponentsInChildren<EventGachaReward>(), x => Assert.False(x.Collected));
+        Assert.Equal("Thief", hero.Find("Class").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal(new[] { true, false, false }, hero.GetComponentsInChildren<AbilityBox>(true).Select(x => x.gameObject.activeSelf));
+        for (int draw = 1; draw < 20; ++draw)
         {
             Game.Tap(buy);
             Host.RunFor(10);
@@ -27,7 +32,8 @@ public class EventTests
 
         Assert.Empty(PlayerManager.Instance.ProfileData.EventProfile.EventGachas);
         Assert.Equal(1, PlayerManager.Instance.FindItemQuantity(ruby));
-        Assert.Equal(45, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Equal(30, PlayerManager.Instance.FindResourceQuantity(4));
+        Assert.Contains(PlayerManager.Instance.ProfileData.Roster, x => x.HeroClass == "Thief");
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
@@ -37,7 +43,7 @@ public class EventTests
         Game.NewPlayer();
         Game.Boot();
         PlayerManager.Instance.ProfileData.EventProfile.ChapterID = EventDataManager.Instance.CurrentChapter.ID;
-        foreach (int gachaID in new[] { 1, 1, 2, 2 })
+        foreach (int gachaID in new[] { 1, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 10 })
         {
             PlayerManager.Instance.ProfileData.EventProfile.AddEventGacha(gachaID);
         }
@@ -49,11 +55,11 @@ public class EventTests
 
         PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button", "TreasureReceiveEffect/Two", "TreasureReceiveEffect/Button");
         Assert.False(GameObject.Find("TreasureReceiveEffect"));
-        Assert.Equal("0/5", completion.text);
+        Assert.Equal("0/20", completion.text);
         Assert.Equal(20, EventGachaMenu.Instance.transform.Find("GachaBox/Background/Content/Anchor").GetComponentsInChildren<EventGachaReward>().Count(x => !x.Collected));
         Game.Tap("EventGachaMenu/InfoPopup/Background/Content/BuyButton");
         PvPTests.TapThroughTheEffect("TreasureReceiveEffect/One", "TreasureReceiveEffect/Button");
-        Assert.Equal("1/5", completion.text);
+        Assert.Equal("1/20", completion.text);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
