@@ -44,6 +44,8 @@ public class Actor : BanditsBehaviour
     private MapObject moving;
     private bool resetAfterMove;
     private float timeScale = 1f;
+    private SkeletonAnimation characterReturnSkeleton;
+    private Spine.AnimationState.CompleteDelegate characterReturn;
     #endregion
 
     #region Public Properties
@@ -86,6 +88,12 @@ public class Actor : BanditsBehaviour
             return;
         }
 
+        if (characterReturn != null)
+        {
+            characterReturnSkeleton.state.Complete -= characterReturn;
+            characterReturn = null;
+        }
+
         RebindDelegates(false);
         CharacterAnimation.ChangeAnimation(animationName, looping);
         RebindDelegates(true);
@@ -97,9 +105,12 @@ public class Actor : BanditsBehaviour
             back = delegate(Spine.AnimationState state, int trackIndex, int loopCount)
             {
                 current.state.Complete -= back;
+                characterReturn = null;
                 CharacterAnimation.ChangeAnimation(IdleName, true);
             };
             current.state.Complete += back;
+            characterReturnSkeleton = current;
+            characterReturn = back;
         }
     }
 
@@ -264,6 +275,7 @@ public class Actor : BanditsBehaviour
         container.localScale = new Vector3(direction == Direction.Left ? -x : x, scale.y, scale.z);
 
         bool back = direction == Direction.Up;
+        RebindDelegates(false);
         if (CharacterAnimation != null)
         {
             CharacterAnimation.Face(back);
@@ -272,6 +284,7 @@ public class Actor : BanditsBehaviour
         {
             MountAnimation.Face(back);
         }
+        RebindDelegates(true);
     }
 
     /// <summary>
