@@ -477,6 +477,10 @@ public class AssetBundleManager : BanditsSingleton<AssetBundleManager>
                 else
                 {
                     //retain position in queue
+                    if (!assetQueue.Contains(entry))
+                    {
+                        assetQueue.Add(entry);
+                    }
                 }
                 notEmpty = true;
             }
@@ -508,7 +512,8 @@ public class AssetBundleManager : BanditsSingleton<AssetBundleManager>
                 {
                     if (!IsBundleLoaded(meta.BundleName))
                     {
-                        var dependencies = manifest.GetAllDependencies(meta.BundleName);
+                        var dependencies = manifest.GetAllDependencies(meta.BundleName)
+                            .Where(d => IsBundleInCurrentPlatform(d) && (FindMeta(d) == null || FindMeta(d).State != BundleState.Loading)).ToArray();
                         if (AddToQueue(dependencies.ToList(), BundleState.ToLoad, true))
                         {
                             continue;
