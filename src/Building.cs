@@ -486,10 +486,13 @@ public abstract class Building : BanditsBehaviour
 			}
 
 			//show bow again
-			Bow.gameObject.SetActive(true);
+			if(Bow != null)
+			{
+				Bow.gameObject.SetActive(true);
 			
-			Bow.AnimationName = string.Empty;
-			Bow.AnimationName = "idle";
+				Bow.AnimationName = string.Empty;
+				Bow.AnimationName = "idle";
+			}
 			Profile.BuildingShowBow = true;
 
 			if(Scaffolding != null)
@@ -639,8 +642,8 @@ public abstract class Building : BanditsBehaviour
 				{	
 					j--;
 					
-					rankSkinName = "rank" + j;
-					rankSkin = animationList[i].skeleton.Data.Skins.Find(x => x.Name.Equals(rankSkinName));
+					string fallbackSkinName = "rank" + j;
+					rankSkin = animationList[i].skeleton.Data.Skins.Find(x => x.Name.Equals(fallbackSkinName));
 					if(rankSkin != null)
 					{
 						animationList[i].skeleton.SetSkin(rankSkin);
@@ -674,7 +677,7 @@ public abstract class Building : BanditsBehaviour
 		{
 			if(NextUpgradeData != null)
 			{
-				return (BuildingType.Equals("TownHall") && BanditsSingleton<PlayerManager>.Instance.TownLevel >= NextUpgradeData.RequiresLevel) ||
+				return BuildingType.Equals("TownHall") ? BanditsSingleton<PlayerManager>.Instance.TownLevel >= NextUpgradeData.RequiresLevel :
 					BanditsSingleton<PlayerManager>.Instance.ProfileData.TownProfile.TownHall.BuildingRank >= NextUpgradeData.RequiresLevel;
 			}
 
