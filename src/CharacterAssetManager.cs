@@ -223,6 +223,10 @@ public class CharacterAssetManager : AssetManager<CharacterAssetManager>
                     yield return StartCoroutine(BanditsSingleton<AssetBundleManager>.Instance.LoadBundlesRoutine(new List<string> {bundleName},
                                                                                                                  (name, asset) => { OnLoadAnimation(name, asset, foundData, callback); }, null, true, false, true));
                 }
+                if (foundData.FrontData == null || foundData.BackData == null)
+                {
+                    animationData.Remove(foundData);
+                }
             }
             else
             {
@@ -238,12 +242,15 @@ public class CharacterAssetManager : AssetManager<CharacterAssetManager>
         }
         else
         {
-            while (foundData.FrontData == null || foundData.BackData == null)
+            while ((foundData.FrontData == null || foundData.BackData == null) && animationData.Contains(foundData))
             {
                 yield return null;
             }
 
-            callback(foundData);
+            if (foundData.FrontData != null && foundData.BackData != null)
+            {
+                callback(foundData);
+            }
         }
     }
 
@@ -266,6 +273,11 @@ public class CharacterAssetManager : AssetManager<CharacterAssetManager>
             foundData.FrontData = frontData;
             foundData.BackData = backData;
             foundData.Extras = extras;
+        }
+        if (foundData.FrontData == null || foundData.BackData == null)
+        {
+            animationData.Remove(foundData);
+            return;
         }
         callback(foundData);
     }
