@@ -34,7 +34,7 @@ public class CraftingHUD : BanditsSceneSingleton<CraftingHUD>
             if (building.BuildingData.Params.TryGetValue("item" + suffixes[i], out itemName))
             {
                 craftable.gameObject.SetActive(true);
-                BuildingDataManager.UpgradeData unlock = building.BuildingData.Upgrades.Find(x => x.Params["unlock" + suffixes[i]] == "1");
+                BuildingDataManager.UpgradeData unlock = building.BuildingData.Upgrades.Find(x => { string unlockValue; return x.Params.TryGetValue("unlock" + suffixes[i], out unlockValue) && unlockValue == "1"; });
                 if (unlock != null && unlock.Rank > building.Profile.BuildingRank)
                 {
                     craftable.SetData(unlock.Rank);
