@@ -154,7 +154,7 @@ public class DuelRecorder {
 	}
 
 	public void Playback(Team team) {
-		if (state == State.Playback && !duelMgr.State.IsSimulation && duelMgr.IsHuman(team) && session.duelActions.Count > 0)
+		if (state == State.Playback && session != null && !duelMgr.State.IsSimulation && duelMgr.IsHuman(team) && session.duelActions.Count > 0)
 		{
 			var actions = session.duelActions[0];
 			session.duelActions.Remove(actions);
