@@ -250,7 +250,10 @@ public class DuelUIManager : BanditsSceneSingleton<DuelUIManager>
             button.Enable = false;
         }
 
-        selectedHero.ShowMarker(false);
+        if (selectedHero != null)
+        {
+            selectedHero.ShowMarker(false);
+        }
         mapFade.color = noFade;
     }
 
