@@ -91,9 +91,15 @@ public class EffectAttackUpTeamWhileDamage : BaseEffect
 		{
 			foreach ( EffectAttackUp eff in spellBuffs )
 			{
+				eff.EffectRemoveChange -= OnEffectRemove;
+
 				if ( castSpell != null )
 				{
 					castSpell.ResultRemoveEffect( eff );
+				}
+				else
+				{
+					eff.spellTarget.RemovePassive( eff );
 				}
 			}
 
