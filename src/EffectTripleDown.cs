@@ -42,7 +42,7 @@ public class EffectTripleDown : BaseEffect
             return;
         }
         base.AddBonusSpeed(ref bonus);
-        bonus = spellData.AddParam(bonus, CharacterDataManager.SpellParam.speedDown);
+        bonus = spellData.SubtractParam(bonus, CharacterDataManager.SpellParam.speedDown);
     }
 
     public override BaseCastable Clone()
