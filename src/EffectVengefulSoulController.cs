@@ -63,7 +63,7 @@ public class EffectVengefulSoulController : BaseEffect
   //*******************************
   protected EffectVengefulSoulController(EffectVengefulSoulController other) : base(other)
   {
-    SpellDatas = new List<CharacterDataManager.SpellData>(SpellDatas);
+    SpellDatas = new List<CharacterDataManager.SpellData>(other.SpellDatas);
   }
   public override BaseCastable Clone()
   {
