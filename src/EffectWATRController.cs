@@ -211,6 +211,10 @@ public class EffectWATRController : BaseEffect
     ShiftRangeData = other.ShiftRangeData;
     ShiftMeleeData = other.ShiftMeleeData;
     LockOnTarget = other.LockOnTarget;
+    NormalAttackData = other.NormalAttackData;
+    CounterAttacklData = other.CounterAttacklData;
+    MeleeOnly = other.MeleeOnly;
+    RangeOnly = other.RangeOnly;
   }
 
   public override BaseCastable Clone()
