@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EquipmentDataManager : BanditsSingleton<EquipmentDataManager> {
 	public TextAsset ModifierCSV;
@@ -103,7 +104,7 @@ public class EquipmentDataManager : BanditsSingleton<EquipmentDataManager> {
 					break;
 				case 6:
 				case 8:
-					values.Add(float.Parse(entry));
+					values.Add(float.Parse(entry, CultureInfo.InvariantCulture));
 					break;
 				case 9:
 					atlas = entry;
@@ -134,7 +135,7 @@ public class EquipmentDataManager : BanditsSingleton<EquipmentDataManager> {
 				List<int> budgetValues = new List<int>();
 				for (int v = 0; v < values.Count; ++v) {
 					EquipmentModifierData modifier = modifiers[v];
-					float weight = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentModifier" + modifier.Name));
+					float weight = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentModifier" + modifier.Name), CultureInfo.InvariantCulture);
 					budgetValues.Add(Mathf.CeilToInt(values[v] * budget * weight));
 				}
 
