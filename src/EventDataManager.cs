@@ -652,7 +652,7 @@ public class EventDataManager : DataManager<EventDataManager> {
 				}
 			}
 
-			if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(kongTestName, "EventRewards", kongStat)) {
+			if (chapter != null && BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(kongTestName, "EventRewards", kongStat)) {
 
 				chapter.AddReward(new RewardData(ID, requirement, reward, subType));
 			}
@@ -713,7 +713,7 @@ public class EventDataManager : DataManager<EventDataManager> {
 				}
 			}
 
-			if (BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(kongTestName, "EventGachas", kongStat)) {
+			if (chapter != null && BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(kongTestName, "EventGachas", kongStat)) {
 
 				chapter.AddGacha(new GachaData(ID, reward, subType, amount));
 			}
