@@ -289,7 +289,15 @@ public class GameInitialization : BanditsSingleton<GameInitialization>
                                 string profileData = getProfileResponse.Object["data"] as string;
                                 PostLogin(profileData);
                             }
+                            else
+                            {
+                                HandleInitializationError(I2.Loc.ScriptLocalization.Popups.CannotConnectServer);
+                            }
                         });
+                    }
+                    else
+                    {
+                        HandleInitializationError(I2.Loc.ScriptLocalization.Popups.CannotConnectServer);
                     }
                 });
             }
