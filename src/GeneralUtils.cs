@@ -54,8 +54,14 @@ public static class GeneralUtils
             string os = SystemInfo.operatingSystem;
             int index = os.IndexOf("API-", StringComparison.Ordinal);
             int level;
+            int end = index + 4;
 
-            if (index >= 0 && int.TryParse(os.Substring(index + 4), out level))
+            while (index >= 0 && end < os.Length && char.IsDigit(os[end]))
+            {
+                end++;
+            }
+
+            if (index >= 0 && int.TryParse(os.Substring(index + 4, end - index - 4), out level))
             {
                 return level;
             }
