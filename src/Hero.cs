@@ -561,7 +561,7 @@ public class Hero : Actor
 			}
 		}
 		
-		if(CurrentHealth <= 0 && CurrentTeam.Position == TeamPosition.Opponent)
+		if(CurrentHealth <= 0 && CurrentTeam.Position == TeamPosition.Opponent && data.CastSpell != null)
 		{
 			CharacterDataManager.SpellData treasureDropData = BanditsSingleton<CharacterDataManager>.Instance.FindCommonSpell("DropTreasure");
 			SpellStealItem treasureDrop = (SpellStealItem)BanditsSingleton<CharacterDataManager>.Instance.CreateSpell(treasureDropData, data.CastSpell.spellCaster);
