@@ -57,7 +57,7 @@ public class HeroState
 		}
 	}
 
-	public Dictionary<Hero, Hero.HealthModifierData> GetFinalAttack(BaseCastable castSpell, Hero target, float extraDamage = 0f, float chance = 1f, bool useDefense = false, float customCritTo = 0f, float customDamage = 0f)
+	public Dictionary<Hero, Hero.HealthModifierData> GetFinalAttack(BaseCastable castSpell, Hero target, float extraDamage = 0f, float chance = 1f, bool useDefense = false, float customCritTo = -1f, float customDamage = 0f)
 	{
 		List<Hero> targets = new List<Hero> { target };
 		return GetFinalAttacks(castSpell, targets, extraDamage, chance, useDefense, customCritTo, customDamage);
@@ -70,7 +70,7 @@ public class HeroState
 		float aimMod = 0f;
 		float critMod = 0f;
 		float critTo = 0f;
-		float logic_attackMultiplier = GetFinalAttackCaster(castSpell, extraDamage, ref aimMod, ref critMod, ref critTo, useDefense);
+		float logic_attackMultiplier = GetFinalAttackCaster(castSpell, ref extraDamage, ref aimMod, ref critMod, ref critTo, useDefense);
 		if (customCritTo >= 0f)
 		{
 			critTo = customCritTo;
@@ -87,7 +87,7 @@ public class HeroState
 		return obj;
 	}
 
-	private float GetFinalAttackCaster(BaseCastable castSpell, float extraDamage, ref float aimMod, ref float critMod, ref float critTo, bool useDefense)
+	private float GetFinalAttackCaster(BaseCastable castSpell, ref float extraDamage, ref float aimMod, ref float critMod, ref float critTo, bool useDefense)
 	{
 		float num = 0f;
 		for (int i = 0; i < PassiveBuffs.Count; i++)
