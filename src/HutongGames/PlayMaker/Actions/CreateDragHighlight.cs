@@ -73,7 +73,7 @@ namespace HutongGames.PlayMaker.Actions {
 				ScreenHighlight.Instance.DragHighlight(GameObjectStart.Value, GameObjectTarget.Value, BlockInput.Value, DragTime.Value, FingerOffsetStart.Value, FingerOffsetTarget.Value, SpotlightOffset.Value, SpotlightSize.Value, TargetSize.Value, MatchLayer.Value);
 				StartItem = GameObjectStart.Value.GetComponent<DragItem>();
 				TargetItem = GameObjectTarget.Value.GetComponent<DragItem>();
-				if (StartItem == null || !ListenForDrag.Value) {
+				if (StartItem == null || TargetItem == null || !ListenForDrag.Value) {
 					Finish();
 				} else {
 					StartTag = StartItem.gameObject.tag;
