@@ -30,6 +30,7 @@ namespace HutongGames.PlayMaker.Actions {
         
         public override void OnEnter() {
             ZoneEffect zoneEffect = Effect.Value.GetComponent<ZoneEffect>();
+            zoneEffect.Animation.loop = Loop.Value;
             zoneEffect.Animation.AnimationName = AnimationName.Value;
             
             if (!string.IsNullOrEmpty(EventName.Value)) {
