@@ -24,18 +24,24 @@ namespace HutongGames.PlayMaker.Actions {
 
 
 		void HandleSuccess() {
-			BonusesPopup.OnOpen -= HandleSuccess;
+			RemoveHandlers();
 			Finish();
 		}
 
 		void HandleTeamError() {
-			ErrorTeam.OnOpen -= HandleTeamError;
+			RemoveHandlers();
 			Fsm.Event("TeamError");
 		}
 
 		void HandleRivalError() {
-			ErrorRival.OnOpen -= HandleRivalError;
+			RemoveHandlers();
 			Fsm.Event("RivalError");
+		}
+
+		void RemoveHandlers() {
+			BonusesPopup.OnOpen -= HandleSuccess;
+			ErrorTeam.OnOpen -= HandleTeamError;
+			ErrorRival.OnOpen -= HandleRivalError;
 		}
 	}
 }
