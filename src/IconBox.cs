@@ -267,6 +267,8 @@ public class IconBox : BanditsBehaviour
         }
         else
         {
+            gameObject.SetActive(true);
+
             HideAllElements();
 
             if (Icon != null)
