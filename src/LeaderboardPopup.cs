@@ -126,7 +126,7 @@ public class LeaderboardPopup : WoodPopup
                 ArrayList ranks = serverResponse.Object["data"] as ArrayList;
                 int requestSize = ranks.Count;
 
-                bottomIndex = requestSize; 
+                bottomIndex = requestSize - 1; 
 
                 //Setup ranks..
                 for ( int r = 0; r < playerRanks.Count; r++)
@@ -168,7 +168,7 @@ public class LeaderboardPopup : WoodPopup
             if (topIndex < QuerySize)
             {
                 requestIndex = 0;
-                requestSize = QuerySize - topIndex;
+                requestSize = topIndex;
             }
             else
             {
@@ -245,6 +245,9 @@ public class LeaderboardPopup : WoodPopup
         if (bottomRequest == RequestStatus.Idle)
         {
             bottomRequest = RequestStatus.Pending;
+
+            if (topRequest == RequestStatus.Requested)
+                topRequest = RequestStatus.Idle;
             
             int requestIndex = bottomIndex;
             
