@@ -104,6 +104,7 @@ public class MapObject : BanditsBehaviour, IComparable
                 }
                 else
                 {
+                    UnoccupyGrid();
                     GridX = GridY = -1;
                 }
                 break;
