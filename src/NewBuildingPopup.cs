@@ -310,7 +310,7 @@ public class NewBuildingPopup : BanditsSceneSingleton<NewBuildingPopup>
             townHallUpgradeComponents.SlicedBox.transform.SetLocalY(defaultSliceBoxMargin);
 
             // Display new buildings
-            for (int i = 0; i < upgradeDatas.Count; i++)
+            for (int i = 0; i < tmpBuildings.Count; i++)
             {
                 tmpBuildings[i].RootObject.SetActive(true);
 
