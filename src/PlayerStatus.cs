@@ -72,7 +72,7 @@ public class PlayerStatus : BanditsBehaviour
         SetCharacterPortrait(hero);
 
         // Play any necessary sequences.
-        PlaySequence(hero.statusBar.StatusIcons.Count, availablePassives);
+        PlaySequence(StatusContainer.childCount, availablePassives);
     }
 
     public void ResetStatusWindow()
