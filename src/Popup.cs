@@ -48,6 +48,9 @@ public class Popup : SlicedBox {
         if (Opened && Backdrop.Initialized) {
             Backdrop.Instance.PopState();
         }
+        if (Opened && toggleCameraDrag && BanditsSingleton<CameraDrag>.Initialized) {
+            CameraDrag.Instance.EnableInput--;
+        }
         if (GameManager.Initialized) {
             GameManager.Instance.RemoveBackButtonCallback(this);
         }
@@ -86,9 +89,7 @@ public class Popup : SlicedBox {
     public void ClosePopup() {
         gameObject.SetActive(false);
         if (Opened) {
-            if (showBackdrop) {
-                Backdrop.Instance.PopState();
-            }
+            Backdrop.Instance.PopState();
             GameManager.Instance.RemoveBackButtonCallback(this);
             if (BanditsSingleton<CameraDrag>.Initialized && toggleCameraDrag) {
                 CameraDrag.Instance.EnableInput--;
