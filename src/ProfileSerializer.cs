@@ -158,7 +158,7 @@ public static class ProfileSerializer
             return Enum.ToObject(type, Convert.ToInt64(value, CultureInfo.InvariantCulture));
         }
 
-        if (type.IsPrimitive)
+        if (type.IsPrimitive || type == typeof(decimal))
         {
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
