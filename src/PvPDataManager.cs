@@ -188,7 +188,8 @@ public class PvPDataManager : BanditsSingleton<PvPDataManager> {
 
 			if(BanditsSingleton<KongregateManager>.Instance.CheckABTestGroup(abTestName,"PvPRewards",abTestGroup)){
 				var season = FindSeason(seasonID);
-				season.Rewards.Add(new PvPRewardData(iD, rewardData, overrideSubtype, requirement, topPlayers, rewardType));
+				if(season != null)
+					season.Rewards.Add(new PvPRewardData(iD, rewardData, overrideSubtype, requirement, topPlayers, rewardType));
 			}
 		}
 	}
