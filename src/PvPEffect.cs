@@ -183,6 +183,7 @@ public class PvPEffect : BanditsSceneSingleton<PvPEffect>
 
     void HandleRewardComplete()
     {
+        BanditsSingleton<TreasureReceiveEffect>.Instance.OnEffectComplete -= new TreasureReceiveEffect.TreasureReceiveEffectDelegate(HandleRewardComplete);
         CompleteEffect();
     }
 
