@@ -101,7 +101,7 @@ public class RecoverPanelHero : TeamPanelHero {
 		transactionRecord.SetData("Use Item", "In-Region HUD", PlayerManager.TransactionRecord.AcquireType.Earned);
 		transactionRecord.Send(true);
 
-		currentHealth = Mathf.Clamp(currentHealth + (int) (((float)maxHealth) * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TonicRate"))), 0, maxHealth);
+		currentHealth = Mathf.Clamp(currentHealth + (int) (((float)maxHealth) * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TonicRate"), System.Globalization.CultureInfo.InvariantCulture)), 0, maxHealth);
 		healthState.RegionHealth = currentHealth;
 
 		TweenHealth();
