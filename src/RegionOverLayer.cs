@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Spine;
 using TMPro;
 using Holoville.HOTween;
@@ -201,7 +202,7 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
         int numberOfKeys = 0;
         int equipmentFinderIndex = -1;
 
-        float gemDiminish = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemDiminishing"));
+        float gemDiminish = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemDiminishing"), CultureInfo.InvariantCulture);
         List<RewardDataManager.RewardData> regionRewards = new List<RewardDataManager.RewardData>();
         List<ZoneDataManager.Treasure> regionRewardTreasures = new List<ZoneDataManager.Treasure>();
         
@@ -420,7 +421,7 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
             int masteryRewardsLeft = BanditsSingleton<PlayerManager>.Instance.CalculateMasteryRewardsLeft(currentZone.ID, ZoneDataManager.Mastery.Silver) +
                 BanditsSingleton<PlayerManager>.Instance.CalculateMasteryRewardsLeft(currentZone.ID, ZoneDataManager.Mastery.Gold) +
                 BanditsSingleton<PlayerManager>.Instance.CalculateMasteryRewardsLeft(currentZone.ID, ZoneDataManager.Mastery.Champion);
-            if (masteryRewardsLeft == potentialMasteryRewards.Count)
+            if (masteryRewardsLeft > 0 && masteryRewardsLeft == potentialMasteryRewards.Count && numberOfKeys >= potentialMasteryRewards.Count)
             {
                 zoneGrandPrize = true;
                 // Deliver zone's grand prize ('kill all bosses' reward)
