@@ -5,6 +5,7 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 using TMPro;
+using System.Globalization;
 
 public class RewardHero : BanditsBehaviour
 {
@@ -76,7 +77,7 @@ public class RewardHero : BanditsBehaviour
         // Dead hero gain modifier.
         else
         {
-            float deadMultiplier = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DeadHeroXPModifier"));
+            float deadMultiplier = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DeadHeroXPModifier"), CultureInfo.InvariantCulture);
             this.experienceGain = (int)((float)experienceGain * deadMultiplier);
         }
 
@@ -110,7 +111,7 @@ public class RewardHero : BanditsBehaviour
             // Adjust our energy health.
             if (startHealth > 0)
             {
-                float energyMod = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EnergyToHealth"));
+                float energyMod = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EnergyToHealth"), CultureInfo.InvariantCulture);
                 int extHealth = (int)(energyGain * energyMod * maxHealth);
                 energyHealth = startHealth + extHealth;
                 if (energyHealth > maxHealth)
