@@ -82,6 +82,8 @@ public class SpellShoot : SpellBase
     {
         foreach (var info in bulletInfos)
         {
+            if (info.transform == null || !bullets.Contains(info.transform.gameObject))
+                continue;
             info.tweener.Kill();
             info.tweener = HOTween.To(info.transform, BaseSpeed * BanditsSingleton<DuelManager>.Instance.DuelSpeedScale, info.param);
         }
