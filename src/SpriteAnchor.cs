@@ -13,7 +13,10 @@ public class SpriteAnchor : BanditsBehaviour
    private void Awake()
    {
       this.spriteToAnchor = this.GetComponent<tk2dBaseSprite>();
-      this.spriteToAnchor.SpriteChanged += this.HandleSpriteChange;
+      if(this.spriteToAnchor != null)
+      {
+         this.spriteToAnchor.SpriteChanged += this.HandleSpriteChange;
+      }
 
       this.Refresh();
    }
