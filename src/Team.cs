@@ -234,7 +234,7 @@ public class Team
         }
 
         heroList = allTargets.FindAll(x=>x.IsStealth());
-        if (heroList.Count > 0 && allTargets.Count > 1)
+        if (heroList.Count > 0 && heroList.Count < allTargets.Count)
         {
             return allTargets.FindAll(x => !x.IsStealth());
         }
