@@ -24,6 +24,7 @@ public class TeamState
         Position = state.Position;
         Energy = state.Energy;
         ReserveSize = state.ReserveSize;
+        MountID = state.MountID;
         this.Heroes = new List<HeroState>();
 
         foreach (HeroState heroState in state.Heroes)
