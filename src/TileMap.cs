@@ -70,7 +70,7 @@ public class TileMap : BanditsSceneSingleton<TileMap>
         }
 
         bool removed = false;
-        if (gridX >= 0 && gridY >= 0)
+        if (gridX >= 0 && gridY >= -1)
         {
             for (int i = 0; i < mapObject.Width; ++i)
             {
@@ -159,7 +159,7 @@ public class TileMap : BanditsSceneSingleton<TileMap>
             gridY = mapObject.GridY + offsetY;
         }
 
-        if (gridX >= 0 && gridY >= 0)
+        if ((gridX >= 0 && gridY >= 0) || dir != Direction.None)
         {
             for (int i = 0; i < mapObject.Width; ++i)
             {
