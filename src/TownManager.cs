@@ -111,8 +111,7 @@ public class TownManager : BanditsSceneSingleton<TownManager>
         if (previousSeasonRank > 0)
         {
             PvPDataManager.SeasonData seasonData = BanditsSingleton<PvPDataManager>.Instance.FindSeason(BanditsSingleton<PlayerManager>.Instance.CurrentSeason);
-            if (seasonData == null)
-                return;
+            if (seasonData != null)
             for (int i = 0; i < seasonData.Rewards.Count; ++i)
             {
                 PvPDataManager.PvPRewardData rewardData = seasonData.Rewards[i];
