@@ -474,7 +474,7 @@ public class TravelingMerchant : BanditsSceneSingleton<TravelingMerchant> {
             // check if we need to pad our list for commons
             if (uncommons.Count > 0) {
 
-                var commonFactorCount = CommonOverRareFactor * premiums.Count / uncommons.Count;
+                var commonFactorCount = Math.Max(1, CommonOverRareFactor * premiums.Count / uncommons.Count);
                 for (int j = 0; j < commonFactorCount; j++) {
                     list.AddRange(uncommons);
                 }
@@ -550,7 +550,7 @@ public class TravelingMerchant : BanditsSceneSingleton<TravelingMerchant> {
         var shouldSave = false;
 
         while (inventory.Count < CurrentSlots) {
-            var existingItems = BanditsSingleton<TravelingMerchantDataManager>.Instance.StoreItems.FindAll(x => x.Rarity > CharacterDataManager.Rarity.Rare);
+            var existingItems = BanditsSingleton<TravelingMerchantDataManager>.Instance.StoreItems.FindAll(x => x.Rarity > CharacterDataManager.Rarity.Rare && !inventory.Contains(x));
 
             if (existingItems.Count > 0) {
                 var item = existingItems[UnityEngine.Random.Range(0, existingItems.Count)];
