@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Manages a singleton for traveling merchant stock data.
@@ -140,7 +141,7 @@ public class TravelingMerchantDataManager : BanditsSingleton<TravelingMerchantDa
                         var percentIndex = value.IndexOf("%");
                         if (percentIndex >= 0)
                         {
-                            costPercent = float.Parse(value.Remove(percentIndex, 1)) / 100;
+                            costPercent = float.Parse(value.Remove(percentIndex, 1), CultureInfo.InvariantCulture) / 100;
                         }
                         else
                         {
@@ -151,10 +152,10 @@ public class TravelingMerchantDataManager : BanditsSingleton<TravelingMerchantDa
                         resource = value;
                         break;
                     case 5:
-                        scale = float.Parse(value);
+                        scale = float.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     case 6:
-                        inventoryScale = float.Parse(value);
+                        inventoryScale = float.Parse(value, CultureInfo.InvariantCulture);
                         break;
                     case 7:
                         abTestGroup = value;
