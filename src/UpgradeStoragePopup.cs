@@ -16,6 +16,9 @@ public class UpgradeStoragePopup : UpgradePopupSingleton<UpgradeStoragePopup>
 
     public Bar Capacity;
 
+    private int defaultFillSpriteId = -1;
+    private int defaultHighlightSpriteId = -1;
+
     public override void SetData(BuildingDataManager.UpgradeData upgradeData)
     {
         base.SetData(upgradeData);
@@ -25,10 +28,21 @@ public class UpgradeStoragePopup : UpgradePopupSingleton<UpgradeStoragePopup>
         {
             StorageBuilding storageBuilding = BanditsSingleton<BuildingMover>.Instance.CurrentSelection as StorageBuilding;
 
+            if (defaultFillSpriteId < 0)
+            {
+                defaultFillSpriteId = Capacity.Fill.spriteId;
+                defaultHighlightSpriteId = Capacity.Highlight.spriteId;
+            }
+
             if (storageBuilding.ResourceID == BanditsSingleton<ResourceDataManager>.Instance.CopperID)
             {
                 Capacity.Fill.SetSprite("upgradeCopperFill");
                 Capacity.Highlight.SetSprite("upgradeCopperFill");
+            }
+            else
+            {
+                Capacity.Fill.SetSprite(defaultFillSpriteId);
+                Capacity.Highlight.SetSprite(defaultHighlightSpriteId);
             }
 
             ResourceDataManager.ResourceData resourceData = BanditsSingleton<ResourceDataManager>.Instance.FindResource(storageBuilding.ResourceID);
