@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using S13Audio;
 using UnityEngine;
 
@@ -129,7 +130,7 @@ public class ZoneArrow : BanditsBehaviour
 
             if (currentType == ArrowType.Bonus)
             {
-                float arrowChance = float.Parse(GeneralDataManager.Instance.FindValue("MiniBossArrowChance"));
+                float arrowChance = float.Parse(GeneralDataManager.Instance.FindValue("MiniBossArrowChance"), CultureInfo.InvariantCulture);
                 if (UnityEngine.Random.Range(0.0f, 1.0f) > arrowChance)
                 {
                     allowArrow = false;
