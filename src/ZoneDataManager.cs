@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DisableLogging;
 using I2.Loc;
 
@@ -332,7 +333,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
           camera = GeneralUtils.ParseVector2(rowValues[j]);
           break;
         case 8:
-          zoom = float.Parse(rowValues[j]);
+          zoom = float.Parse(rowValues[j], CultureInfo.InvariantCulture);
           break;
         case 9:
           jp_reward = rowValues[j];
@@ -564,7 +565,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
           break;
         case 6:
           string percentageString = rowValues[j].Replace("%", String.Empty);
-          dropChance = float.Parse(percentageString);
+          dropChance = float.Parse(percentageString, CultureInfo.InvariantCulture);
           break;
         case 11:
           ab_test_group = rowValues[j];
@@ -609,7 +610,7 @@ public class ZoneDataManager : DataManager<ZoneDataManager> {
           break;
         case 2:
           string percentageString = rowValues[j].Replace("%", String.Empty);
-          dropChance = float.Parse(percentageString);
+          dropChance = float.Parse(percentageString, CultureInfo.InvariantCulture);
           break;
         }
       }
