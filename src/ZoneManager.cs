@@ -2,6 +2,7 @@ using UnityEngine;
 using I2.Loc;
 using DisableLogging;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class ZoneManager : BanditsSceneSingleton<ZoneManager>
@@ -176,12 +177,12 @@ public class ZoneManager : BanditsSceneSingleton<ZoneManager>
             //Calculate treasures and resource rewards (if a mound)
             if (state.EncounterType == ZoneEncounter.EncounterType.Mound)
             {
-                float chanceDelta = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRewardDelta"));
+                float chanceDelta = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRewardDelta"), CultureInfo.InvariantCulture);
                 float[] data =
                 {
-                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceNormalChest")),
-                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRareChest")),
-                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceResource"))
+                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceNormalChest"), CultureInfo.InvariantCulture),
+                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRareChest"), CultureInfo.InvariantCulture),
+                    float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceResource"), CultureInfo.InvariantCulture)
                 };
 
                 float currentProb = 100.0f;
