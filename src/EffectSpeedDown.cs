@@ -16,7 +16,7 @@ public class EffectSpeedDown : BaseEffect
         if (this.IsActive())
         {
             base.AddBonusSpeed(ref bonus);
-            bonus = this.spellData.AddParam(bonus, CharacterDataManager.SpellParam.speedDown);
+            bonus = this.spellData.SubtractParam(bonus, CharacterDataManager.SpellParam.speedDown);
         }
     }
 
