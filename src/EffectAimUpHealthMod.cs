@@ -89,9 +89,14 @@ public class EffectAimUpHealthMod : BaseEffect
         {
             foreach (BaseEffect effect in this.spellBuffs)
             {
+                effect.EffectRemoveChange -= new EffectChangeDelegate(this.OnEffectRemove);
                 if (castSpell != null)
                 {
                     castSpell.ResultRemoveEffect(effect, false);
+                }
+                else
+                {
+                    effect.spellTarget.RemovePassive(effect);
                 }
             }
             this.spellBuffs.Clear();
