@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using I2.Loc;
 using Holoville.HOTween;
 using DisableLogging;
@@ -342,7 +343,7 @@ public static class BanditsUtils {
   public static float ParsePercent(string stringToParse) {
     string tempString = stringToParse.Replace("%", string.Empty);
     
-    return float.Parse(tempString);
+    return float.Parse(tempString, CultureInfo.InvariantCulture);
   } // end ParsePercent
 
   public static int SystemTime {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Globalization;
 using UnityEngine;
 
 /*
@@ -274,7 +275,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 3:
-                        mod1 = float.Parse(row[j]);
+                        mod1 = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 4:
@@ -282,7 +283,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 5:
-                        mod2 = float.Parse(row[j]);
+                        mod2 = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 6:
@@ -302,9 +303,9 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         else
                         {
                             string[] components = row[j].Split(',');
-                            float x = components.Length > 0 ? float.Parse(components[0]) : 0f;
-                            float y = components.Length > 1 ? float.Parse(components[1]) : 0f;
-                            float z = components.Length > 2 ? float.Parse(components[2]) : 0f;
+                            float x = components.Length > 0 ? float.Parse(components[0], CultureInfo.InvariantCulture) : 0f;
+                            float y = components.Length > 1 ? float.Parse(components[1], CultureInfo.InvariantCulture) : 0f;
+                            float z = components.Length > 2 ? float.Parse(components[2], CultureInfo.InvariantCulture) : 0f;
                             offsets.Add(new Vector3(x, y, z));
                         }
                         break;
@@ -533,7 +534,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 9:
-                        modHealth = float.Parse(row[j]);
+                        modHealth = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 11:
@@ -541,7 +542,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 13:
-                        modAttack = float.Parse(row[j]);
+                        modAttack = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 15:
@@ -549,7 +550,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 17:
-                        modDefense = float.Parse(row[j]);
+                        modDefense = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 19:
@@ -557,7 +558,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 21:
-                        modSpeed = float.Parse(row[j]);
+                        modSpeed = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 23:
@@ -565,7 +566,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
                         break;
 
                     case 25:
-                        modAim = float.Parse(row[j]);
+                        modAim = float.Parse(row[j], CultureInfo.InvariantCulture);
                         break;
 
                     case 27:
@@ -1142,7 +1143,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
             }
             float fHealth = (float)parser.Evaluate();
             fHealth *= 1.0f + (float)(heroProfile.HeroTrainingHealth) *
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingHealthBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingHealthBoost"), CultureInfo.InvariantCulture);
             fHealth += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Health");
 
             return (int)System.Math.Ceiling(fHealth);
@@ -1164,7 +1165,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
             }
             float fAttack = (float)parser.Evaluate();
             fAttack *= 1.0f + (float)(heroProfile.HeroTrainingAttack) * 
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAttackBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAttackBoost"), CultureInfo.InvariantCulture);
             fAttack += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Attack");
 
             return (int)System.Math.Ceiling(fAttack);
@@ -1186,7 +1187,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
             }
             float fDefense = (float)parser.Evaluate();
             fDefense *= 1.0f + (float)(heroProfile.HeroTrainingDefense) * 
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingDefenseBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingDefenseBoost"), CultureInfo.InvariantCulture);
             fDefense += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Defense");
 
             return (int)System.Math.Ceiling(fDefense);
@@ -1216,7 +1217,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
             parser.SetParam("level", (int)heroProfile.HeroLevel);
             float fSpeed = _Speed(heroProfile) * (float)parser.Evaluate();
             fSpeed *= 1.0f + (float)(heroProfile.HeroTrainingSpeed) * 
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost"), CultureInfo.InvariantCulture);
             fSpeed += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Speed");
 
             return (int)fSpeed;
@@ -1226,7 +1227,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
         {
             float fSpeed = _Speed(heroProfile);
             fSpeed *= 1.0f + (float)(heroProfile.HeroTrainingSpeed) *
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost"), CultureInfo.InvariantCulture);
             fSpeed += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Speed");
 
             return (int)fSpeed;
@@ -1272,7 +1273,7 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
         {
             float fAim = _Aim(heroProfile);
             fAim *= 1.0f + (float)(heroProfile.HeroTrainingAim) * 
-                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAimBoost"));
+                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAimBoost"), CultureInfo.InvariantCulture);
             fAim += BanditsSingleton<EquipmentDataManager>.Instance.ModifierValueForHero(heroProfile, "Aim");
 
             return (int)fAim;
@@ -1438,11 +1439,11 @@ public class CharacterDataManager : BanditsSingleton<CharacterDataManager>
             int searchIndex = value.IndexOf("%");
             if (searchIndex >= 0)
             {
-                return float.Parse(value.Remove(searchIndex, 1)) / 100f;
+                return float.Parse(value.Remove(searchIndex, 1), CultureInfo.InvariantCulture) / 100f;
             }
             else
             {
-                return float.Parse(value);
+                return float.Parse(value, CultureInfo.InvariantCulture);
             }
         }
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Spine;
 
 [RequireComponent(typeof(HeroButton))]
@@ -314,7 +315,7 @@ public class Hero : Actor
 		
 		if(BanditsSingleton<GameManager>.Instance.DuelType == GameManager.Duel.PvP && BanditsSingleton<GameManager>.Instance.PvPBonusHealth && CurrentTeam.Controller == TeamController.Human)
 		{
-			MaxHealth = (int)(MaxHealth * (1f + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPBonusHealth")) / 100f));
+			MaxHealth = (int)(MaxHealth * (1f + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPBonusHealth"), CultureInfo.InvariantCulture) / 100f));
 		}
 		
 		CurrentHealth = MaxHealth;
@@ -1007,7 +1008,7 @@ public class Hero : Actor
 			
 			if(BanditsSingleton<GameManager>.Instance.DuelType == GameManager.Duel.PvP && BanditsSingleton<GameManager>.Instance.PvPBonusAim && CurrentTeam.Controller == TeamController.Human)
 			{
-				aim *= (1f + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPBonusAim")) / 100f);
+				aim *= (1f + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("PvPBonusAim"), CultureInfo.InvariantCulture) / 100f);
 			}
 			
 			return (int)aim;

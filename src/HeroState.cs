@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class HeroState
@@ -141,10 +142,10 @@ public class HeroState
 			baseEffect3.SetCritBuff(castSpell, ref critTo);
 			baseEffect3.SetCritDebuff(castSpell, ref critTo);
 		}
-		float num2 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"));
+		float num2 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
 		float num3 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(0f - num2, num2));
 		num += num3;
-		return num + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"));
+		return num + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture);
 	}
 
 	private BaseEffect CheckAttackRedirect(BaseCastable castSpell, Hero origTarget, ref Hero newTarget)
@@ -241,7 +242,7 @@ public class HeroState
 			float num6 = 0f;
 			float num7 = 0f;
 			Hero.HealthModifierType healthModifierType = Hero.HealthModifierType.None;
-			float num8 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"));
+			float num8 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
 			float num9 = num8;
 			for (int l = 0; l < item.Key.PassiveBuffs.Count; l++)
 			{
@@ -275,7 +276,7 @@ public class HeroState
 			}
 			if (BanditsSingleton<DuelManager>.Instance.EnableCritical && castSpell.spellCaster != item.Key && GeneralUtils.IsInRandomRange(0f, 1f, num10))
 			{
-				num2 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"));
+				num2 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
 				healthModifierType = Hero.HealthModifierType.Critical;
 			}
 			if (!castSpell.IsCastHit(castSpell.spellCaster, item.Key, chance))
@@ -326,10 +327,10 @@ public class HeroState
 
 	public Hero.HealthModifierData GetFinalDoT(BaseCastable castSpell, Hero target, bool removeCharge = true)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"));
+		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
 		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(0f - num, num));
-		float num3 = (float)castSpell.spellCaster.Attack * (num2 + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier")));
-		float num4 = (float)target.Defense * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"));
+		float num3 = (float)castSpell.spellCaster.Attack * (num2 + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture));
+		float num4 = (float)target.Defense * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
 		float num5 = num3 - num4;
 		num5 *= castSpell.spellData.GetParam(CharacterDataManager.SpellParam.dot);
 		if ((double)num5 <= 0.0)
@@ -341,13 +342,13 @@ public class HeroState
 
 	public Hero.HealthModifierData GetFinalHeal(BaseCastable castSpell, Hero target)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"));
+		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
 		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - num, 1f + num));
 		float num3 = num2;
 		Hero.HealthModifierType healthModifierType = Hero.HealthModifierType.None;
 		if (BanditsSingleton<DuelManager>.Instance.EnableCritical && GeneralUtils.IsInRandomRange(0f, 1f, hero.Crit / 100f))
 		{
-			num3 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"));
+			num3 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
 			healthModifierType = Hero.HealthModifierType.Critical;
 		}
 		for (int i = 0; i < PassiveBuffs.Count; i++)
@@ -399,7 +400,7 @@ public class HeroState
 
 	public Hero.HealthModifierData GetFinalHoT(BaseCastable castSpell, Hero target, bool removeCharge = true)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"));
+		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
 		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - num, 1f + num));
 		float num3 = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.hot) * (float)castSpell.spellCaster.Attack * num2;
 		if ((double)num3 <= 0.0)

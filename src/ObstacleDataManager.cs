@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ObstacleDataManager : BanditsSingleton<ObstacleDataManager> {
 	public class ObstacleData {
@@ -37,7 +38,7 @@ public class ObstacleDataManager : BanditsSingleton<ObstacleDataManager> {
 				parsed = tiles.Split(';');
 				foreach(var t in parsed){
 					var pTile = t.Split(',');
-					Vector2 tile = new Vector2(float.Parse(pTile[0]),float.Parse(pTile[1]));
+					Vector2 tile = new Vector2(float.Parse(pTile[0], CultureInfo.InvariantCulture),float.Parse(pTile[1], CultureInfo.InvariantCulture));
 					this.Tiles.Add(tile);
 				}
 			}

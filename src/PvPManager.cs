@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using NORBERIO;
 using NORBERIO.Network;
@@ -114,15 +115,15 @@ public class PvPManager : BanditsSingleton<PvPManager> {
                 CharacterDataManager.Instance.FindHero(heroProfiles[i].HeroClass, heroProfiles[i].HeroTier);
             
             totalStats += heroData.Health(heroProfiles[i]) *
-                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierHealth"));
+                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierHealth"), CultureInfo.InvariantCulture);
             totalStats += heroData.Attack(heroProfiles[i]) *
-                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierAttack"));
+                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierAttack"), CultureInfo.InvariantCulture);
             totalStats += heroData.Defense(heroProfiles[i]) *
-                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierDefense"));
+                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierDefense"), CultureInfo.InvariantCulture);
             totalStats += heroData.Crit(heroProfiles[i]) *
-                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierAim"));
+                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierAim"), CultureInfo.InvariantCulture);
             totalStats += heroData.Speed(heroProfiles[i]) *
-                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierSpeed"));
+                          float.Parse(GeneralDataManager.Instance.FindValue("ELOModifierSpeed"), CultureInfo.InvariantCulture);
         }
         
         // We're intentionally reducing this to an int to remove some precision and prevent some spoofing.

@@ -221,17 +221,17 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
 
         // Percentage chance of finding equipment in a common chest
         float[] commonEquipmentRarityWeights = new float[3];
-        commonEquipmentRarityWeights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceCommon"));
-        commonEquipmentRarityWeights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceUncommon"));
-        commonEquipmentRarityWeights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceRare"));
+        commonEquipmentRarityWeights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceCommon"), CultureInfo.InvariantCulture);
+        commonEquipmentRarityWeights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceUncommon"), CultureInfo.InvariantCulture);
+        commonEquipmentRarityWeights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceRare"), CultureInfo.InvariantCulture);
 
         // Percentage chance of finding equipment in a rare chest (Rare, Epic, Mythical)
         float[] rareEquipmentRarityWeights = new float[5];
         rareEquipmentRarityWeights[0] = 0.0f;
         rareEquipmentRarityWeights[1] = 0.0f;
-        rareEquipmentRarityWeights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceRare"));
-        rareEquipmentRarityWeights[3] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceEpic"));
-        rareEquipmentRarityWeights[4] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceMythical"));
+        rareEquipmentRarityWeights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceRare"), CultureInfo.InvariantCulture);
+        rareEquipmentRarityWeights[3] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceEpic"), CultureInfo.InvariantCulture);
+        rareEquipmentRarityWeights[4] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentChanceMythical"), CultureInfo.InvariantCulture);
         int equipmentLevelDelta = int.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("EquipmentLevelDelta"));
         int playerLevel = 0;
         if (BanditsSingleton<GameManager>.Instance.IsCurrentEventZone)
@@ -362,11 +362,11 @@ public class RegionOverLayer : BanditsSceneSingleton<RegionOverLayer>
             float gemOneDrop = 0;
             if (isFirstTimeClear)
             {
-                gemOneDrop = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemOneDrop"));
+                gemOneDrop = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemOneDrop"), CultureInfo.InvariantCulture);
             }
             else
             {
-                gemOneDrop = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemOneDropRepeated"));
+                gemOneDrop = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("GemOneDropRepeated"), CultureInfo.InvariantCulture);
             }
             if (gemDropChance < gemOneDrop)
             {

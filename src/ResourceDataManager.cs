@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using I2.Loc;
 
 public class ResourceDataManager : BanditsSingleton<ResourceDataManager>
@@ -136,7 +137,7 @@ public class ResourceDataManager : BanditsSingleton<ResourceDataManager>
 					break;
 					
 				case (4):
-					gold = float.Parse(values[j]);
+					gold = float.Parse(values[j], CultureInfo.InvariantCulture);
 					break;
 
 				case (5):

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public abstract class ResourceGeneratorBuilding : Building
 {
@@ -368,7 +369,7 @@ public abstract class ResourceGeneratorBuilding : Building
         }
 
         CurrentCapacity = int.Parse (UpgradeData.Params["capacity"]);
-        float generation = float.Parse (UpgradeData.Params["generation"]);
+        float generation = float.Parse (UpgradeData.Params["generation"], CultureInfo.InvariantCulture);
         ResourceTime = 3600.0f / generation;
         ResourceTimeModifier = 1.0f;
 

@@ -3,6 +3,7 @@ using Spine;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using System.Collections.Generic;
+using System.Globalization;
 using AnimationState = Spine.AnimationState;
 using Event = Spine.Event;
 
@@ -216,9 +217,9 @@ public class SpellStealItem : SpellBase
 		if (BanditsSingleton<ZoneManager>.Initialized)
 		{
 			float[] weights = new float[3];		
-			weights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceNormalChest"));
-			weights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRareChest"));
-			weights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceResource"));
+			weights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceNormalChest"), CultureInfo.InvariantCulture);
+			weights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceRareChest"), CultureInfo.InvariantCulture);
+			weights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigChanceResource"), CultureInfo.InvariantCulture);
 			
 			DiscreteFinitePDF random = new DiscreteFinitePDF(0, weights.Length - 1, weights);
 			int sample = random.Sample();
@@ -236,10 +237,10 @@ public class SpellStealItem : SpellBase
 		if (treasureReward.TreasureType == ZoneDataManager.Treasure.None)
 		{
 			float[] weights = new float[4];		
-			weights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperNormal"));
-			weights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperRare"));
-			weights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceNormal"));
-			weights[3] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceRare"));
+			weights[0] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperNormal"), CultureInfo.InvariantCulture);
+			weights[1] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperRare"), CultureInfo.InvariantCulture);
+			weights[2] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceNormal"), CultureInfo.InvariantCulture);
+			weights[3] = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceRare"), CultureInfo.InvariantCulture);
 
 			DiscreteFinitePDF random = new DiscreteFinitePDF(0, weights.Length - 1, weights);
 			int sample = random.Sample();

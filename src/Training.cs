@@ -2,6 +2,7 @@ using Holoville.HOTween;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 
@@ -70,17 +71,17 @@ public class Training : BanditsBehaviour
             case Type.Health:
                 trainingValue = heroProfile.HeroTrainingHealth;
                 maximumValue = heroData.Health(heroProfile);
-                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingHealthBoost")));
+                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingHealthBoost"), CultureInfo.InvariantCulture));
                 break;
             case Type.Attack:
                 trainingValue = heroProfile.HeroTrainingAttack;
                 maximumValue = heroData.Attack(heroProfile);
-                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAttackBoost")));
+                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAttackBoost"), CultureInfo.InvariantCulture));
                 break;
             case Type.Defense:
                 trainingValue = heroProfile.HeroTrainingDefense;
                 maximumValue = heroData.Defense(heroProfile);
-                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingDefenseBoost")));
+                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingDefenseBoost"), CultureInfo.InvariantCulture));
                 break;
             case Type.MaxLevel:
                 trainingValue = heroProfile.HeroTrainingLevel;
@@ -90,12 +91,12 @@ public class Training : BanditsBehaviour
             case Type.Speed:
                 trainingValue = heroProfile.HeroTrainingSpeed;
                 maximumValue = heroData.DisplaySpeed(heroProfile);
-                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost")));
+                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingSpeedBoost"), CultureInfo.InvariantCulture));
                 break;
             case Type.Aim:
                 trainingValue = heroProfile.HeroTrainingAim;
                 maximumValue = heroData.DisplayAim(heroProfile);
-                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAimBoost")));
+                statIncrease = String.Format("{0:0%}", float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("TrainingAimBoost"), CultureInfo.InvariantCulture));
                 break;
         }
 

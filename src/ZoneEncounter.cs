@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using DisableLogging;
 using HutongGames.PlayMaker;
 
@@ -126,8 +127,8 @@ public class ZoneEncounter : ZoneActor
 
     public EncounterType CalculateRandomEncounter()
     {
-        float randomNothing = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("RandomNothing"));
-        float randomMound = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("RandomMound"));
+        float randomNothing = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("RandomNothing"), CultureInfo.InvariantCulture);
+        float randomMound = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("RandomMound"), CultureInfo.InvariantCulture);
 
         if (Encounter == EncounterType.Random)
         {

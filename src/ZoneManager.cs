@@ -206,10 +206,10 @@ public class ZoneManager : BanditsSceneSingleton<ZoneManager>
                             //Determine the resource
                             float[] dataResource =
                             {
-                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperNormal")),
-                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperRare")),
-                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceNormal")),
-                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceRare"))
+                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperNormal"), CultureInfo.InvariantCulture),
+                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceCopperRare"), CultureInfo.InvariantCulture),
+                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceNormal"), CultureInfo.InvariantCulture),
+                                float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigResourceEssenceRare"), CultureInfo.InvariantCulture)
                             };
 
                             DiscreteFinitePDF pdfResource = new DiscreteFinitePDF(0, 3, dataResource);
@@ -280,8 +280,8 @@ public class ZoneManager : BanditsSceneSingleton<ZoneManager>
                 int totalRewards = totalMoundRewards - totalResourceRewards;
 
                 //data
-                float chanceKeyFirst = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigKeyFirst"));
-                float chanceKeyDiminishing = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigKeyDiminishing"));
+                float chanceKeyFirst = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigKeyFirst"), CultureInfo.InvariantCulture);
+                float chanceKeyDiminishing = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DigKeyDiminishing"), CultureInfo.InvariantCulture);
 
                 while (totalRewards > 0)
                 {
