@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -166,7 +167,22 @@ public class HeroesTests
     [Fact]
     public void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlotsAndAFifthTrainingIsAnAchievement()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlots();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+    }
+
+    private static void TrainingPaysEssenceForAStatUpToItsFactionBuildingsSlots()
+    {
         HeroProfile[] heroes = BootWithHeroes("Thief");
+        CharacterDataManager.HeroData thief = CharacterDataManager.Instance.FindHero("Thief", CharacterDataManager.Tier.Novice);
+        int health = thief.Health(heroes[0]);
         heroes[0].HeroTrainingAttack = 4;
         int essence = GiveEssence(100);
         Game.Tap("Menus/Heroes/DataPanel/HeroPage/Tabs/Ability");
@@ -185,6 +201,7 @@ public class HeroesTests
         Game.Tap(tab.TrainingPopup.SpendButton);
 
         Assert.Equal(1, heroes[0].HeroTrainingHealth);
+        Assert.InRange(thief.Health(heroes[0]), health * 1.04, health * 1.06 + 1);
         Assert.Equal(80, PlayerManager.Instance.FindResourceQuantity(essence));
         Assert.Equal(100.0, Social.Progress["ACH_TrainHero5"]);
         Game.Tap(tab.HealthTraining);
