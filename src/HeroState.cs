@@ -66,12 +66,12 @@ public class HeroState
 
 	public Dictionary<Hero, Hero.HealthModifierData> GetFinalAttacks(BaseCastable castSpell, List<Hero> targets, float extraDamage = 0f, float chance = 1f, bool useDefense = false, float customCritTo = -1f, float customDamage = 0f)
 	{
-		Dictionary<Hero, Hero.HealthModifierData> obj = new Dictionary<Hero, Hero.HealthModifierData>();
+		Dictionary<Hero, Hero.HealthModifierData> results = new Dictionary<Hero, Hero.HealthModifierData>();
 		float aim = hero.HeroData.DisplayAim(hero.DuelProfile.HeroProfile);
 		float aimMod = 0f;
 		float critMod = 0f;
 		float critTo = 0f;
-		float logic_attackMultiplier = GetFinalAttackCaster(castSpell, ref extraDamage, ref aimMod, ref critMod, ref critTo, useDefense);
+		float attackMultiplier = GetFinalAttackCaster(castSpell, ref extraDamage, ref aimMod, ref critMod, ref critTo, useDefense);
 		if (customCritTo >= 0f)
 		{
 			critTo = customCritTo;
@@ -83,95 +83,95 @@ public class HeroState
 			{
 				continue;
 			}
-			GetFinalAttackTarget(castSpell, target, logic_attackMultiplier, extraDamage, aim, aimMod, critMod, critTo, obj, chance, useDefense, customDamage);
+			GetFinalAttackTarget(castSpell, target, attackMultiplier, extraDamage, aim, aimMod, critMod, critTo, results, chance, useDefense, customDamage);
 		}
-		return obj;
+		return results;
 	}
 
 	private float GetFinalAttackCaster(BaseCastable castSpell, ref float extraDamage, ref float aimMod, ref float critMod, ref float critTo, bool useDefense)
 	{
-		float num = 0f;
+		float bonus = 0f;
 		for (int i = 0; i < PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = PassiveBuffs[i];
+			BaseEffect passive = PassiveBuffs[i];
 			if (!useDefense)
 			{
-				baseEffect.AddBonusAttack(castSpell, ref num);
+				passive.AddBonusAttack(castSpell, ref bonus);
 			}
 			else
 			{
-				baseEffect.AddBonusDefense(castSpell, ref num);
+				passive.AddBonusDefense(castSpell, ref bonus);
 			}
-			baseEffect.AddBonusExtraDamage(castSpell, ref extraDamage);
-			baseEffect.AddBonusAim(castSpell, ref aimMod);
-			baseEffect.AddBonusCrit(castSpell, ref critMod);
-			baseEffect.SetCritBuff(castSpell, ref critTo);
-			baseEffect.SetCritDebuff(castSpell, ref critTo);
+			passive.AddBonusExtraDamage(castSpell, ref extraDamage);
+			passive.AddBonusAim(castSpell, ref aimMod);
+			passive.AddBonusCrit(castSpell, ref critMod);
+			passive.SetCritBuff(castSpell, ref critTo);
+			passive.SetCritDebuff(castSpell, ref critTo);
 		}
 		for (int j = 0; j < CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = CurrentBuffs[j];
+			BaseEffect buff = CurrentBuffs[j];
 			if (!useDefense)
 			{
-				baseEffect2.AddBonusAttack(castSpell, ref num);
+				buff.AddBonusAttack(castSpell, ref bonus);
 			}
 			else
 			{
-				baseEffect2.AddBonusDefense(castSpell, ref num);
+				buff.AddBonusDefense(castSpell, ref bonus);
 			}
-			baseEffect2.AddBonusExtraDamage(castSpell, ref extraDamage);
-			baseEffect2.AddBonusAim(castSpell, ref aimMod);
-			baseEffect2.AddBonusCrit(castSpell, ref critMod);
-			baseEffect2.SetCritBuff(castSpell, ref critTo);
-			baseEffect2.SetCritDebuff(castSpell, ref critTo);
+			buff.AddBonusExtraDamage(castSpell, ref extraDamage);
+			buff.AddBonusAim(castSpell, ref aimMod);
+			buff.AddBonusCrit(castSpell, ref critMod);
+			buff.SetCritBuff(castSpell, ref critTo);
+			buff.SetCritDebuff(castSpell, ref critTo);
 		}
 		for (int k = 0; k < CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = CurrentDebuffs[k];
+			BaseEffect debuff = CurrentDebuffs[k];
 			if (!useDefense)
 			{
-				baseEffect3.AddBonusAttack(castSpell, ref num);
+				debuff.AddBonusAttack(castSpell, ref bonus);
 			}
 			else
 			{
-				baseEffect3.AddBonusDefense(castSpell, ref num);
+				debuff.AddBonusDefense(castSpell, ref bonus);
 			}
-			baseEffect3.AddBonusExtraDamage(castSpell, ref extraDamage);
-			baseEffect3.AddBonusAim(castSpell, ref aimMod);
-			baseEffect3.AddBonusCrit(castSpell, ref critMod);
-			baseEffect3.SetCritBuff(castSpell, ref critTo);
-			baseEffect3.SetCritDebuff(castSpell, ref critTo);
+			debuff.AddBonusExtraDamage(castSpell, ref extraDamage);
+			debuff.AddBonusAim(castSpell, ref aimMod);
+			debuff.AddBonusCrit(castSpell, ref critMod);
+			debuff.SetCritBuff(castSpell, ref critTo);
+			debuff.SetCritDebuff(castSpell, ref critTo);
 		}
-		float num2 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
-		float num3 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(0f - num2, num2));
-		num += num3;
-		return num + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture);
+		float variance = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
+		float varianceRoll = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(-variance, variance));
+		bonus += varianceRoll;
+		return bonus + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture);
 	}
 
 	private BaseEffect CheckAttackRedirect(BaseCastable castSpell, Hero origTarget, ref Hero newTarget)
 	{
 		for (int i = 0; i < origTarget.PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = origTarget.PassiveBuffs[i];
-			if (baseEffect.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
+			BaseEffect passive = origTarget.PassiveBuffs[i];
+			if (passive.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
 			{
-				return baseEffect;
+				return passive;
 			}
 		}
 		for (int j = 0; j < origTarget.CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = origTarget.CurrentBuffs[j];
-			if (baseEffect2.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
+			BaseEffect buff = origTarget.CurrentBuffs[j];
+			if (buff.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
 			{
-				return baseEffect2;
+				return buff;
 			}
 		}
 		for (int k = 0; k < origTarget.CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = origTarget.CurrentDebuffs[k];
-			if (baseEffect3.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
+			BaseEffect debuff = origTarget.CurrentDebuffs[k];
+			if (debuff.OnPreAttackFromOtherTeam(castSpell, ref newTarget))
 			{
-				return baseEffect3;
+				return debuff;
 			}
 		}
 		return null;
@@ -181,24 +181,24 @@ public class HeroState
 	{
 		for (int i = 0; i < target.PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = target.PassiveBuffs[i];
-			if (baseEffect.AdjustFinalDamage(castSpell, ref attack))
+			BaseEffect passive = target.PassiveBuffs[i];
+			if (passive.AdjustFinalDamage(castSpell, ref attack))
 			{
 				return;
 			}
 		}
 		for (int j = 0; j < target.CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = target.CurrentBuffs[j];
-			if (baseEffect2.AdjustFinalDamage(castSpell, ref attack))
+			BaseEffect buff = target.CurrentBuffs[j];
+			if (buff.AdjustFinalDamage(castSpell, ref attack))
 			{
 				return;
 			}
 		}
 		for (int k = 0; k < target.CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = target.CurrentDebuffs[k];
-			if (baseEffect3.AdjustFinalDamage(castSpell, ref attack))
+			BaseEffect debuff = target.CurrentDebuffs[k];
+			if (debuff.AdjustFinalDamage(castSpell, ref attack))
 			{
 				break;
 			}
@@ -207,86 +207,86 @@ public class HeroState
 
 	private void GetFinalAttackTarget(BaseCastable castSpell, Hero origTarget, float attackMultiplier, float extraDamage, float aim, float aimMod, float critMod, float critTo, Dictionary<Hero, Hero.HealthModifierData> datas, float chance, bool useDefense, float customDamage = 0f)
 	{
-		Dictionary<Hero, float> dictionary = new Dictionary<Hero, float>();
-		dictionary[origTarget] = 0f;
+		Dictionary<Hero, float> redirectModifiers = new Dictionary<Hero, float>();
+		redirectModifiers[origTarget] = 0f;
 		Hero newTarget = null;
-		BaseEffect baseEffect = CheckAttackRedirect(castSpell, origTarget, ref newTarget);
+		BaseEffect redirect = CheckAttackRedirect(castSpell, origTarget, ref newTarget);
 		if (newTarget != null)
 		{
-			float param = baseEffect.spellData.GetParam(CharacterDataManager.SpellParam.ratio);
-			dictionary[newTarget] = 0f - (1f - param);
-			dictionary[origTarget] = 0f - param;
+			float ratio = redirect.spellData.GetParam(CharacterDataManager.SpellParam.ratio);
+			redirectModifiers[newTarget] = -(1f - ratio);
+			redirectModifiers[origTarget] = -ratio;
 		}
-		foreach (KeyValuePair<Hero, float> item in dictionary)
+		foreach (KeyValuePair<Hero, float> item in redirectModifiers)
 		{
-			float num = extraDamage;
+			float targetExtraDamage = extraDamage;
 			for (int i = 0; i < PassiveBuffs.Count; i++)
 			{
-				BaseEffect baseEffect2 = PassiveBuffs[i];
-				baseEffect2.AddBonusExtraDamagePerTarget(castSpell, ref num, item.Key);
+				BaseEffect passive = PassiveBuffs[i];
+				passive.AddBonusExtraDamagePerTarget(castSpell, ref targetExtraDamage, item.Key);
 			}
 			for (int j = 0; j < CurrentBuffs.Count; j++)
 			{
-				BaseEffect baseEffect3 = CurrentBuffs[j];
-				baseEffect3.AddBonusExtraDamagePerTarget(castSpell, ref num, item.Key);
+				BaseEffect buff = CurrentBuffs[j];
+				buff.AddBonusExtraDamagePerTarget(castSpell, ref targetExtraDamage, item.Key);
 			}
 			for (int k = 0; k < CurrentDebuffs.Count; k++)
 			{
-				BaseEffect baseEffect4 = CurrentDebuffs[k];
-				baseEffect4.AddBonusExtraDamagePerTarget(castSpell, ref num, item.Key);
+				BaseEffect debuff = CurrentDebuffs[k];
+				debuff.AddBonusExtraDamagePerTarget(castSpell, ref targetExtraDamage, item.Key);
 			}
-			float num2 = attackMultiplier;
-			float num3 = aimMod;
-			float num4 = critMod;
-			float num5 = critTo;
-			float num6 = 0f;
-			float num7 = 0f;
+			float multiplier = attackMultiplier;
+			float targetAimMod = aimMod;
+			float targetCritMod = critMod;
+			float targetCritTo = critTo;
+			float damage = 0f;
+			float factionBonus = 0f;
 			Hero.HealthModifierType healthModifierType = Hero.HealthModifierType.None;
-			float num8 = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
-			float num9 = num8;
+			float defenseModifier = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
+			float targetDefenseModifier = defenseModifier;
 			for (int l = 0; l < item.Key.PassiveBuffs.Count; l++)
 			{
-				BaseEffect baseEffect5 = item.Key.PassiveBuffs[l];
-				baseEffect5.AddBonusDefense(castSpell, ref num9);
-				baseEffect5.AddBonusReduceDamage(castSpell, ref num);
-				baseEffect5.AddBonusAim(castSpell, ref num3);
-				baseEffect5.AddBonusCrit(castSpell, ref num4);
+				BaseEffect targetPassive = item.Key.PassiveBuffs[l];
+				targetPassive.AddBonusDefense(castSpell, ref targetDefenseModifier);
+				targetPassive.AddBonusReduceDamage(castSpell, ref targetExtraDamage);
+				targetPassive.AddBonusAim(castSpell, ref targetAimMod);
+				targetPassive.AddBonusCrit(castSpell, ref targetCritMod);
 			}
 			for (int m = 0; m < item.Key.CurrentBuffs.Count; m++)
 			{
-				BaseEffect baseEffect6 = item.Key.CurrentBuffs[m];
-				baseEffect6.AddBonusDefense(castSpell, ref num9);
-				baseEffect6.AddBonusReduceDamage(castSpell, ref num);
-				baseEffect6.AddBonusAim(castSpell, ref num3);
-				baseEffect6.AddBonusCrit(castSpell, ref num4);
+				BaseEffect targetBuff = item.Key.CurrentBuffs[m];
+				targetBuff.AddBonusDefense(castSpell, ref targetDefenseModifier);
+				targetBuff.AddBonusReduceDamage(castSpell, ref targetExtraDamage);
+				targetBuff.AddBonusAim(castSpell, ref targetAimMod);
+				targetBuff.AddBonusCrit(castSpell, ref targetCritMod);
 			}
 			for (int n = 0; n < item.Key.CurrentDebuffs.Count; n++)
 			{
-				BaseEffect baseEffect7 = item.Key.CurrentDebuffs[n];
-				baseEffect7.AddBonusDefense(castSpell, ref num9);
-				baseEffect7.AddBonusReduceDamage(castSpell, ref num);
-				baseEffect7.AddBonusAim(castSpell, ref num3);
-				baseEffect7.AddBonusCrit(castSpell, ref num4);
+				BaseEffect targetDebuff = item.Key.CurrentDebuffs[n];
+				targetDebuff.AddBonusDefense(castSpell, ref targetDefenseModifier);
+				targetDebuff.AddBonusReduceDamage(castSpell, ref targetExtraDamage);
+				targetDebuff.AddBonusAim(castSpell, ref targetAimMod);
+				targetDebuff.AddBonusCrit(castSpell, ref targetCritMod);
 			}
-			float num10 = CharacterDataManager.HeroData.AimToCrit(aim * (1f + num3), castSpell.spellCaster.DuelProfile.HeroProfile) / 100f;
-			num10 += num4;
-			if (num10 < num5)
+			float critChance = CharacterDataManager.HeroData.AimToCrit(aim * (1f + targetAimMod), castSpell.spellCaster.DuelProfile.HeroProfile) / 100f;
+			critChance += targetCritMod;
+			if (critChance < targetCritTo)
 			{
-				num10 = num5;
+				critChance = targetCritTo;
 			}
-			if (BanditsSingleton<DuelManager>.Instance.EnableCritical && castSpell.spellCaster != item.Key && GeneralUtils.IsInRandomRange(0f, 1f, num10))
+			if (BanditsSingleton<DuelManager>.Instance.EnableCritical && castSpell.spellCaster != item.Key && GeneralUtils.IsInRandomRange(0f, 1f, critChance))
 			{
-				num2 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
+				multiplier += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
 				healthModifierType = Hero.HealthModifierType.Critical;
 			}
 			if (!castSpell.IsCastHit(castSpell.spellCaster, item.Key, chance))
 			{
-				num2 = attackMultiplier;
+				multiplier = attackMultiplier;
 				healthModifierType = Hero.HealthModifierType.Miss;
 			}
 			else if (newTarget != null && item.Key != newTarget)
 			{
-				num2 = attackMultiplier;
+				multiplier = attackMultiplier;
 				if (!castSpell.IsCastHit(castSpell.spellCaster, newTarget, 1f))
 				{
 					castSpell.SetCastHit(item.Key, BaseCastable.AccuracyState.Miss);
@@ -297,117 +297,116 @@ public class HeroState
 					healthModifierType = Hero.HealthModifierType.Protected;
 				}
 			}
-			CharacterDataManager.Faction faction = castSpell.spellCaster.HeroData.ClassData.Faction;
-			CharacterDataManager.Faction faction2 = item.Key.HeroData.ClassData.Faction;
+			CharacterDataManager.Faction targetFaction = item.Key.HeroData.ClassData.Faction;
 			CharacterDataManager.FactionData factionData = castSpell.spellCaster.HeroData.ClassData.FactionData;
-			if (factionData.AttackModifiers.ContainsKey(faction2))
+			if (factionData.AttackModifiers.ContainsKey(targetFaction))
 			{
-				num7 = factionData.AttackModifiers[faction2] - 1f;
+				factionBonus = factionData.AttackModifiers[targetFaction] - 1f;
 			}
-			int num11 = (useDefense ? castSpell.spellCaster.Defense : castSpell.spellCaster.Attack);
-			num6 = num2 * (float)num11 - num9 * (float)item.Key.Defense;
-			float num12 = ((customDamage > 0f) ? customDamage : castSpell.spellData.GetParam(CharacterDataManager.SpellParam.damage));
-			num6 *= num12 + num + num7 + dictionary[item.Key];
-			GetAdjustFinalDamage(castSpell, item.Key, ref num6);
-			if (num6 <= 0f)
+			int casterStat = (useDefense ? castSpell.spellCaster.Defense : castSpell.spellCaster.Attack);
+			damage = multiplier * casterStat - targetDefenseModifier * item.Key.Defense;
+			float spellDamage = ((customDamage > 0f) ? customDamage : castSpell.spellData.GetParam(CharacterDataManager.SpellParam.damage));
+			damage *= spellDamage + targetExtraDamage + factionBonus + redirectModifiers[item.Key];
+			GetAdjustFinalDamage(castSpell, item.Key, ref damage);
+			if (damage <= 0f)
 			{
-				num6 = 1f;
+				damage = 1f;
 			}
-			float num13 = num2 * (float)num11 - num8 * (float)item.Key.Defense;
-			num13 *= dictionary[item.Key];
-			float num14 = 1f;
-			if (num13 > 0f)
+			float baseDamage = multiplier * casterStat - defenseModifier * item.Key.Defense;
+			baseDamage *= redirectModifiers[item.Key];
+			float strength = 1f;
+			if (baseDamage > 0f)
 			{
-				num14 = num6 / num13;
+				strength = damage / baseDamage;
 			}
-			Hero.HealthModifierData value = new Hero.HealthModifierData(item.Key, (int)(0f - num6), Hero.HealthModifier.DirectDamage, healthModifierType, num14, num7, (healthModifierType != Hero.HealthModifierType.Protected) ? null : newTarget);
-			datas[item.Key] = value;
+			Hero.HealthModifierData data = new Hero.HealthModifierData(item.Key, (int)(-damage), Hero.HealthModifier.DirectDamage, healthModifierType, strength, factionBonus, (healthModifierType != Hero.HealthModifierType.Protected) ? null : newTarget);
+			datas[item.Key] = data;
 		}
 	}
 
 	public Hero.HealthModifierData GetFinalDoT(BaseCastable castSpell, Hero target, bool removeCharge = true)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
-		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(0f - num, num));
-		float num3 = (float)castSpell.spellCaster.Attack * (num2 + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture));
-		float num4 = (float)target.Defense * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
-		float num5 = num3 - num4;
-		num5 *= castSpell.spellData.GetParam(CharacterDataManager.SpellParam.dot);
-		if ((double)num5 <= 0.0)
+		float variance = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
+		float varianceRoll = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 0f : UnityEngine.Random.Range(-variance, variance));
+		float attack = castSpell.spellCaster.Attack * (varianceRoll + float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("AttackModifier"), CultureInfo.InvariantCulture));
+		float defense = target.Defense * float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("DefenseModifier"), CultureInfo.InvariantCulture);
+		float damage = attack - defense;
+		damage *= castSpell.spellData.GetParam(CharacterDataManager.SpellParam.dot);
+		if (damage <= 0f)
 		{
-			num5 = 1f;
+			damage = 1f;
 		}
-		return new Hero.HealthModifierData(target, (int)(0f - num5), Hero.HealthModifier.DamageOverTime, Hero.HealthModifierType.None, 1f, 0f, null);
+		return new Hero.HealthModifierData(target, (int)(-damage), Hero.HealthModifier.DamageOverTime, Hero.HealthModifierType.None, 1f, 0f, null);
 	}
 
 	public Hero.HealthModifierData GetFinalHeal(BaseCastable castSpell, Hero target)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
-		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - num, 1f + num));
-		float num3 = num2;
+		float variance = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
+		float varianceRoll = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - variance, 1f + variance));
+		float healMultiplier = varianceRoll;
 		Hero.HealthModifierType healthModifierType = Hero.HealthModifierType.None;
 		if (BanditsSingleton<DuelManager>.Instance.EnableCritical && GeneralUtils.IsInRandomRange(0f, 1f, hero.Crit / 100f))
 		{
-			num3 += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
+			healMultiplier += float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("CriticalBoost"), CultureInfo.InvariantCulture);
 			healthModifierType = Hero.HealthModifierType.Critical;
 		}
 		for (int i = 0; i < PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = PassiveBuffs[i];
-			baseEffect.AddBonusHealDeal(castSpell, ref num3);
+			BaseEffect passive = PassiveBuffs[i];
+			passive.AddBonusHealDeal(castSpell, ref healMultiplier);
 		}
 		for (int j = 0; j < CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = CurrentBuffs[j];
-			baseEffect2.AddBonusHealDeal(castSpell, ref num3);
+			BaseEffect buff = CurrentBuffs[j];
+			buff.AddBonusHealDeal(castSpell, ref healMultiplier);
 		}
 		for (int k = 0; k < CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = CurrentDebuffs[k];
-			baseEffect3.AddBonusHealDeal(castSpell, ref num3);
+			BaseEffect debuff = CurrentDebuffs[k];
+			debuff.AddBonusHealDeal(castSpell, ref healMultiplier);
 		}
 		if (target != null)
 		{
 			for (int l = 0; l < target.PassiveBuffs.Count; l++)
 			{
-				BaseEffect baseEffect4 = target.PassiveBuffs[l];
-				baseEffect4.AddBonusHealReceive(castSpell, ref num3);
+				BaseEffect targetPassive = target.PassiveBuffs[l];
+				targetPassive.AddBonusHealReceive(castSpell, ref healMultiplier);
 			}
 			for (int m = 0; m < target.CurrentBuffs.Count; m++)
 			{
-				BaseEffect baseEffect5 = target.CurrentBuffs[m];
-				baseEffect5.AddBonusHealReceive(castSpell, ref num3);
+				BaseEffect targetBuff = target.CurrentBuffs[m];
+				targetBuff.AddBonusHealReceive(castSpell, ref healMultiplier);
 			}
 			for (int n = 0; n < target.CurrentDebuffs.Count; n++)
 			{
-				BaseEffect baseEffect6 = target.CurrentDebuffs[n];
-				baseEffect6.AddBonusHealReceive(castSpell, ref num3);
+				BaseEffect targetDebuff = target.CurrentDebuffs[n];
+				targetDebuff.AddBonusHealReceive(castSpell, ref healMultiplier);
 			}
 		}
-		float num4 = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.heal) * (float)castSpell.spellCaster.Attack * num3;
-		if ((double)num4 <= 0.0)
+		float heal = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.heal) * castSpell.spellCaster.Attack * healMultiplier;
+		if (heal <= 0f)
 		{
-			num4 = 1f;
+			heal = 1f;
 		}
-		float num5 = 1f;
-		float num6 = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.heal) * (float)castSpell.spellCaster.Attack * num2;
-		if (num6 > 0f)
+		float strength = 1f;
+		float baseHeal = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.heal) * castSpell.spellCaster.Attack * varianceRoll;
+		if (baseHeal > 0f)
 		{
-			num5 = num4 / num6;
+			strength = heal / baseHeal;
 		}
-		return new Hero.HealthModifierData(target, (int)num4, Hero.HealthModifier.Heal, healthModifierType, num5, 0f, null);
+		return new Hero.HealthModifierData(target, (int)heal, Hero.HealthModifier.Heal, healthModifierType, strength, 0f, null);
 	}
 
 	public Hero.HealthModifierData GetFinalHoT(BaseCastable castSpell, Hero target, bool removeCharge = true)
 	{
-		float num = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
-		float num2 = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - num, 1f + num));
-		float num3 = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.hot) * (float)castSpell.spellCaster.Attack * num2;
-		if ((double)num3 <= 0.0)
+		float variance = float.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("HealthModifyVariance"), CultureInfo.InvariantCulture);
+		float varianceRoll = ((!BanditsSingleton<DuelManager>.Instance.EnableVariance) ? 1f : UnityEngine.Random.Range(1f - variance, 1f + variance));
+		float heal = castSpell.spellData.GetParam(CharacterDataManager.SpellParam.hot) * castSpell.spellCaster.Attack * varianceRoll;
+		if (heal <= 0f)
 		{
-			num3 = 1f;
+			heal = 1f;
 		}
-		return new Hero.HealthModifierData(target, (int)num3, Hero.HealthModifier.HealOverTime, Hero.HealthModifierType.None, 1f, 0f, null);
+		return new Hero.HealthModifierData(target, (int)heal, Hero.HealthModifier.HealOverTime, Hero.HealthModifierType.None, 1f, 0f, null);
 	}
 
 	public float OnSelectAbility(BaseCastable castSpell)
@@ -415,18 +414,18 @@ public class HeroState
 		float stun = 1f;
 		for (int i = 0; i < PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = PassiveBuffs[i];
-			baseEffect.OnSelectAbility(castSpell, ref stun);
+			BaseEffect passive = PassiveBuffs[i];
+			passive.OnSelectAbility(castSpell, ref stun);
 		}
 		for (int j = 0; j < CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = CurrentBuffs[j];
-			baseEffect2.OnSelectAbility(castSpell, ref stun);
+			BaseEffect buff = CurrentBuffs[j];
+			buff.OnSelectAbility(castSpell, ref stun);
 		}
 		for (int k = 0; k < CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = CurrentDebuffs[k];
-			baseEffect3.OnSelectAbility(castSpell, ref stun);
+			BaseEffect debuff = CurrentDebuffs[k];
+			debuff.OnSelectAbility(castSpell, ref stun);
 		}
 		if (stun < 0f)
 		{
@@ -439,24 +438,24 @@ public class HeroState
 	{
 		for (int i = 0; i < PassiveBuffs.Count; i++)
 		{
-			BaseEffect baseEffect = PassiveBuffs[i];
-			if (baseEffect.IsActive() && baseEffect.HasStatus(status))
+			BaseEffect passive = PassiveBuffs[i];
+			if (passive.IsActive() && passive.HasStatus(status))
 			{
 				return true;
 			}
 		}
 		for (int j = 0; j < CurrentBuffs.Count; j++)
 		{
-			BaseEffect baseEffect2 = CurrentBuffs[j];
-			if (baseEffect2.IsActive() && baseEffect2.HasStatus(status))
+			BaseEffect buff = CurrentBuffs[j];
+			if (buff.IsActive() && buff.HasStatus(status))
 			{
 				return true;
 			}
 		}
 		for (int k = 0; k < CurrentDebuffs.Count; k++)
 		{
-			BaseEffect baseEffect3 = CurrentDebuffs[k];
-			if (baseEffect3.IsActive() && baseEffect3.HasStatus(status))
+			BaseEffect debuff = CurrentDebuffs[k];
+			if (debuff.IsActive() && debuff.HasStatus(status))
 			{
 				return true;
 			}
