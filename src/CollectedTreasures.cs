@@ -75,13 +75,13 @@ public class CollectedTreasures : BanditsBehaviour
 		AssignComponents();
 		if (BanditsSingleton<PlayerManager>.Instance.IsRegionInProgress())
 		{
-			int num = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Normal);
-			int num2 = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Rare);
-			int num3 = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Key);
+			int normalAmount = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Normal);
+			int rareAmount = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Rare);
+			int keyAmount = BanditsSingleton<PlayerManager>.Instance.FindCollectedTreasureAmount(ZoneDataManager.Treasure.Key);
 			collectedTreasures.Clear();
-			SetTreasureState(normalTreasure, num);
-			SetTreasureState(rareTreasure, num2);
-			SetTreasureState(campaignKeys, num3);
+			SetTreasureState(normalTreasure, normalAmount);
+			SetTreasureState(rareTreasure, rareAmount);
+			SetTreasureState(campaignKeys, keyAmount);
 			if (collectedTreasures.Count > 0)
 			{
 				header.text = I2.Loc.ScriptLocalization.Get("Other/CollectedTreasures", false);

@@ -128,16 +128,16 @@ public class DuelNotification : BanditsBehaviour
 			animationName = "numbersBuff";
 		}
 		TextMesh.text = Mathf.Abs(healthData.Delta).ToString();
-		float num = fontSize * 1.85f;
-		float num2 = healthData.Strength;
-		if (num2 > 1f)
+		float maxFontSize = fontSize * 1.85f;
+		float strength = healthData.Strength;
+		if (strength > 1f)
 		{
-            if (num2 > 2f)
+            if (strength > 2f)
             {
-                num2 = 2f;
+                strength = 2f;
             }
-			float num3 = (num - fontSize) * (num2 * 0.5f);
-			TextMesh.fontSize = fontSize + num3;
+			float fontGrowth = (maxFontSize - fontSize) * (strength * 0.5f);
+			TextMesh.fontSize = fontSize + fontGrowth;
 		}
 		if (healthData.FactionBonus > 0f)
 		{

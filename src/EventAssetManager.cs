@@ -26,8 +26,8 @@ public class EventAssetManager : AssetManager<EventAssetManager>
         }
         else
         {
-            GameObject gameObject2 = (GameObject)Resources.Load("Events/" + collectionName + "/" + collectionName + "Assets", typeof(GameObject));
-            spriteCollectionData = gameObject2.GetComponent<tk2dSpriteCollectionData>();
+            GameObject assetObject = (GameObject)Resources.Load("Events/" + collectionName + "/" + collectionName + "Assets", typeof(GameObject));
+            spriteCollectionData = assetObject.GetComponent<tk2dSpriteCollectionData>();
         }
         AssetCollection assetCollection = new AssetCollection(collectionName, spriteCollectionData);
         assetCollections.Add(assetCollection);

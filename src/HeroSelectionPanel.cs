@@ -134,8 +134,8 @@ public class HeroSelectionPanel : BanditsBehaviour
 		PanelRoot.transform.SetLocalX(275f);
 		HOTween.Kill(PanelRoot.transform);
 		HOTween.To(PanelRoot.transform, 0.35f, new TweenParms().AutoKill(true).Prop("localPosition", new Vector3(-115f, PanelRoot.transform.localPosition.y, PanelRoot.transform.localPosition.z)).OnComplete((TweenDelegate.TweenCallback)OpenPanelComplete));
-		int num = BanditsSingleton<PlayerManager>.Instance.ProfileData.Roster.Count;
-		if (heroDataPanel.currentState == HeroDataPanel.State.None && num > 0)
+		int rosterCount = BanditsSingleton<PlayerManager>.Instance.ProfileData.Roster.Count;
+		if (heroDataPanel.currentState == HeroDataPanel.State.None && rosterCount > 0)
 		{
 			HandleOnHeroDragStop(heroSelectionItems[0]);
 		}
@@ -168,50 +168,50 @@ public class HeroSelectionPanel : BanditsBehaviour
 	public void ShowMenu(bool show)
 	{
 		base.gameObject.SetActive(show);
-		tk2dUIItem component = pageLeft.GetComponent<tk2dUIItem>();
-		tk2dUIItem component2 = pageRight.GetComponent<tk2dUIItem>();
+		tk2dUIItem pageLeftItem = pageLeft.GetComponent<tk2dUIItem>();
+		tk2dUIItem pageRightItem = pageRight.GetComponent<tk2dUIItem>();
 		if (show)
 		{
-			component.OnClick += PageLeftClick;
-			component2.OnClick += PageRightClick;
+			pageLeftItem.OnClick += PageLeftClick;
+			pageRightItem.OnClick += PageRightClick;
 			RefreshHeroes();
 		}
 		else
 		{
-			component.OnClick -= PageLeftClick;
-			component2.OnClick -= PageRightClick;
+			pageLeftItem.OnClick -= PageLeftClick;
+			pageRightItem.OnClick -= PageRightClick;
 		}
 	}
 
 	public void RefreshHeroes(HeroProfile profile = null)
 	{
-		List<HeroDragItem.HeroMetaData> list = CleanUpMetas(RosterProfiles, heroMetas);
-		list = list.OrderBy((HeroDragItem.HeroMetaData x) => x.Profile.HeroClass.ToString()).ToList();
+		List<HeroDragItem.HeroMetaData> metas = CleanUpMetas(RosterProfiles, heroMetas);
+		metas = metas.OrderBy((HeroDragItem.HeroMetaData x) => x.Profile.HeroClass.ToString()).ToList();
 		BuildingDataManager.UpgradeData upgradeData = BanditsSingleton<BuildingDataManager>.Instance.FindMaxUpgrade("Inn");
-		int num = int.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("BaseHeroCapacity"));
-		int num2 = num + int.Parse(upgradeData.Params["capacity"]);
-		int a = Mathf.Max((int)Math.Ceiling((double)num2 / 4.0 / 3.0), (int)Math.Ceiling((double)list.Count / 4.0 / 3.0));
-		int num3 = list.FindIndex((HeroDragItem.HeroMetaData x) => x.Profile == profile);
-		if (num3 >= 0)
+		int baseCapacity = int.Parse(BanditsSingleton<GeneralDataManager>.Instance.FindValue("BaseHeroCapacity"));
+		int maxCapacity = baseCapacity + int.Parse(upgradeData.Params["capacity"]);
+		int pageCount = Mathf.Max((int)Math.Ceiling(maxCapacity / 4.0 / 3.0), (int)Math.Ceiling(metas.Count / 4.0 / 3.0));
+		int profileIndex = metas.FindIndex((HeroDragItem.HeroMetaData x) => x.Profile == profile);
+		if (profileIndex >= 0)
 		{
-			PageIndex = (int)((float)num3 / 4f / 3f);
+			PageIndex = (int)(profileIndex / 4f / 3f);
 		}
-		PageIndex = Mathf.Clamp(PageIndex, 0, a - 1);
-		int num4 = PageIndex * 4 * 3;
-		int num5 = (PageIndex + 1) * 4 * 3;
-		int num6 = 0;
-		int num7 = Math.Min(num5, list.Count) - num4;
-		while (num4 < num5)
+		PageIndex = Mathf.Clamp(PageIndex, 0, pageCount - 1);
+		int metaIndex = PageIndex * 4 * 3;
+		int pageEnd = (PageIndex + 1) * 4 * 3;
+		int slot = 0;
+		int shownCount = Math.Min(pageEnd, metas.Count) - metaIndex;
+		while (metaIndex < pageEnd)
 		{
 			HeroDragItem heroDragItem = null;
-			if (num6 < heroSelectionItems.Count)
+			if (slot < heroSelectionItems.Count)
 			{
-				heroDragItem = heroSelectionItems[num6];
+				heroDragItem = heroSelectionItems[slot];
 				heroDragItem.gameObject.SetActive(true);
 			}
 			else
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(itemTemplate.gameObject);
+				GameObject gameObject = UnityEngine.Object.Instantiate(itemTemplate.gameObject);
 				gameObject.transform.parent = itemTemplate.transform.parent;
 				gameObject.transform.localPosition = Vector3.zero;
 				gameObject.SetActive(true);
@@ -219,40 +219,40 @@ public class HeroSelectionPanel : BanditsBehaviour
 				heroDragItem.OnDragStart += HandleOnHeroDragStart;
 				heroDragItem.OnDragStop += HandleOnHeroDragStop;
 				heroSelectionItems.Add(heroDragItem);
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(emptyTemplate.gameObject);
-				gameObject2.transform.parent = emptyTemplate.transform.parent;
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.SetActive(true);
-				DragRegion safeComponent = gameObject2.GetSafeComponent<DragRegion>();
+				GameObject emptyObject = UnityEngine.Object.Instantiate(emptyTemplate.gameObject);
+				emptyObject.transform.parent = emptyTemplate.transform.parent;
+				emptyObject.transform.localPosition = Vector3.zero;
+				emptyObject.SetActive(true);
+				DragRegion safeComponent = emptyObject.GetSafeComponent<DragRegion>();
 				heroSelectionEmptys.Add(safeComponent);
 				heroDragItem.Sibling = safeComponent;
 			}
-			if (num4 < list.Count)
+			if (metaIndex < metas.Count)
 			{
-				heroDragItem.SetData(list[num4]);
+				heroDragItem.SetData(metas[metaIndex]);
 			}
-			num6++;
-			num4++;
+			slot++;
+			metaIndex++;
 		}
-		int num8 = 0;
-		int num9 = 0;
-		int num10 = 0;
+		int column = 0;
+		int row = 0;
+		int shown = 0;
 		float y = itemTemplate.transform.localPosition.y;
 		for (int i = 0; i < heroSelectionItems.Count; i++)
 		{
-			if (i < num7)
+			if (i < shownCount)
 			{
-				num9 = num10 / 4;
-				num8 = num10 % 4;
-				Vector3 vector = new Vector3(itemTemplate.transform.localPosition.x + (float)num8 * horizontalDelta, y + (float)num9 * verticalDelta, itemTemplate.transform.localPosition.z - 1f);
-				heroSelectionItems[i].transform.localPosition = vector;
-				heroSelectionEmptys[i].transform.localPosition = new Vector3(vector.x, vector.y, vector.z + 1f);
+				row = shown / 4;
+				column = shown % 4;
+				Vector3 position = new Vector3(itemTemplate.transform.localPosition.x + column * horizontalDelta, y + row * verticalDelta, itemTemplate.transform.localPosition.z - 1f);
+				heroSelectionItems[i].transform.localPosition = position;
+				heroSelectionEmptys[i].transform.localPosition = new Vector3(position.x, position.y, position.z + 1f);
 				heroSelectionItems[i].gameObject.SetActive(true);
 				heroSelectionItems[i].GetComponent<tk2dUIDragItem>().enabled = IsDragEnable;
 				heroSelectionEmptys[i].gameObject.SetActive(true);
 				heroSelectionItems[i].ToggleSelection(heroDataPanel.currentSelection != null && heroSelectionItems[i].Profile == heroDataPanel.currentSelection.Profile);
 				SetItemEnable(heroSelectionItems[i]);
-				num10++;
+				shown++;
 			}
 			else
 			{
@@ -271,7 +271,7 @@ public class HeroSelectionPanel : BanditsBehaviour
 			pageLeftLabel.gameObject.SetActive(true);
 			pageLeftLabel.text = BanditsUtils.ParseStringParam(ScriptLocalization.Get("Town/HeroesPageNumber"), "page", PageIndex.ToString());
 		}
-		if (PageIndex + 1 == a)
+		if (PageIndex + 1 == pageCount)
 		{
 			pageRight.Enabled = false;
 			pageRightLabel.gameObject.SetActive(false);
@@ -283,14 +283,13 @@ public class HeroSelectionPanel : BanditsBehaviour
 			pageRightLabel.text = BanditsUtils.ParseStringParam(ScriptLocalization.Get("Town/HeroesPageNumber"), "page", (PageIndex + 2).ToString());
 		}
 		int count = BanditsSingleton<PlayerManager>.Instance.ProfileData.Roster.Count;
-		int b = (int)Mathf.Ceil((float)count / 12f);
+		int rosterPages = (int)Mathf.Ceil(count / 12f);
 		int heroCapacity = BanditsUtils.HeroCapacity;
-		int b2 = (int)Mathf.Ceil((float)heroCapacity / 12f);
-		int num11 = (PageIndex + 1) * 4 * 3;
-		if (count <= heroCapacity && heroCapacity < num11)
+		int pageEndSlot = (PageIndex + 1) * 4 * 3;
+		if (count <= heroCapacity && heroCapacity < pageEndSlot)
 		{
 			capacityWarningRoot.gameObject.SetActive(true);
-			if (PageIndex + 1 == b)
+			if (PageIndex + 1 == rosterPages)
 			{
 				capacityWarningRoot.transform.SetLocalY(-63f);
 			}
@@ -317,11 +316,9 @@ public class HeroSelectionPanel : BanditsBehaviour
 		{
 			capacityWarningRoot.gameObject.SetActive(false);
 		}
-		int count2 = BanditsSingleton<PlayerManager>.Instance.ProfileData.Roster.Count;
-		int heroCapacity2 = BanditsUtils.HeroCapacity;
 		heroCapacityCount.gameObject.SetActive(true);
-		heroCapacityCount.SetText("{0}/{1}", BanditsSingleton<PlayerManager>.Instance.ProfileData.Roster.Count, BanditsUtils.HeroCapacity);
-		if (count2 > heroCapacity2)
+		heroCapacityCount.SetText("{0}/{1}", count, heroCapacity);
+		if (count > heroCapacity)
 		{
 			heroCapacityCount.color = new Color(1f, 0f, 0f, 1f);
 		}

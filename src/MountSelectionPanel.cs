@@ -126,12 +126,12 @@ public class MountSelectionPanel : BanditsBehaviour
 	{
 		PanelRoot.transform.localPosition = new Vector3(ShowPosition, PanelRoot.transform.localPosition.y, PanelRoot.transform.localPosition.z);
 		base.gameObject.SetActive(show);
-		tk2dUIItem component = pageLeft.GetComponent<tk2dUIItem>();
-		tk2dUIItem component2 = pageRight.GetComponent<tk2dUIItem>();
+		tk2dUIItem pageLeftItem = pageLeft.GetComponent<tk2dUIItem>();
+		tk2dUIItem pageRightItem = pageRight.GetComponent<tk2dUIItem>();
 		if (show)
 		{
-			component.OnClick += PageLeftClick;
-			component2.OnClick += PageRightClick;
+			pageLeftItem.OnClick += PageLeftClick;
+			pageRightItem.OnClick += PageRightClick;
 			RefreshMounts();
 			if (heroDataPanel.currentMount == null)
 			{
@@ -147,31 +147,31 @@ public class MountSelectionPanel : BanditsBehaviour
 		}
 		else
 		{
-			component.OnClick -= PageLeftClick;
-			component2.OnClick -= PageRightClick;
+			pageLeftItem.OnClick -= PageLeftClick;
+			pageRightItem.OnClick -= PageRightClick;
 		}
 	}
 
 	public void RefreshMounts()
 	{
-		List<MountDragItem.MountMetaData> args = CleanUpMetas(AvailableMounts, mountMetas);
-		args = args.OrderBy((MountDragItem.MountMetaData x) => x.MountData.ID).ToList();
-		int num = (int)Math.Ceiling((double)args.Count / 3.0 / 3.0);
-		if (num == 0)
+		List<MountDragItem.MountMetaData> metas = CleanUpMetas(AvailableMounts, mountMetas);
+		metas = metas.OrderBy((MountDragItem.MountMetaData x) => x.MountData.ID).ToList();
+		int pageCount = (int)Math.Ceiling(metas.Count / 3.0 / 3.0);
+		if (pageCount == 0)
 		{
-			num = 1;
+			pageCount = 1;
 		}
-		PageIndex = Mathf.Clamp(PageIndex, 0, num - 1);
-		int num2 = PageIndex * 3 * 3;
-		int num3 = (PageIndex + 1) * 3 * 3;
-		int num4 = 0;
-		int num5 = Math.Min(num3, args.Count) - num2;
-		while (num2 < num3)
+		PageIndex = Mathf.Clamp(PageIndex, 0, pageCount - 1);
+		int metaIndex = PageIndex * 3 * 3;
+		int pageEnd = (PageIndex + 1) * 3 * 3;
+		int slot = 0;
+		int shownCount = Math.Min(pageEnd, metas.Count) - metaIndex;
+		while (metaIndex < pageEnd)
 		{
 			MountDragItem mountDragItem = null;
-			if (num4 < mountSelectionItems.Count)
+			if (slot < mountSelectionItems.Count)
 			{
-				mountDragItem = mountSelectionItems[num4];
+				mountDragItem = mountSelectionItems[slot];
 			}
 			else
 			{
@@ -183,39 +183,39 @@ public class MountSelectionPanel : BanditsBehaviour
 				mountDragItem.OnDragStart += HandleOnMountDragStart;
 				mountDragItem.OnDragStop += HandleOnMountDragStop;
 				mountSelectionItems.Add(mountDragItem);
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(emptyTemplate.gameObject);
-				gameObject2.transform.parent = emptyTemplate.transform.parent;
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.SetActive(true);
-				DragRegion safeComponent = gameObject2.GetSafeComponent<DragRegion>();
+				GameObject emptyObject = UnityEngine.Object.Instantiate(emptyTemplate.gameObject);
+				emptyObject.transform.parent = emptyTemplate.transform.parent;
+				emptyObject.transform.localPosition = Vector3.zero;
+				emptyObject.SetActive(true);
+				DragRegion safeComponent = emptyObject.GetSafeComponent<DragRegion>();
 				mountSelectionEmptys.Add(safeComponent);
 				mountDragItem.Sibling = safeComponent;
 			}
-			if (num2 < args.Count)
+			if (metaIndex < metas.Count)
 			{
-				mountDragItem.SetData(args[num2]);
+				mountDragItem.SetData(metas[metaIndex]);
 			}
-			num4++;
-			num2++;
+			slot++;
+			metaIndex++;
 		}
-		int num6 = 0;
-		int num7 = 0;
-		int num8 = 0;
+		int column = 0;
+		int row = 0;
+		int shown = 0;
 		float y = itemTemplate.transform.localPosition.y;
 		for (int i = 0; i < mountSelectionItems.Count; i++)
 		{
-			if (i < num5)
+			if (i < shownCount)
 			{
-				num7 = num8 / 3;
-				num6 = num8 % 3;
-				Vector3 vector = new Vector3(itemTemplate.transform.localPosition.x + (float)num6 * horizontalDelta, y + (float)num7 * verticalDelta, itemTemplate.transform.localPosition.z - 1f);
-				mountSelectionItems[i].transform.localPosition = vector;
-				mountSelectionEmptys[i].transform.localPosition = new Vector3(vector.x, vector.y, vector.z + 1f);
+				row = shown / 3;
+				column = shown % 3;
+				Vector3 position = new Vector3(itemTemplate.transform.localPosition.x + column * horizontalDelta, y + row * verticalDelta, itemTemplate.transform.localPosition.z - 1f);
+				mountSelectionItems[i].transform.localPosition = position;
+				mountSelectionEmptys[i].transform.localPosition = new Vector3(position.x, position.y, position.z + 1f);
 				mountSelectionItems[i].gameObject.SetActive(true);
 				mountSelectionItems[i].GetComponent<tk2dUIDragItem>().enabled = IsDragEnable;
 				mountSelectionEmptys[i].gameObject.SetActive(true);
 				mountSelectionItems[i].ToggleSelection(heroDataPanel.currentMount != null && mountSelectionItems[i].MountData.MountData == heroDataPanel.currentMount.MountData);
-				num8++;
+				shown++;
 			}
 			else
 			{
@@ -234,7 +234,7 @@ public class MountSelectionPanel : BanditsBehaviour
 			pageLeftLabel.gameObject.SetActive(true);
 			pageLeftLabel.text = BanditsUtils.ParseStringParam(ScriptLocalization.Get("HeroesPageNumber", false), "page", PageIndex.ToString());
 		}
-		if (PageIndex + 1 == num)
+		if (PageIndex + 1 == pageCount)
 		{
 			pageRight.Enabled = true;
 			pageRightLabel.gameObject.SetActive(false);

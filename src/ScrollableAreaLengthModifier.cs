@@ -26,14 +26,14 @@ public class ScrollableAreaLengthModifier : MonoBehaviour
 		}
 		scrollableArea = GetComponent<tk2dUIScrollableArea>();
 		float visibleAreaLength = scrollableArea.VisibleAreaLength;
-		float num = visibleAreaLength / (float)screenSize;
+		float screenRatio = visibleAreaLength / screenSize;
 		if (dimension == Dimension.ScreenHeight)
 		{
-			scrollableArea.VisibleAreaLength = Camera.ScreenExtents.height * num;
+			scrollableArea.VisibleAreaLength = Camera.ScreenExtents.height * screenRatio;
 		}
 		else
 		{
-			scrollableArea.VisibleAreaLength = Camera.ScreenExtents.width * num;
+			scrollableArea.VisibleAreaLength = Camera.ScreenExtents.width * screenRatio;
 		}
 		origLength = scrollableArea.VisibleAreaLength;
 	}
