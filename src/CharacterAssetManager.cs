@@ -273,13 +273,8 @@ public class CharacterAssetManager : AssetManager<CharacterAssetManager>
             foundData.FrontData = frontData;
             foundData.BackData = backData;
             foundData.Extras = extras;
+            callback(foundData);
         }
-        if (foundData.FrontData == null || foundData.BackData == null)
-        {
-            animationData.Remove(foundData);
-            return;
-        }
-        callback(foundData);
     }
 
     protected override AssetCollection CreateSpriteCollection(string collectionName)
