@@ -83,11 +83,11 @@ public class SpellDynamite : SpellBase
                 Vector3 dest = Vector3.zero;
                 if (this.spellCaster.CurrentTeam.Position == TeamPosition.Opponent)
                 {
-                    dest = DuelManager.OpponentTeamPosition;
+                    dest = DuelManager.MainTeamPosition;
                 }
                 else
                 {
-                    dest = DuelManager.MainTeamPosition;
+                    dest = DuelManager.OpponentTeamPosition;
                 }
                 
                 TweenParms param = new TweenParms().AutoKill(true).Prop("localPosition", dest).Ease(EaseType.Linear);
