@@ -270,6 +270,9 @@ public class SpellStealItem : SpellBase
 				parser = BanditsSingleton<EquationDataManager>.Instance.FindParser("DigResourceEssenceRare");
 			}
 
+			parser.SetParam("level", spellTarget.DuelProfile.HeroProfile.HeroLevel);
+			amount = (int)parser.Evaluate();
+
 			treasureReward.SetResourceData(reward.ID, amount);
 		}
 

@@ -309,11 +309,30 @@ public class DuelTests
     }
 
     [Fact]
-    public void StealCastByThePlayerWithAITurnsBetweenHitsAboutAsOftenAsItsChance()
+    public void DynamiteThrownByAnOpponentFliesToThePlayersTeam()
+    {
+        StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Orderly");
+        Hero orderly = WaitForTurn(DuelManager.Instance.mainTeam);
+        Hero bandit = DuelManager.Instance.opponentTeam.Heroes.First(x => x.CurrentHealth > 0);
+        Vector3 last = Vector3.zero;
+        DuelManager.Instance.AddSpellCast(bandit, orderly, orderly.HeroData.Spells.Find(x => x.Name == "Dynamite"));
+        Host.RunUntil(() =>
+        {
+            SkeletonAnimation dynamite = UnityEngine.Object.FindObjectsOfType<SkeletonAnimation>().FirstOrDefault(x => x.AnimationName == "dynamiteExplode");
+            if (dynamite != null) last = dynamite.transform.localPosition;
+            return !DuelManager.Instance.IsBusy();
+        }, 30);
+        Assert.True(Vector3.Distance(last, DuelManager.MainTeamPosition) < Vector3.Distance(last, DuelManager.OpponentTeamPosition));
+    }
+
+    [Fact]
+    public void StealCastByThePlayerWithAITurnsBetweenHitsAboutAsOftenAsItsChanceAndPaysCopperOrEssence()
     {
         StartTownDuel("TrainingDuel", ZoneDataManager.Mastery.All, CharacterDataManager.Tier.Adept, "Thief");
         CharacterDataManager.SpellData steal = DuelManager.Instance.mainTeam.Heroes[0].HeroData.Spells.Find(x => x.Name == "Steal");
         int casts = 200, hits = 0;
+        Func<int> loot = () => PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID) + PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.EssenceID);
+        int before = loot();
         for (int cast = 0; cast <= casts; ++cast)
         {
             WaitForTurn(DuelManager.Instance.mainTeam);
@@ -334,6 +353,7 @@ public class DuelTests
         float chance = steal.GetParam(CharacterDataManager.SpellParam.chance);
         Assert.Equal(0.5f, chance);
         Assert.InRange(hits / (float)casts, chance - 0.1f, chance + 0.1f);
+        Assert.InRange(loot() - before, hits * 10, int.MaxValue);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors.Take(3)));
     }
 

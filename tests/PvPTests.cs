@@ -90,6 +90,7 @@ public class PvPTests
         Game.Tap("DuelUI/AutoBattle");
         Assert.True(Host.RunUntil(() => DuelOverLayer.Instance.IsShown, 600));
         ReturnToTown();
+        int loot = PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID);
 
         Assert.Equal(7, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.BadgeID));
         Assert.Equal(3, PlayerManager.Instance.CurrentStreak);
@@ -102,10 +103,10 @@ public class PvPTests
         Host.RunFor(2);
         Assert.Equal(1, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Rank);
         Assert.Equal(7, TownUIManager.Instance.PvPMenu.Leaderboard.MyRank.Badge);
-        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal(loot + 500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
         Game.Boot();
         Host.RunFor(10);
-        Assert.Equal(500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
+        Assert.Equal(loot + 500, PlayerManager.Instance.FindResourceQuantity(ResourceDataManager.Instance.CopperID));
 
         int season = PlayerManager.Instance.CurrentSeason;
         Assert.Equal(PvPDataManager.Instance.CurrentSeason.ID, season);
